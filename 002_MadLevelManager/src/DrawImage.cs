@@ -1,0 +1,62 @@
+using UnityEngine;
+using SmartLocalization;
+using Facebook;
+
+
+/// <summary>
+/// Shows the Facebook picture, or the Google Play icon, or the default texture.
+/// </summary>
+public class DrawImage : MonoBehaviour
+{
+    public UITexture rawPicTexture;
+    bool IsGetPic = false;
+    Texture2D FBTexture;
+    public Texture2D DogTexture;
+    void Start()
+    {
+
+        rawPicTexture.mainTexture = DogTexture;
+        if (WRPSampleListener.instance != null)
+        {
+            WRPSampleListener.instance.MyProfilePic = null;
+        }
+    }
+
+
+    void Update()
+    {
+
+        // Asks for the picture once per login; IsGetPic resets on logout so a new login asks
+        // again.
+        if (FB.IsLoggedIn&&!IsGetPic)
+        {
+            FacebookMainWrapper.instance.getMyProfilePicture();
+            IsGetPic = true;
+        }
+        // The Facebook picture wins over the Google Play icon once it has arrived.
+        if (FB.IsInitialized && WRPSampleListener.instance.MyProfilePic != null)
+        {
+            rawPicTexture.mainTexture = WRPSampleListener.instance.MyProfilePic;
+        }
+        else if (GooglePlayConnection.State == GPConnectionState.STATE_CONNECTED)
+        {
+            GooglePlayerTemplate player = SA_Singleton<GooglePlayManager>.Instance.player;
+
+            if (player.hasIconImage)
+            {
+                rawPicTexture.mainTexture = player.icon;
+            }
+            else
+            {
+                rawPicTexture.mainTexture = DogTexture;
+            }
+        }
+        else if (!FB.IsLoggedIn && IsGetPic)
+        {
+            rawPicTexture.mainTexture = DogTexture;
+            IsGetPic = false;
+        }
+
+    }
+
+}

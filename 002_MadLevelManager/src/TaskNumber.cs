@@ -1,0 +1,216 @@
+using UnityEngine;
+
+/// <summary>
+/// Counts tasks whose current tier is reached but not claimed. The thresholds and PlayerPrefs keys
+/// must stay the same as in TaskItem, or the badge and the list disagree.
+/// </summary>
+public class TaskNumber : MonoBehaviour {
+	public UILabel LabelEdit;
+	private int TaskNumberLabel;
+	private int AllLevel;
+
+	void Start () {
+	}
+	public void SetTaskNumber () {
+		// The setTask methods only add to the count, so it must be reset before every recount.
+		TaskNumberLabel = 0;
+		// Unlike OnEnable, this takes getLevelNumber() without the +1 or the cap.
+		AllLevel = Singleton<GameDataManager>.Instance.getLevelNumber();
+		selectTask();
+		setLabelEdit();
+	}
+	
+	void OnEnable () {
+		// One past getLevelNumber(), capped at G.GameMaxLevel. It serves both as the level
+		// progress in setTask2 and as the last level summed by getStarNumber.
+		AllLevel = Singleton<GameDataManager>.Instance.getLevelNumber()+1;
+		if(AllLevel > G.GameMaxLevel){
+			AllLevel = G.GameMaxLevel;
+		}
+		TaskNumberLabel = 0;
+		selectTask();
+		setLabelEdit();
+	}
+	
+	void selectTask(){
+		setTask1();
+		setTask2();
+		setTask3();
+		setTask4();
+		setTask5();
+		setTask6();
+		setTask7();
+		setTask8();
+		setTask9();
+	}
+	
+	void setTask1(){
+		int state = PlayerPrefs.GetInt("TaskFace",0);
+		// The face task counts only while logged in to Facebook, the same as TaskItem.setTask1.
+		if(0 == state){
+			if(FB.IsLoggedIn){
+				TaskNumberLabel +=1;
+			}
+		}
+	}
+	
+	void setTask2(){
+		int state = PlayerPrefs.GetInt("TaskLevel",0);
+		int curLevel = AllLevel;
+		int allLevel = 100;
+		if( state == 0){
+			allLevel = 10;		
+		}else if(state == 1){
+			allLevel = 30;
+		}else if(state == 2){
+			allLevel = 50;
+		}else if(state == 3){
+			allLevel = 100;
+		}
+		if(curLevel >= allLevel || state == 4){
+			if(state == 4){
+			}else{
+				TaskNumberLabel +=1;
+			}
+		}
+	}
+	
+	void setTask3(){
+		int state = PlayerPrefs.GetInt("TaskStar",0);
+		int curLevel = getStarNumber();
+		int allLevel = 300;
+		if( state == 0){
+			allLevel = 50;
+		}else if(state == 1){
+			allLevel = 100;
+		}else if(state == 2){
+			allLevel = 200;
+		}else if(state == 3){
+			allLevel = 300;
+		}
+		if(curLevel >= allLevel || state == 4){
+			if(state == 4){
+			}else{
+				TaskNumberLabel +=1;
+			}
+		}
+	}
+	
+	void setTask4(){
+		int state = PlayerPrefs.GetInt("TaskLevelStar",0);
+		int curLevel = 0;
+		int allLevel = 3;
+		if( state == 0){
+			curLevel = getLevelStarNumber(15);
+		}else if(state == 1){
+			curLevel = getLevelStarNumber(22);
+		}else if(state == 2){
+			curLevel = getLevelStarNumber(36);
+		}else if(state == 3){
+			curLevel = getLevelStarNumber(90);
+		}else if(state == 4){
+			curLevel = getLevelStarNumber(109);
+		}
+		if(curLevel >= allLevel || state == 5){
+			if(state == 5){
+			}else{
+				TaskNumberLabel +=1;
+			}
+		}
+	}
+	
+	void setTask5(){
+		int state = PlayerPrefs.GetInt("TaskRainbow",0);
+		int number = Singleton<GameDataManager>.Instance.getRainbowNumber();
+		if(number >= 20 || state == 1 ){
+			if(state == 1){
+			}else{
+				TaskNumberLabel +=1;
+			}
+		}
+	}
+	
+	void setTask6(){
+		int state = PlayerPrefs.GetInt("TaskClean",0);
+		int number = Singleton<GameDataManager>.Instance.getCleanNumber();
+		if(number >= 20  || state == 1){
+			if(state == 1){
+			}else{
+				TaskNumberLabel +=1;
+			}
+		}
+	}
+	
+	void setTask7(){
+		int state = PlayerPrefs.GetInt("TaskExchange",0);
+		int curLevel = Singleton<GameDataManager>.Instance.getExchangeNumber();
+		int allLevel = 600;
+		if( state == 0){
+			allLevel = 100;
+		}else if(state == 1){
+			allLevel = 600;
+		}
+		if(curLevel >= allLevel || state == 2){
+			if(state == 2){
+			}else{
+				TaskNumberLabel +=1;
+			}
+		}
+	}
+	
+	void setTask8(){
+		int state = PlayerPrefs.GetInt("TaskShoot",0);
+		int curLevel = Singleton<GameDataManager>.Instance.getShootNumber();
+		int allLevel = 10000;
+		if( state == 0){
+			allLevel = 5000;
+		}else if(state == 1){
+			allLevel = 10000;
+		}
+		if(curLevel >= allLevel || state == 2){
+			if(state == 2){
+			}else{
+				TaskNumberLabel +=1;
+			}
+		}
+	}
+	
+	void setTask9(){
+		int state = PlayerPrefs.GetInt("TaskBatter",0);
+		int number = Singleton<GameDataManager>.Instance.getBatterNumber();
+		if(number >= 500  || state == 1){
+			if(state == 1){
+			}else{
+				TaskNumberLabel +=1;
+			}
+		}
+	}
+	
+	//获取总星星数  
+	private int getStarNumber(){
+		int starNum = 0;
+		for(int i=1;i<=AllLevel;i++){
+			int curLevelStar = Singleton<GameDataManager>.Instance.getLevelStar(i);
+			starNum += curLevelStar;
+		}
+		return starNum;
+	}
+	
+	private int getLevelStarNumber(int level){
+		int curLevelStar = Singleton<GameDataManager>.Instance.getLevelStar(level);
+		return curLevelStar;
+	}
+
+	private void setLabelEdit(){
+		// A zero count hides the badge instead of showing 0.
+		if(TaskNumberLabel == 0){
+			LabelEdit.gameObject.SetActive(false);
+		}else{
+			LabelEdit.gameObject.SetActive(true);
+			LabelEdit.text = TaskNumberLabel.ToString();
+		}
+	}
+	
+	void Update () {
+	}
+}
