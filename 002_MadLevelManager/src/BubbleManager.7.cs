@@ -1094,6 +1094,7 @@ public partial class BubbleManager : MonoBehaviour
     {
         ChainRemoval,//连接移除种类
         UnlinkRemoval,//散开
-        OtherRemoval//其他
+        OtherRemoval,//其他
+        Simple
     }
 }

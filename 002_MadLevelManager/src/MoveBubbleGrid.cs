@@ -8,9 +8,9 @@ using System.Collections.Generic;
 /// </summary>
 public class MoveBubbleGrid : MonoBehaviour
 {
-    private Bubble[,] boxGrid;
-    private int _rows;
-    private int _cols;
+    protected Bubble[,] boxGrid;
+    protected int _rows;
+    protected int _cols;
     private Vector3 SetPoint;
     public GameObject test;
     public Bubble Get(Index index)
@@ -210,7 +210,7 @@ public class MoveBubbleGrid : MonoBehaviour
         for (int row = beginrow; row >= endrow; row--)
         {
             //列
-            for (int col = 0; col < G.movecols; col++)
+            for (int col = 0; col < _cols; col++)
             {
                 Bubble bubble = boxGrid[row, col];
                 if (bubble != null)
@@ -237,7 +237,7 @@ public class MoveBubbleGrid : MonoBehaviour
         // Game type 4 scans every row; others scan 8 rows from the lowest filled row.
         if (Commondata.current_game_type == 4)
         {
-            beginrow = G.moverows - 1;
+            beginrow = _rows - 1;
             endrow = 0;
         }
         else
@@ -249,7 +249,7 @@ public class MoveBubbleGrid : MonoBehaviour
         for (int row = beginrow; row >= endrow; row--)
         {
             //列
-            for (int col = 0; col < G.movecols; col++)
+            for (int col = 0; col < _cols; col++)
             {
                 Bubble bubble = boxGrid[row, col];
                 if (bubble != null && (int)(bubble.type) <= 8)

@@ -1,0 +1,76 @@
+// The host side of the stand-in of the Unity engine: not the real engine; a plain stand-in for
+// running the game's scripts off the engine. What Unity itself would do (register and load a
+// scene, run frames, put a touch or a key down, deliver a contact), used only by example/ and tests/.
+using System;
+using System.Collections.Generic;
+using System.IO;
+
+namespace UnityEngine
+{
+	public static class Host
+	{
+		public static int RandomSeed;
+		public static string PrefsPath;
+		public static string ResourcesPath = Path.Combine(AppContext.BaseDirectory, "Resources");
+		// One line for each exception the game's code threw into the engine since Reset (Unity logs
+		// them and goes on; so does the stand-in, also printing them to standard error).
+		public static readonly List<string> Errors = new List<string>();
+
+		internal static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
+		internal static string currentScene;
+
+		public static void RegisterScene(string name, Action build) { scenes[name] = build; }
+
+		public static void Reset()
+		{
+			foreach (GameObject go in Engine.objects.ToArray()) if (go.transform.parent == null) Engine.DestroyNow(go);
+			Engine.objects.Clear();
+			Engine.pendingDestroy.Clear();
+			Engine.invokes.Clear();
+			Engine.pendingLevel = null;
+			Engine.loading = false;
+			Engine.frameCount = 0;
+			Engine.now = 0;
+			currentScene = null;
+			Errors.Clear();
+			Random.rnd = new System.Random(RandomSeed);
+			PlayerPrefs.Load();
+			Input.Clear();
+		}
+
+		public static void LoadScene(string name) { Engine.LoadScene(name); }
+		public static string CurrentScene { get { return currentScene; } }
+
+		public static void Frame() { Engine.Frame(); }
+		public static void Frames(int n) { for (int i = 0; i < n; i++) Engine.Frame(); }
+		public static void Wait(float seconds) { Frames((int)Math.Round(seconds / Engine.Step)); }
+
+		public static void Touch(float x, float y, TouchPhase phase) { Input.pending.Add(new Touch { position = new Vector2(x, y), phase = phase }); }
+		public static void Tap(float x, float y)
+		{
+			Touch(x, y, TouchPhase.Began); Frame();
+			Touch(x, y, TouchPhase.Moved); Frame();
+			Touch(x, y, TouchPhase.Ended); Frame();
+		}
+		public static void Key(KeyCode key) { Input.pendingKeys.Add(key); Frame(); }
+
+		// The contact physics would report: a trigger if either Collider2D is one, else a collision;
+		// each side's scripts hear about the other.
+		public static void Collide(GameObject a, GameObject b)
+		{
+			Collider2D ca = a.GetComponent<Collider2D>(), cb = b.GetComponent<Collider2D>();
+			bool trigger = (ca != null && ca.isTrigger) || (cb != null && cb.isTrigger);
+			Report(a, b, cb, trigger);
+			Report(b, a, ca, trigger);
+		}
+		static void Report(GameObject to, GameObject other, Collider2D otherCollider, bool trigger)
+		{
+			if (to.destroyed || !to.activeInHierarchy) return;
+			object arg = trigger ? (object)otherCollider : new Collision2D(other);
+			foreach (Component c in to.components.ToArray())
+				if (c is MonoBehaviour && !c.destroyed) Engine.Call(c, trigger ? "OnTriggerEnter2D" : "OnCollisionEnter2D", arg, true);
+		}
+
+		public static IEnumerable<GameObject> Objects { get { return Engine.objects.ToArray(); } }
+	}
+}
