@@ -30,7 +30,7 @@ public static class Scenes
 	{
 		Type t;
 		if (!types.TryGetValue(name, out t)) {
-			t = new[] { typeof(BubbleManager).Assembly, typeof(GameObject).Assembly }.SelectMany(a => a.GetTypes())
+			t = new[] { typeof(BubbleManager).Assembly, typeof(GameObject).Assembly, typeof(Scenes).Assembly }.SelectMany(a => a.GetTypes())
 				.FirstOrDefault(x => (x.Name == name || x.FullName == name) && typeof(Component).IsAssignableFrom(x));
 			if (t == null) throw new ArgumentException("no component type " + name);
 			types[name] = t;
@@ -205,7 +205,7 @@ UI Root:MainLayerManager
    starLeftTransform@-60,0
    starMiddleTransform@0,0
    starRightTransform@60,0
- GameTargetPanel!:endanim
+ GameTargetPanel!:endanim,ClipEvents
   traget1!
   traget2!
   traget3!
@@ -309,6 +309,8 @@ ball_54_move
 			"path_back", new[] { "bullendPosition", "bullbeginPosition" }, "path_shoot", new[] { "bullbeginPosition", "bullendPosition" });
 		Set(Get<Sprite_Animation>("Plane_animation"), "Ani_Play_Speed", 0.05f, "shoot_begin", Frames("shoot_begin", 45));
 		Set(Get<CreateMesh>("CreateMesh"), "control", "Controller");
+		// The target panel's clip: the dialog sound as it opens, then it closes into the game.
+		Set(Get<ClipEvents>("GameTargetPanel"), "times", new[] { 0f, 2f }, "events", new[] { "playDialogShow", "closeAnimation" });
 		Set(Get<target>("LevelTarget"), "targets", Enumerable.Range(1, 5).Select(i => "Target" + i).ToArray());
 		Get<CircleCollider2D>("MonsterExit").isTrigger = true;
 		Set(Get<EditPopNumber>("popNumPrefab"), "path", new[] { "HugePopFire1", "BubbleNum" });
