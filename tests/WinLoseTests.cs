@@ -49,6 +49,7 @@ public class WinLoseTests : GameTest
 	[InlineData(1)] // type 2: the top row cleared
 	[InlineData(2)] // type 1: the board cleared before the clock runs out
 	[InlineData(3)] // type 3: three friends (51) freed
+	[InlineData(4)] // type 4: the rotating board emptied but for its centre
 	[InlineData(5)] // type 5: two 53 monsters dropped, the 54 reaching the exit
 	public void PlayingALevelToItsGoalShowsTheWinPanelAndSavesStarsAndCoins(int level)
 	{

@@ -7,7 +7,7 @@ using UnityEngine;
 /// Loads the main board of a level from Resources "leveldata" + number. The file's first line is
 /// the header "type=T target=N shots=S add=A"; every following line is one row of cells separated
 /// by spaces, each "-" or a bubble type number. Loading sets the level's game type, target, shots
-/// and moving-board kind in Commondata.
+/// and moving-board kind in Commondata, and the board's rows in G.rows.
 /// </summary>
 public class Levels : Singleton<Levels>
 {
@@ -33,6 +33,9 @@ public class Levels : Singleton<Levels>
 			Commondata.current_target_quliity = header[1];
 			Commondata.current_bull_number = header[2];
 			Commondata.current_game_addType = header[3];
+			// The rotating board (type 4) is 12 rows, as CreateMesh makes the turning moving board;
+			// BubbleManager builds its bounds and squares from G.rows. Other types use 250 rows.
+			G.rows = header[0] == GameType.RoundedFlags ? 12 : 250;
 			LevelData level = new LevelData();
 			// Cells not named in the file stay "-".
 			level.data = new string[G.rows, G.cols];

@@ -1,0 +1,83 @@
+// Jobs 6, 7 and 9 of issue 6: the rotating board (type 4), the moving boards (add 1 and 2) and the
+// pots of type 5, played through the start's scenes, taps and contacts.
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class BoardTests : GameTest
+{
+	[Fact]
+	public void TheRotatingBoardTurnsAfterAShotAndPopsWhatLeavesItsBounds()
+	{
+		BubbleManager m = Play(4);
+		BubbleGrid grid = m.GetComponent<BubbleGrid>();
+		int count = grid.Count;
+		Run("tap 420 220", "wait 3");
+		Assert.Equal(count + 1, grid.Count);
+		Assert.DoesNotContain("turned 0)", Run("show"));
+		Run("tap 420 220", "wait 3", "tap 420 220", "wait 3");
+		// The fourth turn carries the shot parked at (8,3) over the board's top edge: it pops without a match.
+		Bubble outer = grid.Get(8, 3);
+		float score = Commondata.current_Fraction;
+		Run("tap 420 220", "wait 3");
+		Assert.True(outer == null && grid.Get(8, 3) == null);
+		Assert.Equal(score, Commondata.current_Fraction);
+		LBRect bounds = m._boundRect;
+		for (int r = 0; r < G.rows; r++)
+			for (int c = 0; c < G.cols; c++) {
+				Bubble b = grid.Get(r, c);
+				if (b != null)
+					Assert.True(Mathf.Abs(b.transform.position.y) <= bounds.top && b.transform.position.x <= bounds.right - G.radius
+						&& b.transform.position.x >= bounds.left + G.radius, r + "," + c + " is out of bounds");
+			}
+		NoErrors();
+	}
+
+	[Theory]
+	[InlineData(6, 7, 8)]
+	[InlineData(7, 3, 4)]
+	public void AShotParksInTheMovingBoardChainsAndDrops(int level, int chainRow, int looseRow)
+	{
+		Play(level);
+		MoveBubbleGrid box = Get<CreateMesh>("CreateMesh").boxGrid;
+		Bubble loose = box.Get(looseRow, 6);
+		Assert.Equal(3, (int)Manager._shooter.type);
+		Run("tap 240 600", "wait 3");
+		// The shot joins the two 3s above it: they pop (3 x 20) and the 1 they held falls (200).
+		Assert.Null(box.Get(chainRow, 4));
+		Assert.Null(box.Get(chainRow, 5));
+		Assert.Null(box.Get(looseRow, 6));
+		Assert.NotNull(loose.GetComponent<FallEffect>());
+		Assert.Equal(260f, Commondata.current_Fraction);
+		Assert.Equal(15, (int)box.Get(level == 6 ? 4 : 0, 5).type);
+		Assert.Equal(level == 6, GameObject.Find("CreateMesh").transform.rotation.eulerAngles.z != 0);
+		NoErrors();
+	}
+
+	[Fact]
+	public void AMonsterBallInAPotScoresFliesToItsTargetAndTheMonsterDies()
+	{
+		Play(5);
+		// Pots count contacts only once the level has cost its heart, on the first shot.
+		Run("tap 240 600", "wait 3");
+		float score = Commondata.current_Fraction;
+		Run("collide Ball54(Clone) Pot2");
+		Assert.Equal(score + 100, Commondata.current_Fraction);
+		Assert.Equal((score + 100).ToString(), Get<UILabel>("LevelScore").text);
+		Run("wait 0.8");
+		Assert.False(Active("Ball54(Clone)"));
+		Transform flying = GameObject.Find("ball_54_move(Clone)").transform;
+		Vector3 start = flying.position;
+		Run("wait 0.5");
+		Assert.True(Vector3.Distance(flying.position, new Vector3(-200, 600)) < Vector3.Distance(start, new Vector3(-200, 600)));
+		Run("wait 1");
+		Assert.False(Active("ball_54_move(Clone)"));
+		// A monster reaching the exit dies and counts toward the target half a second later.
+		GameObject head = GameObject.Find("Ball53(Clone)").transform.Find("naodai").gameObject;
+		Host.Collide(head, GameObject.Find("MonsterExit"));
+		Assert.Equal(6, head.GetComponent<Animator>().GetInteger("anim_tag"));
+		Run("wait 0.6");
+		Assert.Equal(1, Manager.Target_current_number);
+		NoErrors();
+	}
+}
