@@ -36,16 +36,16 @@ public class ShootTests : GameTest
 	public void AimingSetsTheAngleAndTheGuideAndTheShotBouncesOffTheWallIntoTheNearestFreeCell()
 	{
 		BubbleManager m = Play(1);
-		Host.Touch(140, 303, TouchPhase.Began);   // up and to the left, 120 degrees
+		Host.Touch(140, 210, TouchPhase.Began);   // up and to the left, 141.3 degrees
 		Host.Frame();
-		Assert.Equal(30f, GameObject.Find("cannon").transform.rotation.eulerAngles.z, 1);
+		Assert.Equal(51.3f, GameObject.Find("cannon").transform.rotation.eulerAngles.z, 1);
 		List<GameObject> dots = Host.Objects.Where(g => g.name == "LineQiu(Clone)" && g.activeInHierarchy).ToList();
 		Assert.Equal(20, dots.Count);
 		Assert.All(dots, d => Assert.Equal("sprites_2", d.GetComponent<SpriteRenderer>().sprite.name)); // the shooter's colour 3
 		Assert.All(dots, d => Assert.Equal(d.transform.position.x >= -210f, d.transform.localScale.x > 0f)); // cut at the wall
-		Host.Touch(140, 303, TouchPhase.Moved);
+		Host.Touch(140, 210, TouchPhase.Moved);
 		Host.Frame();
-		Host.Touch(140, 303, TouchPhase.Ended);
+		Host.Touch(140, 210, TouchPhase.Ended);
 		Host.Frame();
 		Assert.DoesNotContain(Host.Objects, g => g.name == "LineQiu(Clone)" && g.activeInHierarchy);
 		float left = 0f;
@@ -63,7 +63,7 @@ public class ShootTests : GameTest
 	public void ThreeOfTheShotsColourPopWithTheComboScoreAndWhatHangsFalls()
 	{
 		Play(3);
-		Run("tap 307.2 508.2", "wait 6");   // a 4 into (4,9), beside the 4s at (3,9) and (2,10)
+		Run("tap 408 566.5", "wait 6");     // a 4 into (4,9), beside the 4s at (3,9) and (2,10)
 		float score = 3 * G.destroy_fraction[1] + G.additional_reward[1] + G.drops_fraction[1];
 		Assert.Equal(score.ToString(), Label("LevelScore"));
 		Assert.Equal(score, Commondata.current_Fraction);
@@ -98,11 +98,11 @@ public class ShootTests : GameTest
 	// How each power-up reaches the shooter: the clean and colour props (the prop bar shows from
 	// level 5), and the reward of a fifth combo in a row (Combo_RewardBull): a line bomb in game
 	// type 1, a bomb in the others. Clean: the band up from where it parks, (5,4); colour: the whole
-	// chain of each neighbour (the 2s); bomb: all within two bubbles of (4,5); line: its row 5, with
-	// the 4 parked there before.
+	// chain of each neighbour (the 2s), and the cloud put beside it hops to (4,7); bomb: all within
+	// two bubbles of (4,5); line: its row 5, with the 4 parked there before.
 	[Theory]
 	[InlineData(11, 11, "click MainLayerManager.ExchangeShootBull_11", 0, "0:  1  1  2  2  .  .  4  4  1  1  2|1:   1  2  2  3  .  4  4  1  1  2  .|2:  3 41  4  4  .  .  2  2  3 42  4|3:   3  4  4  1  .  2  2  3  3  4  .|4:  4 44  1  1  .  .  3  3  4 45  1")]
-	[InlineData(12, 11, "click MainLayerManager.ExchangeShootBull_12", 2, "2:  3 41  4  4  1 43  .  .  3 42  4|3:   3  4  4  1  1  .  .  3  3  4  .|4:  4 44  1  1  .  .  3  3  4 45  1")]
+	[InlineData(12, 11, "click MainLayerManager.ExchangeShootBull_12", 2, "2:  3 41  4  4  1 43  .  .  3 42  4|3:   3  4  4  1  1  .  .  3  3  4  .|4:  4 44  1  1  .  .  3 63  4 45  1|5:   .  .  .  1  .  .  .  .  .  .  .")]
 	[InlineData(13, 1, "reward", 2, "2:  3  3  1  1  2  .  .  .  1  1  2|3:   3  1  1  .  .  .  .  1  1  2  .")]
 	[InlineData(14, 2, "reward", 4, "4:  4  4  1  1  2  2  3  3  4  4  1")]
 	public void EachPowerUpReachesTheShooterAndDoesItsWork(int type, int level, string give, int r0, string rows)
@@ -115,6 +115,7 @@ public class ShootTests : GameTest
 			Run(give, "wait 1");
 		}
 		Assert.Equal(type, (int)m._shooter.type);
+		if (type == 12) Put(5, 3, Bubble.Type.Color61);   // a cloud beside where it parks
 		Run(type == 14 ? "tap 303 530" : "tap 240 600", "wait 3");
 		Assert.Equal(rows.Replace("|", "\n"), Rows(r0, 6));
 		if (type < 13) Assert.Equal("2", Label(type == 11 ? "Image_clean" : "Image_clour")); // 3 props at the start
@@ -138,7 +139,7 @@ public class ShootTests : GameTest
 	[InlineData(41, "28", "2:  3  3  1  1  2  2  3  3  1  1  2|3:   3  1 38 38 38 38  3  1  1  2  .|4:  .  .  .  .  .  3  .  .  .  .  .")]
 	[InlineData(43, "28", "2:  3  3  1  1  2  2  3  3  1  1  2|3:   3  1 38 38 38 38 38 38 38  2  .|4:  .  .  .  .  .  3  .  .  .  .  .")]
 	[InlineData(45, "28", "2:  3  3  1  1  2  2 38  3  1  1  2|3:   3  1  1  2  2 38  3  1  1  2  .|4:  .  .  .  .  .  3  .  .  .  .  .")]
-	[InlineData(61, "28", "2:  3  3  1  1  2  2  3  3  1  1  2|3:   3  1  1 62  2  1  3  1  1  2  .|4:  .  .  .  .  .  3  .  .  .  .  .")]
+	[InlineData(61, "28", "2:  3  3  1  1  2  2  3  3  1  1  2|3:   3  1  1  2  2  1 63  1  1  2  .|4:  .  .  .  .  .  3  .  .  .  .  .")]
 	public void ASpecialBesideTheParkedShotDoesWhatItsBranchSays(int type, string shots, string rows)
 	{
 		Play(1);
@@ -163,7 +164,7 @@ public class ShootTests : GameTest
 		Assert.Equal(150f, Mathf.Atan2(d.y, d.x) * Mathf.Rad2Deg, 0);  // mirrored: up-left
 		Run("wait 3");
 		// Off the left wall it came back up to the right of the 62 it flew at.
-		Assert.Equal("5:   .  .  .  .  .  .  4  .  .  .  .", Rows(5, 5));
+		Assert.Equal("5:   .  .  .  .  .  4  .  .  .  .  .", Rows(5, 5));
 		NoErrors();
 	}
 
@@ -185,7 +186,7 @@ public class ShootTests : GameTest
 	{
 		Play(7);
 		Put(3, 0, Bubble.Type.Color35);   // a row bomb in the row of the hinges 81 and 88
-		Run("tap 181.2 522.8", "wait 4");  // a 3 into (3,1): it pops the 3s above and sets off the 35
+		Run("tap 166.5 548.3", "wait 4");  // a 3 into (3,1): it pops the 3s above and sets off the 35
 		Assert.Equal("2:  .  .  4  4  1  1  2  2  3  3  4", Rows(2, 3));
 		MoveBubbleGrid board = Get<CreateMesh>("CreateMesh").boxGrid;
 		List<Bubble> hung = Enumerable.Range(0, G.moverows).SelectMany(r => Enumerable.Range(0, G.movecols).Select(c => board.Get(r, c))).Where(x => x != null).ToList();

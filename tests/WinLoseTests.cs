@@ -62,7 +62,7 @@ public class WinLoseTests : GameTest
 		for (int i = 0; i < 150 && !Active("Panelwin"); i++) Host.Wait(0.1f);
 		Assert.True(Active("Panelwin"), Run("show"));
 		Assert.InRange(float.Parse(Get<UILabel>("Labelscore").text), 1f, Commondata.current_Fraction); // leftover shots may still score
-		Host.Wait(2);
+		Host.Wait(2.5f); // the third star starts growing 1 s in and takes 1 s
 		int stars = Commondata.current_game_star, coins = GameDataManager.Instance.getCanAddCoin(stars, 0);
 		Assert.InRange(stars, 1, 3);
 		Assert.Equal(coins.ToString(), Get<UILabel>("LabelRewardNum").text);

@@ -532,7 +532,7 @@ public partial class BubbleManager : MonoBehaviour
             }
             else if (_grid.Get(list[i]) == null || ((_grid.Get(list[i]).type >= Bubble.Type.Color61) && (_grid.Get(list[i]).type <= Bubble.Type.Color68)))
             {
-                CheckMoveCloud(list[i]);
+                StartCoroutine(CheckMoveCloud(list[i]));
             }
             else
             {

@@ -7,7 +7,8 @@ using UnityEngine;
 /// Loads the main board of a level from Resources "leveldata" + number. The file's first line is
 /// the header "type=T target=N shots=S add=A"; every following line is one row of cells separated
 /// by spaces, each "-" or a bubble type number. Loading sets the level's game type, target, shots
-/// and moving-board kind in Commondata, and the board's rows in G.rows.
+/// and moving-board kind in Commondata, the board's rows in G.rows and the rows the file
+/// gives in G.rowsInData.
 /// </summary>
 public class Levels : Singleton<Levels>
 {
@@ -47,7 +48,8 @@ public class Levels : Singleton<Levels>
 				}
 			}
 			string str;
-			for (int row = 0; row < G.rows && (str = reader.ReadLine()) != null; row++)
+			int row = 0;
+			for (; row < G.rows && (str = reader.ReadLine()) != null; row++)
 			{
 				string[] words = str.Split(new char[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
 				for (int j = 0; j < words.Length && j < G.cols; j++)
@@ -55,6 +57,8 @@ public class Levels : Singleton<Levels>
 					level.data[row, j] = words[j];
 				}
 			}
+			// BubbleManager places the board from the rows the data holds.
+			G.rowsInData = row;
 			_levels.Add(level);
 		}
 		D.log("[Levels] level {0}: type {1}, target {2}, shots {3}, add {4}.", number,
