@@ -171,7 +171,7 @@ FireworkChani@-240,320
 FireworkChani2@240,320
 CreateMesh:Rigidbody2D,MoveBubbleGrid,RoundedMoveLevel,CreateMesh
  BallOfContain
-Bottom@0,-280
+Bottom@0,-370
  Pot1@-180,0:CircleCollider2D,Pot
  Pot2@-60,0:CircleCollider2D,Pot
  Pot3@60,0:CircleCollider2D,Pot
@@ -261,11 +261,14 @@ UI Root:MainLayerManager
  DaoJU!
   Image_clour:UILabel,Propsscript
   Image_clean:UILabel,Propsscript");
-		// The bubbles: the names are what Pot and TrigerPen look for in a contact.
-		string bubble = ":Bubble,SpriteRenderer\n", head = " naodai:CircleCollider2D,Animator,MonsterAnimMashineController,BigMonsterAnimMashineController\n";
+		// The bubbles: the names are what Pot and TrigerPen look for in a contact. The bounce bubbles
+		// carry the colliders a flying shot meets; the game adds the others. The 54's head drives the
+		// small monster of type 5; the 53 is also type 4's big monster, so its head drives both.
+		string bubble = ":Bubble,SpriteRenderer\n", bounce = ":Bubble,SpriteRenderer,CircleCollider2D\n",
+			head = " naodai:CircleCollider2D,Animator,MonsterAnimMashineController";
 		Prefab("ball" + bubble + "ball_21_26" + bubble + " child\nball_39" + bubble + "ball_40" + bubble + "ball_51" + bubble
-			+ "Ball53" + bubble + head + "Ball54" + bubble + head + "ball_55" + bubble + "ball_56" + bubble
-			+ "BounceBall69" + bubble + "BounceBall71" + bubble + @"
+			+ "Ball53" + bubble + head + ",BigMonsterAnimMashineController\nBall54" + bubble + head + "\nball_55" + bubble + "ball_56" + bubble
+			+ "BounceBall69" + bounce + "BounceBall71" + bounce + @"
 popNumPrefab@0,60:UILabel,EditPopNumber=3
 thePrefab#Mesh:SpriteRenderer
 HingeSet
@@ -313,6 +316,12 @@ ball_54_move
 		Set(Get<ClipEvents>("GameTargetPanel"), "times", new[] { 0f, 2f }, "events", new[] { "playDialogShow", "closeAnimation" });
 		Set(Get<target>("LevelTarget"), "targets", Enumerable.Range(1, 5).Select(i => "Target" + i).ToArray());
 		Get<CircleCollider2D>("MonsterExit").isTrigger = true;
+		// Colliders as large as what they stand for: a bubble for the heads and bounce bubbles, the
+		// pots and pens side by side 60 wide, the exit 120 wide under the middle pen.
+		foreach (GameObject go in made.Where(g => g.GetComponent<CircleCollider2D>() != null))
+			go.GetComponent<CircleCollider2D>().radius = go.name == "MonsterExit" ? 60f : go.name.StartsWith("Pot") || go.name.StartsWith("Pen") ? 30f : G.radius;
+		// The moving board's body: the game hangs it (add 2) or turns it (add 1) where it wants it.
+		Get<Rigidbody2D>("CreateMesh").isKinematic = true;
 		Set(Get<EditPopNumber>("popNumPrefab"), "path", new[] { "HugePopFire1", "BubbleNum" });
 		Set(Get<NumberChange>("BubbleNum"), "text", "BubbleNum");
 		Set(Get<guideAncion>("PanelFinger"), "controller", "Controller", "NguiCamera", "Camera");

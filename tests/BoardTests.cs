@@ -1,5 +1,5 @@
 // Jobs 6, 7 and 9 of issue 6: the rotating board (type 4), the moving boards (add 1 and 2) and the
-// pots of type 5, played through the start's scenes, taps and contacts.
+// pots and pens of type 5, played through the start's scenes and taps.
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -55,29 +55,23 @@ public class BoardTests : GameTest
 	}
 
 	[Fact]
-	public void AMonsterBallInAPotScoresFliesToItsTargetAndTheMonsterDies()
+	public void AMonsterBallFallingOnAPenScoresFliesToItsTargetAndCountsAtTheExit()
 	{
-		Play(5);
-		// Pots count contacts only once the level has cost its heart, on the first shot.
-		Run("tap 240 600", "wait 3");
-		float score = Commondata.current_Fraction;
-		Run("collide Ball54(Clone) Pot2");
-		Assert.Equal(score + 100, Commondata.current_Fraction);
-		Assert.Equal((score + 100).ToString(), Get<UILabel>("LevelScore").text);
-		Run("wait 0.8");
+		Load("MainPlayScene", 5);
+		// The 54 above Pen2 is let go as the board settles; a shot fired at once takes the level's
+		// heart, and from then on the pots and pens count what falls on them.
+		Run("wait 4.7", "tap 240 600", "wait 1.4");
+		Assert.Equal(100f, Commondata.current_Fraction);
+		Assert.Equal("100", Get<UILabel>("LevelScore").text);
+		Run("wait 0.1");
 		Assert.False(Active("Ball54(Clone)"));
 		Transform flying = GameObject.Find("ball_54_move(Clone)").transform;
-		Vector3 start = flying.position;
-		Run("wait 0.5");
-		Assert.True(Vector3.Distance(flying.position, new Vector3(-200, 600)) < Vector3.Distance(start, new Vector3(-200, 600)));
+		Vector3 start = flying.position, to = GameObject.Find("PotTarget").transform.position;
+		Run("wait 0.8");
+		Assert.True(Vector3.Distance(flying.position, to) < Vector3.Distance(start, to));
+		Assert.Equal(1, Manager.Target_current_number);   // its head passed the exit
 		Run("wait 1");
 		Assert.False(Active("ball_54_move(Clone)"));
-		// A monster reaching the exit dies and counts toward the target half a second later.
-		GameObject head = GameObject.Find("Ball53(Clone)").transform.Find("naodai").gameObject;
-		Host.Collide(head, GameObject.Find("MonsterExit"));
-		Assert.Equal(6, head.GetComponent<Animator>().GetInteger("anim_tag"));
-		Run("wait 0.6");
-		Assert.Equal(1, Manager.Target_current_number);
 		NoErrors();
 	}
 }

@@ -155,14 +155,15 @@ public class PanelTests : GameTest
 	[Fact]
 	public void ShooterAndMonstersPlayTheirAnimations()
 	{
-		Play(5);
-		Animator monster = Host.Objects.First(o => o.name == "naodai" && o.activeInHierarchy).GetComponent<Animator>();
-		for (int i = 0; i < 40 && monster.GetInteger("anim_tag") == 0; i++) Host.Wait(0.1f);
-		Assert.Equal(1, monster.GetInteger("anim_tag")); // an idle move after 8 s
+		Play(5);   // the 54, let go as the board settled, has fallen through the exit
+		Animator small = Get<Transform>("Ball54(Clone)").Find("naodai").GetComponent<Animator>();
+		Animator big = Get<Transform>("Ball53(Clone)").Find("naodai").GetComponent<Animator>();
+		Assert.Equal(6, small.GetInteger("anim_tag"));
+		for (int i = 0; i < 40 && big.GetInteger("anim_tag") == 0; i++) Host.Wait(0.1f);
+		Assert.Equal(1, big.GetInteger("anim_tag")); // an idle move after 8 s
+		Assert.Equal(6, small.GetInteger("anim_tag")); // dead it stays
 		Run("tap 240 600", "wait 0.1");
 		Assert.True(Shooter._middle);
-		Run("collide naodai MonsterExit");
-		Assert.Equal(6, monster.GetInteger("anim_tag"));
 		NoErrors();
 	}
 }

@@ -153,18 +153,17 @@ public class ShootTests : GameTest
 	[Fact]
 	public void ABounceBubbleTurnsTheShotThatTouchesIt()
 	{
-		BubbleManager m = Play(12);
-		Run("tap 240 600", "wait 0.3");   // straight up, still in flight
+		BubbleManager m = Play(3);
+		Put(6, 5, Bubble.Type.Color69);   // straight above the shooter; a 69 turns shots across 120 degrees
 		Bubble shot = m._shooter;
-		Assert.True(shot.isShooter);
-		Vector3 at = shot.transform.position;
-		Host.Collide(shot.gameObject, m._grid.Get(4, 3).gameObject);   // the 69 at (4,3), along 120 degrees
-		Run("wait 0.1");
-		Vector3 d = shot.transform.position - at;
-		Assert.Equal(150f, Mathf.Atan2(d.y, d.x) * Mathf.Rad2Deg, 0);  // mirrored: up-left
+		Run("tap 240 600");
+		Vector3 at = shot.transform.position, d = Vector3.zero;
+		for (int i = 0; i < 60 && d == Vector3.zero; i++, Host.Frame())
+			if (shot.transform.position.x < -1f) d = shot.transform.position - at; else at = shot.transform.position;
+		Assert.Equal(150f, Mathf.Atan2(d.y, d.x) * Mathf.Rad2Deg, 0);  // in straight up, out up-left
 		Run("wait 3");
-		// Off the left wall it came back up to the right of the 62 it flew at.
-		Assert.Equal("5:   .  .  .  .  .  4  .  .  .  .  .", Rows(5, 5));
+		// It parked beside the 4 at (4,0); the 69, left hanging, fell.
+		Assert.Equal("4:  4  4  .  1  2 51  3  .  .  .  1", Rows(4, 6));
 		NoErrors();
 	}
 
@@ -182,17 +181,21 @@ public class ShootTests : GameTest
 	}
 
 	[Fact]
-	public void TheHangingBoardFallsWhenItsLastHingeGoes()
+	public void TheHangingBoardFallsWhenItsLastHingeGoesAndShotsPassWhereItHung()
 	{
 		Play(7);
 		Put(3, 0, Bubble.Type.Color35);   // a row bomb in the row of the hinges 81 and 88
-		Run("tap 166.5 548.3", "wait 4");  // a 3 into (3,1): it pops the 3s above and sets off the 35
+		Run("tap 166.5 548.3", "wait 2");  // a 3 into (3,1): it pops the 3s above and sets off the 35
 		Assert.Equal("2:  .  .  4  4  1  1  2  2  3  3  4", Rows(2, 3));
 		MoveBubbleGrid board = Get<CreateMesh>("CreateMesh").boxGrid;
 		List<Bubble> hung = Enumerable.Range(0, G.moverows).SelectMany(r => Enumerable.Range(0, G.movecols).Select(c => board.Get(r, c))).Where(x => x != null).ToList();
 		Assert.Equal(20, hung.Count);
 		Assert.All(hung, x => Assert.NotNull(x.GetComponent<FallEffect>()));
 		Assert.Equal((3 * G.destroy_fraction[1] + 20 * G.bull_fraction).ToString(), Label("LevelScore"));
+		Run("wait 2");
+		Assert.All(hung.Where(x => x), x => Assert.True(x.transform.position.y < -400f, x.transform.position.ToString())); // fallen off the screen
+		Run("tap 240 600", "wait 3");   // straight up through where the board hung, into the main board
+		Assert.Equal("3:   .  .  .  .  3  .  .  .  .  .  .", Rows(3, 3));
 		NoErrors();
 	}
 

@@ -50,7 +50,7 @@ public class WinLoseTests : GameTest
 	[InlineData(2)] // type 1: the board cleared before the clock runs out
 	[InlineData(3)] // type 3: three friends (51) freed
 	[InlineData(4)] // type 4: the rotating board emptied but for its centre
-	[InlineData(5)] // type 5: two 53 monsters dropped, the 54 reaching the exit
+	[InlineData(5)] // type 5: two 53 monsters dropped, the 54 fallen through the exit
 	public void PlayingALevelToItsGoalShowsTheWinPanelAndSavesStarsAndCoins(int level)
 	{
 		GameDataManager.Instance.setLevelNumber(level); // a replay: an improvement is saved at the win
@@ -58,7 +58,6 @@ public class WinLoseTests : GameTest
 		BubbleManager m = Play(level);
 		foreach (string n in star) Get<TweenScale>(n).from = Get<Transform>(n).localScale = Vector3.zero; // the stars grow in
 		PlayOut(m);
-		if (level == 5) Run("collide naodai MonsterExit"); // the falling 54 meets the exit, as physics reports
 		for (int i = 0; i < 150 && !Active("Panelwin"); i++) Host.Wait(0.1f);
 		Assert.True(Active("Panelwin"), Run("show"));
 		Assert.InRange(float.Parse(Get<UILabel>("Labelscore").text), 1f, Commondata.current_Fraction); // leftover shots may still score

@@ -1,7 +1,7 @@
 // Stand-in for Unity's built-in components and assets (renderers, audio, animation, particles,
 // 2D physics bodies and colliders, UI), attributes and empty namespaces: not the real engine; a
-// plain stand-in for running the game's scripts off the engine. No rendering, audio output or
-// physics simulation: each component keeps the state its members are given.
+// plain stand-in for running the game's scripts off the engine. No rendering or audio output:
+// each component keeps the state its members are given; Physics2D.cs moves the bodies.
 using System;
 
 namespace UnityEngine

@@ -1,7 +1,8 @@
 // The frame loop of the stand-in of the Unity engine: not the real engine; a plain stand-in for
 // running the game's scripts off the engine. Unity's order: Awake/OnEnable when a component comes
-// alive, Start before the first Update, FixedUpdate, Update, due Invoke calls, coroutines,
-// LateUpdate, then the objects destroyed during the frame and a pending Application.LoadLevel.
+// alive, Start before the first Update, FixedUpdate, the 2D physics step, Update, due Invoke calls,
+// coroutines, LateUpdate, then the objects destroyed during the frame and a pending
+// Application.LoadLevel.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -110,6 +111,7 @@ namespace UnityEngine
 			List<MonoBehaviour> all = Behaviours();
 			foreach (MonoBehaviour b in all) if (b.live && !b.destroyed && !b.started) { b.started = true; Call(b, "Start"); }
 			foreach (MonoBehaviour b in all) if (b.live && !b.destroyed && b.started) Call(b, "FixedUpdate");
+			Physics2D.Step((float)Step);
 			foreach (MonoBehaviour b in all) if (b.live && !b.destroyed && b.started) Call(b, "Update");
 			RunInvokes();
 			foreach (MonoBehaviour b in Behaviours())

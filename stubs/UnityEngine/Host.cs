@@ -54,21 +54,11 @@ namespace UnityEngine
 		}
 		public static void Key(KeyCode key) { Input.pendingKeys.Add(key); Frame(); }
 
-		// The contact physics would report: a trigger if either Collider2D is one, else a collision;
-		// each side's scripts hear about the other.
+		// The contact physics would report, forced: a trigger if either Collider2D is one, else a
+		// collision; each side's scripts hear about the other.
 		public static void Collide(GameObject a, GameObject b)
 		{
-			Collider2D ca = a.GetComponent<Collider2D>(), cb = b.GetComponent<Collider2D>();
-			bool trigger = (ca != null && ca.isTrigger) || (cb != null && cb.isTrigger);
-			Report(a, b, cb, trigger);
-			Report(b, a, ca, trigger);
-		}
-		static void Report(GameObject to, GameObject other, Collider2D otherCollider, bool trigger)
-		{
-			if (to.destroyed || !to.activeInHierarchy) return;
-			object arg = trigger ? (object)otherCollider : new Collision2D(other);
-			foreach (Component c in to.components.ToArray())
-				if (c is MonoBehaviour && !c.destroyed) Engine.Call(c, trigger ? "OnTriggerEnter2D" : "OnCollisionEnter2D", arg, true);
+			Physics2D.Contact(a, b, a.GetComponent<Collider2D>(), b.GetComponent<Collider2D>());
 		}
 
 		public static IEnumerable<GameObject> Objects { get { return Engine.objects.ToArray(); } }
