@@ -62,7 +62,8 @@ UI Root
  Camera:Camera
  FaceBookLogin:LoginOrLogout
  BGSwitch:VisibleBG
- BG");
+ BG
+ PlayButton:StartPlayButton");
 	}
 
 	static void MenuScene()

@@ -58,6 +58,15 @@ public class MenuTests : GameTest
 		NoErrors();
 	}
 
+	[Fact]
+	public void StartScenePlayButtonOpensTheMenu()
+	{
+		Load("MainStartScene");
+		Run("click StartPlayButton.OnClick");
+		Assert.Equal("MainMenuScene", Host.CurrentScene);
+		NoErrors();
+	}
+
 	// The prompt comes on the second visit (the first only arms it), on levels 5, 10, ... until rated.
 	[Theory]
 	[InlineData(5, false, true)]
