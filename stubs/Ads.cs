@@ -1,9 +1,8 @@
 // Stand-in for the ad plug-ins (Google Mobile Ads: GoogleMobileAd, GoogleMobileAdBanner,
 // GADBannerSize, GADInAppResolution; iAd: iAdBanner, iAdBannerController; namespaces
 // GoogleMobileAds, GoogleMobileAds.Api): not the real SDKs; no ad is ever loaded or shown. Each call
-// prints one line "[Ads] <call>". The game's ad events fire only when the host or a test raises them
-// (RaiseInterstitialLoaded, RaiseInterstitialOpened, RaiseAdInAppRequest); nothing here grants a
-// purchase.
+// prints one line "[Ads] <call>". The game only subscribes to the ad events, which never fire;
+// nothing here grants a purchase.
 using System;
 using UnityEngine;
 
@@ -20,8 +19,10 @@ public class GoogleMobileAdBanner
 
 public static class GoogleMobileAd
 {
-	public static event Action OnInterstitialLoaded, OnInterstitialOpened;
-	public static event Action<string> OnAdInAppRequest;
+	// No ad ever loads, opens or asks for a purchase, so these events never fire.
+	public static event Action OnInterstitialLoaded { add { } remove { } }
+	public static event Action OnInterstitialOpened { add { } remove { } }
+	public static event Action<string> OnAdInAppRequest { add { } remove { } }
 	static int lastBannerId;
 
 	public static void Init() { Console.WriteLine("[Ads] GoogleMobileAd.Init"); }
@@ -39,11 +40,6 @@ public static class GoogleMobileAd
 	}
 
 	public static void DestroyBanner(int id) { Console.WriteLine("[Ads] DestroyBanner " + id); }
-
-	// For the host and tests: what the ad network would report.
-	public static void RaiseInterstitialLoaded() { if (OnInterstitialLoaded != null) OnInterstitialLoaded(); }
-	public static void RaiseInterstitialOpened() { if (OnInterstitialOpened != null) OnInterstitialOpened(); }
-	public static void RaiseAdInAppRequest(string productId) { if (OnAdInAppRequest != null) OnAdInAppRequest(productId); }
 }
 
 public class iAdBanner

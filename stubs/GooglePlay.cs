@@ -2,8 +2,8 @@
 // GPConnectionState, SA_Singleton<T>, GooglePlayManager, GooglePlayerTemplate, GPAchievement,
 // AndroidSocialGate, GoogleAnalytics, GameCenterManager): not the real services; there is no
 // network and no sign-in. Disconnected unless the host or a test sets GooglePlayConnection.State.
-// GooglePlayManager keeps what the game pushes (achievement steps and unlocks, leaderboard scores)
-// so a test can read it; each call prints one line.
+// GooglePlayManager keeps what the game pushes (achievement steps, leaderboard scores) so a test can
+// read it; each call, an unlock too, prints one line.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -44,7 +44,6 @@ public class GPAchievement
 {
 	public string Id;
 	public int CurrentSteps, TotalSteps = 100;   // totals live in the Play console; 100 unless a test sets one
-	public bool Unlocked;
 }
 
 public class GooglePlayManager : SA_Singleton<GooglePlayManager>
@@ -70,7 +69,6 @@ public class GooglePlayManager : SA_Singleton<GooglePlayManager>
 
 	public void UnlockAchievementById(string id)
 	{
-		GetAchievement(id).Unlocked = true;
 		Console.WriteLine("[GooglePlay] UnlockAchievementById " + id);
 	}
 

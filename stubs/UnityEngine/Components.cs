@@ -19,7 +19,7 @@ namespace UnityEngine
 		public Color color = Color.white;
 	}
 
-	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+	public enum TextAnchor { LowerCenter }
 
 	public class Renderer : Component
 	{
@@ -37,7 +37,7 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public float volume = 1f;
-		public bool loop, mute;
+		public bool loop;
 		bool playing, paused;
 		public bool isPlaying { get { return playing && !paused; } }
 		public void Play() { playing = true; paused = false; }
@@ -45,7 +45,6 @@ namespace UnityEngine
 		public void Pause() { paused = playing; }
 		public void UnPause() { paused = false; }
 		public void PlayOneShot(AudioClip clip) { }
-		public void PlayOneShot(AudioClip clip, float volumeScale) { }
 	}
 
 	public class Animator : Behaviour
@@ -58,13 +57,11 @@ namespace UnityEngine
 	public class ParticleSystem : Component
 	{
 		public bool loop = true;
-		bool playing;
-		public bool isPlaying { get { return playing; } }
-		public void Play() { playing = true; }
-		public void Stop() { playing = false; }
+		public void Play() { }
+		public void Stop() { }
 	}
 
-	public enum CollisionDetectionMode2D { None, Discrete = 0, Continuous = 1 }
+	public enum CollisionDetectionMode2D { Continuous = 1 }
 
 	public class Rigidbody2D : Component
 	{
@@ -123,8 +120,7 @@ namespace UnityEngine.UI
 	}
 	public class ScrollRect : Behaviour
 	{
-		public Vector2 velocity;
-		public void StopMovement() { velocity = Vector2.zero; }
+		public void StopMovement() { }
 	}
 }
 

@@ -10,10 +10,9 @@ namespace UnityEngine
 	public static class Time
 	{
 		public static float deltaTime { get { return (float)Engine.Step; } }
-		public static float time { get { return (float)Engine.now; } }
 	}
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { Began, Moved, Ended, Canceled }
 	public enum KeyCode { Escape = 27 }
 
 	public struct Touch
@@ -42,7 +41,6 @@ namespace UnityEngine
 		public static int touchCount { get { return touches.Count; } }
 		public static Touch GetTouch(int index) { return touches[index]; }
 		public static bool GetKey(KeyCode key) { return keys.Contains(key); }
-		public static bool GetKeyDown(KeyCode key) { return keys.Contains(key); }
 	}
 
 	public enum RuntimePlatform { LinuxPlayer, Android }
@@ -125,7 +123,7 @@ namespace UnityEngine
 		{
 			Vector3 o = ScreenToWorldPoint(p);
 			o.z = transform.position.z;
-			return new Ray(o, Vector3.forward);
+			return new Ray { origin = o };
 		}
 	}
 
