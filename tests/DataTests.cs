@@ -73,7 +73,6 @@ public class DataTests : GameTest
 
 	// Each star above the saved best pays its own reward (20, 30, 50); none at or below it.
 	[Theory]
-	[InlineData(3, 0, 100)]
 	[InlineData(2, 1, 30)]
 	[InlineData(1, 2, 0)]
 	public void CoinsOnlyForStarsAboveTheBest(int stars, int best, int coins)

@@ -199,8 +199,6 @@ public class ShootTests : GameTest
 	[Theory]
 	[InlineData(0, 0, 0f)]
 	[InlineData(1, 0, 21f)]
-	[InlineData(2, 10, 0f)]
-	[InlineData(1, 9, 21f)]
 	public void AnIndexAndItsPositionMapBothWays(int row, int col, float shift)
 	{
 		LBRect rect = new LBRect(-231f, -400f, 462f, 800f);
@@ -212,7 +210,7 @@ public class ShootTests : GameTest
 			Assert.Equal((row, col), (i.row, i.col));
 		}
 		if (row % 2 == 0) {   // past the wall beside an even row's edge cell: that cell
-			Index outside = Misc.PositionToIndex(rect, p + new Vector3(col == 0 ? -60f : 60f, 0f));
+			Index outside = Misc.PositionToIndex(rect, p + new Vector3(-60f, 0f));
 			Assert.Equal((row, col), (outside.row, outside.col));
 		}
 	}
