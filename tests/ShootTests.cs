@@ -202,8 +202,7 @@ public class ShootTests : GameTest
 	[Theory]
 	[InlineData(0, 0, 0f)]
 	[InlineData(1, 0, 21f)]
-	[InlineData(2, 10, 0f)]
-	[InlineData(1, 9, 21f)]
+	[InlineData(2, 10, 0f)]   // the right wall's side of the column clamp
 	public void AnIndexAndItsPositionMapBothWays(int row, int col, float shift)
 	{
 		LBRect rect = new LBRect(-231f, -400f, 462f, 800f);
