@@ -20,6 +20,7 @@ public static class Scenes
 
 	public static void Register()
 	{
+		Host.SpriteRadius = G.radius;   // the bubbles are the only sprites the game adds a collider to
 		Host.RegisterScene("MainStartScene", () => Build(StartScene));
 		Host.RegisterScene("MainMenuScene", () => Build(MenuScene));
 		Host.RegisterScene("MainPlayScene", () => Build(PlayScene));
@@ -180,7 +181,7 @@ Bottom@0,-370
  Pen1@-120,20:CircleCollider2D,TrigerPen
  Pen2@0,20:CircleCollider2D,TrigerPen
  Pen3@120,20:CircleCollider2D,TrigerPen
- MonsterExit@0,-60:CircleCollider2D,monsterCollider
+ MonsterExit@0,-1940:CircleCollider2D,monsterCollider
  PotTarget@-200,600
 UI Root:MainLayerManager
  Camera:Camera
@@ -318,9 +319,10 @@ ball_54_move
 		Set(Get<target>("LevelTarget"), "targets", Enumerable.Range(1, 5).Select(i => "Target" + i).ToArray());
 		Get<CircleCollider2D>("MonsterExit").isTrigger = true;
 		// Colliders as large as what they stand for: a bubble for the heads and bounce bubbles, the
-		// pots and pens side by side 60 wide, the exit 120 wide under the middle pen.
+		// pots and pens side by side 60 wide; the exit across the screen, its top at y -310, between
+		// where a shot is thrown away (-300) and the pens, so that each falling monster crosses it first.
 		foreach (GameObject go in made.Where(g => g.GetComponent<CircleCollider2D>() != null))
-			go.GetComponent<CircleCollider2D>().radius = go.name == "MonsterExit" ? 60f : go.name.StartsWith("Pot") || go.name.StartsWith("Pen") ? 30f : G.radius;
+			go.GetComponent<CircleCollider2D>().radius = go.name == "MonsterExit" ? 2000f : go.name.StartsWith("Pot") || go.name.StartsWith("Pen") ? 30f : G.radius;
 		// The moving board's body: the game hangs it (add 2) or turns it (add 1) where it wants it.
 		Get<Rigidbody2D>("CreateMesh").isKinematic = true;
 		Set(Get<EditPopNumber>("popNumPrefab"), "path", new[] { "HugePopFire1", "BubbleNum" });

@@ -55,23 +55,31 @@ public class BoardTests : GameTest
 	}
 
 	[Fact]
-	public void AMonsterBallFallingOnAPenScoresFliesToItsTargetAndCountsAtTheExit()
+	public void AMonsterBallHeldOnTheBoardFallsWhenFreedScoresOnAPenAndCountsOnceAtTheExit()
 	{
-		Load("MainPlayScene", 5);
-		// The 54 above Pen2 is let go as the board settles; a shot fired at once takes the level's
-		// heart, and from then on the pots and pens count what falls on them.
-		Run("wait 4.7", "tap 240 600", "wait 1.4");
-		Assert.Equal(100f, Commondata.current_Fraction);
-		Assert.Equal("100", Get<UILabel>("LevelScore").text);
-		Run("wait 0.1");
+		BubbleManager m = Play(5);
+		Transform ball = Get<Transform>("Ball54(Clone)");
+		Vector3 held = ball.position;
+		// A 4 joins the 4s at (3,2) and (3,3) and takes the level's heart.
+		Run("tap 156 566.5", "wait 20");
+		Assert.True(Vector3.Distance(held, ball.position) < 1f);   // it rests on the 101s at (3,4) and (3,5)
+		Assert.Equal(0, m.Target_current_number);
+		// The 1 that came next, swapped in, joins the two 1s under the 54 (3 x 100); the 54 falls on Pen2 (100).
+		Run("click MainLayerManager.ExchangeBull", "wait 0.5", "tap 240 566.5", "wait 1");
+		Assert.Equal(300f, Commondata.current_Fraction);
+		Assert.True(ball.position.y < held.y - 10f);
+		Run("wait 1.5");
+		Assert.Equal(400f, Commondata.current_Fraction);
+		Assert.Equal("400", Get<UILabel>("LevelScore").text);
 		Assert.False(Active("Ball54(Clone)"));
 		Transform flying = GameObject.Find("ball_54_move(Clone)").transform;
 		Vector3 start = flying.position, to = GameObject.Find("PotTarget").transform.position;
 		Run("wait 0.8");
 		Assert.True(Vector3.Distance(flying.position, to) < Vector3.Distance(start, to));
-		Assert.Equal(1, Manager.Target_current_number);   // its head passed the exit
-		Run("wait 1");
+		Assert.Equal(1, m.Target_current_number);   // its head crossed the exit
+		Run("wait 3");
 		Assert.False(Active("ball_54_move(Clone)"));
+		Assert.Equal(1, m.Target_current_number);   // once, though the pen scored it too
 		NoErrors();
 	}
 }

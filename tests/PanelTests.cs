@@ -155,12 +155,14 @@ public class PanelTests : GameTest
 	[Fact]
 	public void ShooterAndMonstersPlayTheirAnimations()
 	{
-		Play(5);   // the 54, let go as the board settled, has fallen through the exit
+		Play(5);   // the 54 rests on the bubbles under it
 		Animator small = Get<Transform>("Ball54(Clone)").Find("naodai").GetComponent<Animator>();
 		Animator big = Get<Transform>("Ball53(Clone)").Find("naodai").GetComponent<Animator>();
-		Assert.Equal(6, small.GetInteger("anim_tag"));
 		for (int i = 0; i < 40 && big.GetInteger("anim_tag") == 0; i++) Host.Wait(0.1f);
 		Assert.Equal(1, big.GetInteger("anim_tag")); // an idle move after 8 s
+		Assert.Equal(1, small.GetInteger("anim_tag"));
+		small.GetComponent<MonsterAnimMashineController>().monsterDead();   // as the exit does
+		Host.Wait(1.5f);
 		Assert.Equal(6, small.GetInteger("anim_tag")); // dead it stays
 		Run("tap 240 600", "wait 0.1");
 		Assert.True(Shooter._middle);

@@ -50,7 +50,7 @@ public class WinLoseTests : GameTest
 	[InlineData(2)] // type 1: the board cleared before the clock runs out
 	[InlineData(3)] // type 3: three friends (51) freed
 	[InlineData(4)] // type 4: the rotating board emptied but for its centre
-	[InlineData(5)] // type 5: two 53 monsters dropped, the 54 fallen through the exit
+	[InlineData(5)] // type 5: the two 53s and the 54 dropped through the exit, each counted once
 	public void PlayingALevelToItsGoalShowsTheWinPanelAndSavesStarsAndCoins(int level)
 	{
 		GameDataManager.Instance.setLevelNumber(level); // a replay: an improvement is saved at the win
@@ -62,6 +62,7 @@ public class WinLoseTests : GameTest
 		Assert.True(Active("Panelwin"), Run("show"));
 		Assert.InRange(float.Parse(Get<UILabel>("Labelscore").text), 1f, Commondata.current_Fraction); // leftover shots may still score
 		Host.Wait(2.5f); // the third star starts growing 1 s in and takes 1 s
+		if (level == 5) Assert.Equal(3, m.Target_current_number); // each monster once, all three through the exit
 		int stars = Commondata.current_game_star, coins = GameDataManager.Instance.getCanAddCoin(stars, 0);
 		Assert.InRange(stars, 1, 3);
 		Assert.Equal(coins.ToString(), Get<UILabel>("LabelRewardNum").text);

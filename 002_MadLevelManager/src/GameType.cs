@@ -1,6 +1,6 @@
 /// <summary>
-/// The values of Commondata.current_game_type (1 to 5), and of current_game_addType for the
-/// moving boards (AddUnEqualStep2).
+/// The values of Commondata.current_game_type (1 to 5; no shipped level has DropTheStones), and
+/// of current_game_addType for the moving boards (AddUnEqualStep2).
 /// </summary>
 public static class GameType
 {
@@ -14,8 +14,8 @@ public static class GameType
 	public const int RoundedFlags = 4;
 	//底部罐子：怪物球落下得分
 	public const int BottonChance = 5;
-	//掉落Color53石头：与BottonChance同一种关卡
-	public const int DropTheStones = 5;
+	//掉落Color53石头：没有关卡用这种类型，类型5的怪物在monsterCollider计数
+	public const int DropTheStones = 6;
 	//current_game_addType：向下生长的活动盘(250行)，1是旋转的活动盘
 	public const int AddUnEqualStep2 = 2;
 }

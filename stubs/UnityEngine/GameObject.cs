@@ -49,6 +49,7 @@ namespace UnityEngine
 		{
 			Component c = (Component)Activator.CreateInstance(type, true);
 			Attach(c);
+			if (c is CircleCollider2D && GetComponent<SpriteRenderer>() != null) ((CircleCollider2D)c).radius = Host.SpriteRadius;
 			Engine.Refresh(this);
 			return c;
 		}

@@ -11,6 +11,9 @@ namespace UnityEngine
 	{
 		public static int RandomSeed;
 		public static string PrefsPath;
+		// The stand-in's sprites are blank: a CircleCollider2D added to an object that draws one
+		// takes this radius, as Unity fits it to the sprite.
+		public static float SpriteRadius = 0.5f;
 		public static string ResourcesPath = Path.Combine(AppContext.BaseDirectory, "Resources");
 		// One line for each exception the game's code threw into the engine since Reset (Unity logs
 		// them and goes on; so does the stand-in, also printing them to standard error).

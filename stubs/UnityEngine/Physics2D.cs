@@ -4,8 +4,12 @@
 // screen's pixels) and moves by its velocity. Enabled CircleCollider2Ds on active objects that begin
 // to overlap (radius times the object's scale, at its world position), one of them on a
 // non-kinematic body (on its object or a parent), each hear of the other once per touching:
-// OnTriggerEnter2D if either is a trigger, else OnCollisionEnter2D. No bounce or resting response,
-// no joints, no rotation: the game itself stops, turns or flies what it needs.
+// OnTriggerEnter2D if either is a trigger, else OnCollisionEnter2D. The least resting response: before
+// a body moves, the part of its velocity that points into a solid collider on no moving body, which
+// one of the body's own solid colliders overlaps, is taken away (along the line between the two
+// centres, over those colliders a few passes), so that a body held by two colliders under it stays,
+// one on a single collider slides off it, and one whose holders are gone falls again. No bounce,
+// nothing pushed back, no joints, no rotation: the game itself stops, turns or flies what it needs.
 using System;
 using System.Collections.Generic;
 
@@ -20,6 +24,7 @@ namespace UnityEngine
 		{
 			var colliders = new List<CircleCollider2D>();
 			var bodies = new List<Rigidbody2D>();
+			var moving = new List<Rigidbody2D>();
 			foreach (GameObject go in Engine.objects)   // moving adds or removes no object
 			{
 				if (!go.activeInHierarchy) continue;
@@ -27,13 +32,23 @@ namespace UnityEngine
 				{
 					Rigidbody2D body = c as Rigidbody2D;
 					CircleCollider2D circle = c as CircleCollider2D;
-					if (body != null && !body.destroyed && !body.isKinematic)
-					{
-						body.velocity += gravity * body.gravityScale * dt;
-						go.transform.position += (Vector3)(body.velocity * dt);
-					}
+					if (body != null && !body.destroyed && !body.isKinematic) moving.Add(body);
 					else if (circle != null && circle.enabled && !circle.destroyed) { colliders.Add(circle); bodies.Add(Body(circle)); }
 				}
+			}
+			foreach (Rigidbody2D body in moving)
+			{
+				body.velocity += gravity * body.gravityScale * dt;
+				for (int pass = 0; pass < 4; pass++)
+					for (int i = 0; i < colliders.Count; i++)
+						for (int j = 0; bodies[i] == body && !colliders[i].isTrigger && j < colliders.Count; j++)
+						{
+							if (bodies[j] != null || colliders[j].isTrigger || !Overlap(colliders[i], colliders[j])) continue;
+							Vector2 n = (colliders[j].transform.position - colliders[i].transform.position).normalized;
+							float into = Vector2.Dot(body.velocity, n);
+							if (into > 0f) body.velocity -= n * into;
+						}
+				body.transform.position += (Vector3)(body.velocity * dt);
 			}
 			// Pairs with a moving body: i on one, j any other collider not on the same body.
 			var now = new HashSet<(CircleCollider2D, CircleCollider2D)>();
@@ -42,7 +57,7 @@ namespace UnityEngine
 				{
 					if (bodies[i] == null || bodies[j] == bodies[i] || (bodies[j] != null && j < i)) continue;
 					CircleCollider2D a = colliders[Math.Min(i, j)], b = colliders[Math.Max(i, j)];
-					if (!Live(a) || !Live(b) || Vector3.Distance(a.transform.position, b.transform.position) >= Radius(a) + Radius(b)) continue;
+					if (!Live(a) || !Live(b) || !Overlap(a, b)) continue;
 					now.Add((a, b));
 					if (!touching.Contains((a, b))) Contact(a.gameObject, b.gameObject, a, b);
 				}
@@ -62,6 +77,11 @@ namespace UnityEngine
 		}
 
 		static bool Live(Collider2D c) { return c.enabled && !c.destroyed && c.gameObject.activeInHierarchy; }
+
+		static bool Overlap(CircleCollider2D a, CircleCollider2D b)
+		{
+			return Vector3.Distance(a.transform.position, b.transform.position) < Radius(a) + Radius(b);
+		}
 
 		static float Radius(CircleCollider2D c)
 		{
