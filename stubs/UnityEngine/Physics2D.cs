@@ -12,6 +12,7 @@
 // nothing pushed back, no joints, no rotation: the game itself stops, turns or flies what it needs.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -36,18 +37,11 @@ namespace UnityEngine
 					else if (circle != null && circle.enabled && !circle.destroyed) { colliders.Add(circle); bodies.Add(Body(circle)); }
 				}
 			}
+			var holders = colliders.Where((c, i) => bodies[i] == null && !c.isTrigger).ToList();
 			foreach (Rigidbody2D body in moving)
 			{
 				body.velocity += gravity * body.gravityScale * dt;
-				for (int pass = 0; pass < 4; pass++)
-					for (int i = 0; i < colliders.Count; i++)
-						for (int j = 0; bodies[i] == body && !colliders[i].isTrigger && j < colliders.Count; j++)
-						{
-							if (bodies[j] != null || colliders[j].isTrigger || !Overlap(colliders[i], colliders[j])) continue;
-							Vector2 n = (colliders[j].transform.position - colliders[i].transform.position).normalized;
-							float into = Vector2.Dot(body.velocity, n);
-							if (into > 0f) body.velocity -= n * into;
-						}
+				Hold(body, colliders.Where((c, i) => bodies[i] == body && !c.isTrigger).ToList(), holders);
 				body.transform.position += (Vector3)(body.velocity * dt);
 			}
 			// Pairs with a moving body: i on one, j any other collider not on the same body.
@@ -63,6 +57,21 @@ namespace UnityEngine
 				}
 			touching.Clear();
 			touching.UnionWith(now);
+		}
+
+		// Takes away the part of the body's velocity that points into each holder one of its own
+		// colliders overlaps, along the line between the two centres, over them a few passes.
+		static void Hold(Rigidbody2D body, List<CircleCollider2D> own, List<CircleCollider2D> holders)
+		{
+			for (int pass = 0; pass < 4; pass++)
+				foreach (CircleCollider2D a in own)
+					foreach (CircleCollider2D b in holders)
+					{
+						if (!Overlap(a, b)) continue;
+						Vector2 n = (b.transform.position - a.transform.position).normalized;
+						float into = Vector2.Dot(body.velocity, n);
+						if (into > 0f) body.velocity -= n * into;
+					}
 		}
 
 		// A non-kinematic body on the collider's object or the nearest parent that has a body.
