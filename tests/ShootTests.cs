@@ -199,6 +199,16 @@ public class ShootTests : GameTest
 		NoErrors();
 	}
 
+	[Fact]
+	public void AShotStoppedUnderAHanging53ParksInTheRowBelowAndTheNextShotIsLoaded()
+	{
+		BubbleManager m = Play(5);   // 53s at (4,1) and (4,8), drawn off their cells
+		Run("tap 376 600", "wait 3");   // up under the 53 of (4,8)
+		Assert.Equal("5:   .  .  .  .  .  .  .  4  .  .  .", Rows(5, 5));
+		Assert.False(m._fired);   // the next shot is loaded
+		NoErrors();
+	}
+
 	[Theory]
 	[InlineData(0, 0, 0f)]
 	[InlineData(1, 0, 21f)]

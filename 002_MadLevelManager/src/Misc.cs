@@ -17,29 +17,18 @@ public static class Misc
 	}
 
 	/// <summary>
-	/// The cell whose centre is nearest to the position: of the two rows around it, the nearest
-	/// column of each, kept inside the grid.
+	/// The cell whose band holds the position: the row of height sqrt(3)*r, counted from the top
+	/// edge down, then the 2r wide column in that row, both kept inside the grid.
 	/// </summary>
 	public static Index PositionToIndex (LBRect rect, Vector3 position)
 	{
-		int upper = (int)Math.Floor ((rect.top - G.radius - position.y) / (Mathf.Sqrt (3f) * G.radius));
-		Index best = null;
-		float bestDistance = 0f;
-		for (int row = upper; row <= upper + 1; row++) {
-			int r = row < 0 ? 0 : (row >= G.rows ? G.rows - 1 : row);
-			float shift = r % 2 != 0 ? G.radius : 0f;
-			int c = (int)Math.Floor ((position.x - rect.left - G.radius - shift) / (2f * G.radius) + 0.5f);
-			int lastCol = r % 2 != 0 ? G.cols - 2 : G.cols - 1;
-			c = c < 0 ? 0 : (c > lastCol ? lastCol : c);
-			Index index = new Index (r, c);
-			Vector3 p = IndexToPosition (rect, index);
-			float distance = (p.x - position.x) * (p.x - position.x) + (p.y - position.y) * (p.y - position.y);
-			if (best == null || distance < bestDistance) {
-				best = index;
-				bestDistance = distance;
-			}
-		}
-		return best;
+		int r = (int)Math.Floor ((rect.top - position.y) / (Mathf.Sqrt (3f) * G.radius));
+		r = r < 0 ? 0 : (r >= G.rows ? G.rows - 1 : r);
+		float shift = r % 2 != 0 ? G.radius : 0f;
+		int c = (int)Math.Floor ((position.x - rect.left - shift) / (2f * G.radius));
+		int lastCol = r % 2 != 0 ? G.cols - 2 : G.cols - 1;
+		c = c < 0 ? 0 : (c > lastCol ? lastCol : c);
+		return new Index (r, c);
 	}
 
 	/// <summary>
