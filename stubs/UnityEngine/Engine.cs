@@ -1,8 +1,8 @@
 // The frame loop of the stand-in of the Unity engine: not the real engine; a plain stand-in for
 // running the game's scripts off the engine. Unity's order: Awake/OnEnable when a component comes
-// alive, Start before the first Update, FixedUpdate, the 2D physics step, Update, due Invoke calls,
-// coroutines, LateUpdate, then the objects destroyed during the frame and a pending
-// Application.LoadLevel.
+// alive (then OnApplicationPause(false) as its object starts), Start before the first Update,
+// FixedUpdate, the 2D physics step, Update, due Invoke calls, coroutines, LateUpdate, then the
+// objects destroyed during the frame and a pending Application.LoadLevel.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -62,7 +62,8 @@ namespace UnityEngine
 		}
 
 		// Brings every behaviour under go in line with its object's activeInHierarchy and its
-		// enabled flag: Awake on first activation, OnEnable / OnDisable on each change.
+		// enabled flag: Awake on first activation, OnEnable / OnDisable on each change, and, as
+		// the object starts, OnApplicationPause(false) after them.
 		public static void Refresh(GameObject go)
 		{
 			if (loading || go.destroyed) return;
@@ -71,8 +72,10 @@ namespace UnityEngine
 			{
 				MonoBehaviour b = c as MonoBehaviour;
 				if (b == null || b.destroyed) continue;
-				if (active && !b.awoken) { b.awoken = true; Call(b, "Awake"); }
+				bool first = active && !b.awoken;
+				if (first) { b.awoken = true; Call(b, "Awake"); }
 				EnabledChanged(b);
+				if (first && !b.destroyed) CallMessage(b, "OnApplicationPause", false);
 			}
 			foreach (Transform ch in go.transform.children.ToArray()) Refresh(ch.gameObject);
 		}
@@ -94,7 +97,7 @@ namespace UnityEngine
 			b.coroutines.Clear();
 		}
 
-		static List<MonoBehaviour> Behaviours()
+		public static List<MonoBehaviour> Behaviours()
 		{
 			var list = new List<MonoBehaviour>();
 			foreach (GameObject go in objects.ToArray())

@@ -1,6 +1,7 @@
 // The host side of the stand-in of the Unity engine: not the real engine; a plain stand-in for
 // running the game's scripts off the engine. What Unity itself would do (register and load a
-// scene, run frames, put a touch or a key down, deliver a contact), used only by example/ and tests/.
+// scene, run frames, put a touch or a key down, deliver a contact, pause and resume the
+// application), used only by example/ and tests/.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -56,6 +57,13 @@ namespace UnityEngine
 			Touch(x, y, TouchPhase.Ended); Frame();
 		}
 		public static void Key(KeyCode key) { Input.pendingKeys.Add(key); Frame(); }
+
+		// The application going to the background (true) or coming back (false):
+		// OnApplicationPause on every live behaviour.
+		public static void Pause(bool paused)
+		{
+			foreach (MonoBehaviour b in Engine.Behaviours()) if (b.live) Engine.CallMessage(b, "OnApplicationPause", paused);
+		}
 
 		// The contact physics would report, forced: a trigger if either Collider2D is one, else a
 		// collision; each side's scripts hear about the other.
