@@ -33,12 +33,25 @@ public class BoardTests : GameTest
 		NoErrors();
 	}
 
+	// What hangs from the centre (4,5) through (5,5) stays linked; what hangs from nothing is cut loose.
+	[Fact]
+	public void OnTheRotatingBoardOnlyWhatLostTheCentreIsUnlinked()
+	{
+		BubbleManager m = Play(4);
+		for (int r = 0; r < G.rows; r++)
+			for (int c = 0; c < G.cols; c++)
+				if (!new[] { (4, 5), (5, 5), (6, 5), (1, 3) }.Contains((r, c))) m._grid.Remove(r, c);
+		Assert.Equal("1,3", string.Join(" ", m.GetUnlinkedRotate().Select(i => i.row + "," + i.col)));
+		NoErrors();
+	}
+
 	[Theory]
 	[InlineData(6, 7, 8)]
 	[InlineData(7, 3, 4)]
 	public void AShotParksInTheMovingBoardChainsAndDrops(int level, int chainRow, int looseRow)
 	{
 		Play(level);
+		if (level == 7) Assert.Equal("_bubble_8", Manager._grid.Get(3, 7).GetComponent<SpriteRenderer>().sprite.name); // the hinge 88 shows its colour 8
 		MoveBubbleGrid box = Get<CreateMesh>("CreateMesh").boxGrid;
 		Bubble loose = box.Get(looseRow, 6);
 		Assert.Equal(3, (int)Manager._shooter.type);

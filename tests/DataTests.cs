@@ -1,5 +1,6 @@
 // Job 15 (saved progress across a new start) and the data rules it rests on: hearts and their
-// refill, coins for new stars, the level files (header, padding, a key left out, a missing file).
+// refill, coins for new stars, the level files (header, padding, a key left out, a missing file,
+// a moving board's layouts).
 using System;
 using System.IO;
 using System.Linq;
@@ -99,23 +100,44 @@ public class DataTests : GameTest
 		}
 	}
 
+	/// <summary>Runs act while Resources.Load reads from a new folder that holds only the given file.</summary>
+	static void WithResource(string name, string text, Action act)
+	{
+		string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "levels-" + Guid.NewGuid())).FullName, was = Host.ResourcesPath;
+		try {
+			File.WriteAllText(Path.Combine(dir, name), text);
+			Host.ResourcesPath = dir;
+			act();
+		} finally {
+			Host.ResourcesPath = was;
+			Directory.Delete(dir, true);
+		}
+	}
+
 	// A key left out of the header counts as type 1 or 0; a "\r\n" line end leaves no '\r' in a cell.
 	[Fact]
 	public void AHeaderKeyLeftOutTakesItsDefault()
 	{
-		string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "menu-levels-" + Guid.NewGuid())).FullName, was = Host.ResourcesPath;
-		try {
-			File.WriteAllText(Path.Combine(dir, "leveldata1.txt"), "shots=9\r\n7 8\r\n");
-			Host.ResourcesPath = dir;
+		WithResource("leveldata1.txt", "shots=9\r\n7 8\r\n", () => {
 			Commondata.current_game_type = Commondata.current_target_quliity = Commondata.current_game_addType = 4;
 			Levels.Instance.LoadLevelData(1);
 			Assert.Equal(new[] { 1, 0, 9, 0 }, new[] { Commondata.current_game_type, Commondata.current_target_quliity,
 				Commondata.current_bull_number, Commondata.current_game_addType });
 			Assert.Equal(new[] { "7", "8", "-" }, new[] { 0, 1, 2 }.Select(c => Levels.Instance.GetLevel(0).data[0, c]));
-		} finally {
-			Host.ResourcesPath = was;
-			Directory.Delete(dir, true);
-		}
+		});
+	}
+
+	// A moving board's file: each layout ends at an empty line, and the next one begins after one
+	// more line; the layouts stay apart.
+	[Fact]
+	public void AMovingBoardFileKeepsItsLayoutsApart()
+	{
+		WithResource("leveldataadd1.txt", "1 2\n3\n\n\n4 5\n\n", () => {
+			LevelsMove.Instance.LoadLevelData(1);
+			Assert.Equal(2, LevelsMove.Instance.Count);
+			Assert.Equal(new[] { "1", "2", "3", "-" }, new[] { (0, 0), (0, 1), (1, 0), (2, 0) }.Select(i => LevelsMove.Instance.GetLevel(0).data[i.Item1, i.Item2]));
+			Assert.Equal(new[] { "4", "5", "-" }, new[] { (0, 0), (0, 1), (1, 0) }.Select(i => LevelsMove.Instance.GetLevel(1).data[i.Item1, i.Item2]));
+		});
 	}
 
 	[Fact]

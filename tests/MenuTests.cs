@@ -13,10 +13,15 @@ public class MenuTests : GameTest
 	/// <summary>Runs start commands and returns what the game and the stand-ins wrote to standard output.</summary>
 	static string Said(params string[] lines)
 	{
+		return Said(() => Run(lines));
+	}
+
+	static string Said(Action act)
+	{
 		TextWriter was = Console.Out;
 		var w = new StringWriter();
 		Console.SetOut(w);
-		try { Run(lines); } finally { Console.SetOut(was); }
+		try { act(); } finally { Console.SetOut(was); }
 		return w.ToString();
 	}
 
@@ -204,6 +209,18 @@ public class MenuTests : GameTest
 		return b.gameObject.activeSelf ? b.GetComponent<UILabel>().text : "";
 	}
 
+	// Nine levels passed: the level task (10) is not reached in the list, so the badge does not count it.
+	[Fact]
+	public void TheBadgeCountsWhatTheTaskListLetsThePlayerClaim()
+	{
+		Data.setLevelNumber(9);
+		Load("MainMenuScene");
+		Assert.Equal("", Badge());
+		Run("click MainMenu.showTaskPanel");
+		Assert.Equal("10 9/10 x10", Task(2));
+		NoErrors();
+	}
+
 	[Fact]
 	public void TasksShowTheirTierAndAClaimPaysOnceAndMovesOn()
 	{
@@ -230,6 +247,16 @@ public class MenuTests : GameTest
 		Assert.Equal(" 500/500 x160", Task(9));
 		Assert.Equal(170, Data.getCoinCountNumber());
 		Assert.Equal("3", Badge());
+		NoErrors();
+	}
+
+	// The banner made at the start goes when the application is paused and a new one comes on resume.
+	[Fact]
+	public void TheMenuBannerGoesWhileTheApplicationIsPaused()
+	{
+		Load("MainMenuScene");
+		Assert.Equal("[Ads] DestroyBanner 1", Said(() => Host.Pause(true)).Trim());
+		Assert.StartsWith("[Ads] CreateAdBanner 2", Said(() => Host.Pause(false)).Trim());
 		NoErrors();
 	}
 
@@ -260,11 +287,19 @@ public class MenuTests : GameTest
 		Assert.Equal(new[] { "Me", "Level 2", "Star 1", "2" }, new[] { "FriendName", "Score_lv", "Score_star", "RankNum" }.Select(n => text(1, n)));
 		Assert.Same(annPic, cards[0].Find("TouXiang").GetComponent<UITexture>().mainTexture);
 		Assert.Same(l.MyProfilePic, cards[1].Find("TouXiang").GetComponent<UITexture>().mainTexture);
-		FB.IsLoggedIn = FB.IsInitialized = false;
+		FB.IsLoggedIn = false;   // a logout leaves the SDK initialized
 		Run("wait 0.1");
 		Assert.Equal("Login FaceBook", Get<UILabel>("FbStatusText").text);
 		Assert.False(Active("FriendRankPanel"));
 		Assert.Equal("DogTexture", Get<UITexture>("rawPicTexture").mainTexture.name);
+		// With Google Play connected, a logout still lets the next login ask for the picture again.
+		GooglePlayConnection.State = GPConnectionState.STATE_CONNECTED;
+		FB.IsLoggedIn = true;
+		Run("wait 0.1");
+		FB.IsLoggedIn = false;
+		Run("wait 0.1");
+		FB.IsLoggedIn = true;
+		Assert.Contains("[Facebook] getMyProfilePicture", Said("wait 0.1"));
 		NoErrors();
 	}
 }

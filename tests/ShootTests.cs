@@ -59,6 +59,20 @@ public class ShootTests : GameTest
 		NoErrors();
 	}
 
+	// The board down at the cannon: the guide's first step already meets a bubble, so it records
+	// no point, while the dots further up the aimed line lie past the wall.
+	[Fact]
+	public void AimingAtABubbleRightAboveTheCannonKeepsTheGuideGoing()
+	{
+		BubbleManager m = Play(1);
+		float a = 141.3f * Mathf.Deg2Rad;
+		Index first = Misc.PositionToIndex(m._boundRect, m.GetShooterPosition() + new Vector3(Mathf.Cos(a), Mathf.Sin(a)) * G.bubbleSpeed);
+		Put(first.row, first.col, Bubble.Type.Color1);
+		Host.Touch(140, 210, TouchPhase.Began);
+		Host.Frames(2);
+		NoErrors();
+	}
+
 	[Fact]
 	public void ThreeOfTheShotsColourPopWithTheComboScoreAndWhatHangsFalls()
 	{
@@ -98,14 +112,15 @@ public class ShootTests : GameTest
 	// How each power-up reaches the shooter: the clean and colour props (the prop bar shows from
 	// level 5), and the reward of a fifth combo in a row (Combo_RewardBull): a line bomb in game
 	// type 1, a bomb in the others. Clean: the band up from where it parks, (5,4); colour: the whole
-	// chain of each neighbour (the 2s), and the cloud put beside it hops to (4,7); bomb: all within
-	// two bubbles of (4,5); line: its row 5, with the 4 parked there before.
+	// chain of each neighbour (the 2s), and the cloud put beside it hops to (4,7); bomb, parked at
+	// (4,10): all within two bubbles, (2,10) at the right edge too; line: its row 5, with the 4
+	// parked there before.
 	[Theory]
-	[InlineData(11, 11, "click MainLayerManager.ExchangeShootBull_11", 0, "0:  1  1  2  2  .  .  4  4  1  1  2|1:   1  2  2  3  .  4  4  1  1  2  .|2:  3 41  4  4  .  .  2  2  3 42  4|3:   3  4  4  1  .  2  2  3  3  4  .|4:  4 44  1  1  .  .  3  3  4 45  1")]
-	[InlineData(12, 11, "click MainLayerManager.ExchangeShootBull_12", 2, "2:  3 41  4  4  1 43  .  .  3 42  4|3:   3  4  4  1  1  .  .  3  3  4  .|4:  4 44  1  1  .  .  3 63  4 45  1|5:   .  .  .  1  .  .  .  .  .  .  .")]
-	[InlineData(13, 1, "reward", 2, "2:  3  3  1  1  2  .  .  .  1  1  2|3:   3  1  1  .  .  .  .  1  1  2  .")]
-	[InlineData(14, 2, "reward", 4, "4:  4  4  1  1  2  2  3  3  4  4  1")]
-	public void EachPowerUpReachesTheShooterAndDoesItsWork(int type, int level, string give, int r0, string rows)
+	[InlineData(11, 11, "click MainLayerManager.ExchangeShootBull_11", "tap 240 600", 0, "0:  1  1  2  2  .  .  4  4  1  1  2|1:   1  2  2  3  .  4  4  1  1  2  .|2:  3 41  4  4  .  .  2  2  3 42  4|3:   3  4  4  1  .  2  2  3  3  4  .|4:  4 44  1  1  .  .  3  3  4 45  1")]
+	[InlineData(12, 11, "click MainLayerManager.ExchangeShootBull_12", "tap 240 600", 2, "2:  3 41  4  4  1 43  .  .  3 42  4|3:   3  4  4  1  1  .  .  3  3  4  .|4:  4 44  1  1  .  .  3 63  4 45  1|5:   .  .  .  1  .  .  .  .  .  .  .")]
+	[InlineData(13, 1, "reward", "tap 450 566.5", 2, "2:  3  3  1  1  2  2  .  .  1  1  .|3:   3  1  1  2  2  .  .  1  .  .  .")]
+	[InlineData(14, 2, "reward", "tap 303 530", 4, "4:  4  4  1  1  2  2  3  3  4  4  1")]
+	public void EachPowerUpReachesTheShooterAndDoesItsWork(int type, int level, string give, string tap, int r0, string rows)
 	{
 		BubbleManager m = Play(level);
 		if (give == "reward") {
@@ -116,7 +131,7 @@ public class ShootTests : GameTest
 		}
 		Assert.Equal(type, (int)m._shooter.type);
 		if (type == 12) Put(5, 3, Bubble.Type.Color61);   // a cloud beside where it parks
-		Run(type == 14 ? "tap 303 530" : "tap 240 600", "wait 3");
+		Run(tap, "wait 3");
 		Assert.Equal(rows.Replace("|", "\n"), Rows(r0, 6));
 		if (type < 13) Assert.Equal("2", Label(type == 11 ? "Image_clean" : "Image_clour")); // 3 props at the start
 		NoErrors();
@@ -147,6 +162,68 @@ public class ShootTests : GameTest
 		Run("tap 240 600", "wait 4");
 		Assert.Equal(rows.Replace("|", "\n"), Rows(2, 4));
 		Assert.Equal(shots, Label("BubbleNum"));
+		NoErrors();
+	}
+
+	// A tap at a cell's centre: a shot aimed there parks in it when the cells around are free.
+	static string At(int row, int col)
+	{
+		Vector3 p = Misc.IndexToPosition(Manager._boundRect, new Index(row, col));
+		return "tap " + (p.x + 240f) + " " + (p.y + 400f);
+	}
+
+	// The specials at a row's end, set off by a shot parked under them on level 1 (row 3 is odd,
+	// 10 wide; even rows 11): a rightward (42) or both-way (43) ice sweep stops at the row's last
+	// cell; one cut at either end still sets off the 35 it passed (it clears row 3) and the 43
+	// still sweeps left; a locked 27 freezes too. An oblique one (45) from (3,9) climbs past the
+	// end of no row, nor above row 0 from row 2 of level 7; a 36 fills no cell past its row's
+	// end. Every ice bubble made stands in the grid.
+	[Theory]
+	[InlineData(1, "3,8,42", 4, 8, 3, "3:   3  1  1  2  2  3  3  1 38 38  .")]
+	[InlineData(1, "3,8,42 3,9,35", 4, 8, 3, "")]
+	[InlineData(1, "3,2,41 3,0,35", 4, 2, 3, "")]
+	[InlineData(1, "3,8,43 3,6,27", 4, 8, 3, "3:   3  1  1  2  2 38 38 38 38 38  .")]
+	[InlineData(1, "3,1,43 3,3,35", 4, 2, 3, "")]
+	[InlineData(1, "3,9,45", 4, 9, 1, "1:   1  2  2  3  3  1  1  2  2  3  .")]
+	[InlineData(7, "2,2,45", 3, 1, 0, "0:  1  1  2 38  3  3  4  4  1  1  2")]
+	[InlineData(1, "3,9,36", 4, 9, 3, "3:   3  1  1  2  2  3  3  1  1 36  .")]
+	public void ASpecialAtARowsEndKeepsToTheBoardAndSetsOffTheBombItPassed(int level, string puts, int row, int col, int shown, string rows)
+	{
+		BubbleManager m = Play(level);
+		foreach (string put in puts.Split(' ')) {
+			int[] p = put.Split(',').Select(int.Parse).ToArray();
+			Put(p[0], p[1], (Bubble.Type)p[2]);
+		}
+		Run(At(row, col), "wait 4");
+		Assert.Equal(rows, Rows(shown, shown));
+		int onBoard = Enumerable.Range(0, G.rows).Sum(r => Enumerable.Range(0, G.cols).Count(c => m._grid.Get(r, c)?.type == Bubble.Type.Color38));
+		Assert.Equal(onBoard, Host.Objects.Count(g => g.GetComponent<Bubble>()?.type == Bubble.Type.Color38));
+		NoErrors();
+	}
+
+	// A 35 left of the parked shot clears row 4 and the neighbour after it; the 39 above still
+	// gives its three shots.
+	[Fact]
+	public void EverySpecialBesideTheParkedShotGoesOffThoughAnEarlierOneClearedANeighbour()
+	{
+		Play(1);
+		Put(4, 4, Bubble.Type.Color35);
+		Put(4, 6, Bubble.Type.Color1);
+		Put(3, 5, Bubble.Type.Color39);
+		Run("tap 240 600", "wait 4");
+		Assert.Equal("31", Label("BubbleNum"));
+		NoErrors();
+	}
+
+	// A second shot beside the cloud's old bubble, while the cloud's hop is still settling, leaves
+	// that bubble its plain colour.
+	[Fact]
+	public void ACloudHitTwiceInARowLeavesItsOldBubblePlain()
+	{
+		BubbleManager m = Play(1);
+		Put(3, 5, Bubble.Type.Color61);
+		Run("tap 240 600", "wait 1", At(4, 6), "wait 3");
+		Assert.Equal(Bubble.Type.Color1, m._grid.Get(3, 5).type);
 		NoErrors();
 	}
 
@@ -244,6 +321,10 @@ public class ShootTests : GameTest
 		Assert.Equal("", call("GetUnlinked", new object[0]));
 		m._grid.Remove(3, 0);
 		Assert.Equal("4,0", call("GetUnlinked", new object[0]));
+		// A middle friend's shells (58) are the two cells above it, at the left edge too.
+		Put(2, 0, Bubble.Type.Color58);
+		Put(2, 1, Bubble.Type.Color58);
+		Assert.Equal("2,0 2,1", call("GetRangeOfMiddleFriend", new object[] { new Index(3, 0), true }));
 		NoErrors();
 	}
 }

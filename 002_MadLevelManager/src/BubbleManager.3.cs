@@ -481,7 +481,7 @@ public partial class BubbleManager : MonoBehaviour {
                 saveAni = (GameObject)UnityEngine.Object.Instantiate(SaveSevenPrefab);
             }
             
-            path_savedog[0].Set(0, 0, 0);
+            path_savedog[0] = b.transform.position;
             path_savedog[0].z = -2;
             path_savedog[1] = SavaAnimationEndPos.position;
             path_savedog[1].z = -2;
@@ -718,7 +718,8 @@ public partial class BubbleManager : MonoBehaviour {
             for (int i = 0; i < 11; i++)
             {
                 Bubble dd = _grid.Get(new Index(0, i));
-                if (dd == null)
+                // A top cell in the list being removed counts as empty already.
+                if (dd == null || bubbles.Exists(b => b.row == 0 && b.col == i))
                 {
                     s++;
                 }

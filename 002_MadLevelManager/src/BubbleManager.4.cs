@@ -164,16 +164,16 @@ public partial class BubbleManager : MonoBehaviour
             {
                 continue;
             }
-            // Even rows hold 10 cells and odd rows hold 11. This sets the scan width independently
+            // Even rows hold 11 cells and odd rows hold 10. This sets the scan width independently
             // of G.cols.
             int tcol = 0;
             if (r % 2 == 0)
             {
-                tcol = 10;
+                tcol = 11;
             }
             else
             {
-                tcol = 11;
+                tcol = 10;
             }
             for (int c = 0; c < tcol; c++)
             {
@@ -351,7 +351,7 @@ public partial class BubbleManager : MonoBehaviour
             }
             else
             {
-                if (startIndex.col > 0 && startIndex.row - 1 >= 0)//上左
+                if (startIndex.col >= 0 && startIndex.row - 1 >= 0)//上左
                 {
                     Bubble b = _grid.Get(new Index(startIndex.row - 1, startIndex.col));
                     if (b != null)
@@ -417,9 +417,9 @@ public partial class BubbleManager : MonoBehaviour
                 }
                 if (r % 2 == 0)
                 {
-                    // Even rows are 10 wide and odd rows are 11 wide. A column past a row's width
-                    // is skipped instead of being looked up.
-                    if (startIndex.col < 10)
+                    // Even rows are 11 wide and odd rows 10; a column past 10 is skipped instead of
+                    // being looked up.
+                    if (startIndex.col < 11)
                     {
                         Bubble b = _grid.Get(new Index(r, startIndex.col));
                         if (b != null)
@@ -480,7 +480,7 @@ public partial class BubbleManager : MonoBehaviour
                             }
                         }
                     }
-                    if (startIndex.col + 1 < 10)
+                    if (startIndex.col + 1 < 11)
                     {
                         Bubble b = _grid.Get(new Index(r, startIndex.col + 1));
                         if (b != null)
@@ -729,11 +729,11 @@ public partial class BubbleManager : MonoBehaviour
 
         for (int i = startIndex.col; i > startIndex.col - 4; i--)
         {
-            // Reaching the left edge returns from the method at once. A Color34 or Color35
-            // recorded earlier is then not triggered.
+            // Reaching the left edge ends the sweep; a Color34 or Color35 recorded earlier is
+            // still triggered below.
             if (i < 0)
             {
-                return;
+                break;
             }
             Bubble b1 = _grid.Get(new Index(startIndex.row, i));
             if (b1 != null)//当前位置有泡泡--变种
@@ -781,16 +781,15 @@ public partial class BubbleManager : MonoBehaviour
 
         for (int i = startIndex.col; i < startIndex.col + 4; i++)
         {
-            // The right limit depends on the parity of the start column. The sweep stops after
-            // column 10 when the start column is even and after column 9 when it is odd. Stopping
-            // here also skips the deferred trigger below.
-            if (startIndex.col % 2 == 0 && i > 10)
+            // The right limit is the row's last cell: column 10 on even rows, 9 on odd rows.
+            // The deferred trigger below still runs.
+            if (startIndex.row % 2 == 0 && i > 10)
             {
-                return;
+                break;
             }
-            if (startIndex.col % 2 != 0 && i > 9)
+            if (startIndex.row % 2 != 0 && i > 9)
             {
-                return;
+                break;
             }
             len++;
             Bubble b1 = _grid.Get(new Index(startIndex.row, i));
@@ -829,8 +828,9 @@ public partial class BubbleManager : MonoBehaviour
         int colNum = 0;
         bool isBubble = false;
         Index boomIndex = new Index(0, 0);
-        // colNum is taken from the start row only. The same width limit is applied to all four
-        // rows, whatever their own parity.
+        // Even rows hold 11 columns and odd rows 10. colNum is the width of the rows beside the
+        // start row; the start cell of an even row is checked against its own width. Rows above
+        // row 0 are outside the grid and are skipped.
         if (startIndex.row % 2 == 0)
         {
             colNum = 10;
@@ -851,7 +851,7 @@ public partial class BubbleManager : MonoBehaviour
         {
             row = startIndex.row;
             col = startIndex.col;
-            if (col < colNum && col >= 0)//当前位置有泡泡--变种
+            if (col < G.cols && col >= 0)//当前位置有泡泡--变种
             {
                 Bubble b1 = _grid.Get(new Index(row, col));
                 if (b1 != null)
@@ -874,7 +874,7 @@ public partial class BubbleManager : MonoBehaviour
 
             row = startIndex.row - 1;
             col = startIndex.col - 1;
-            if (col < colNum && col >= 0)//当前位置有泡泡-编程
+            if (row >= 0 && col < colNum && col >= 0)//当前位置有泡泡-编程
             {
                 Bubble b1 = _grid.Get(new Index(row, col));
                 if (b1 != null)
@@ -897,7 +897,7 @@ public partial class BubbleManager : MonoBehaviour
 
             row = startIndex.row - 2;
             col = startIndex.col - 1;
-            if (col < colNum && col >= 0)//当前位置有泡泡-编程
+            if (row >= 0 && col < colNum && col >= 0)//当前位置有泡泡-编程
             {
                 Bubble b1 = _grid.Get(new Index(row, col));
                 if (b1 != null)
@@ -920,7 +920,7 @@ public partial class BubbleManager : MonoBehaviour
 
             row = startIndex.row - 3;
             col = startIndex.col - 2;
-            if (col < colNum && col >= 0)//当前位置有泡泡-编程
+            if (row >= 0 && col < colNum && col >= 0)//当前位置有泡泡-编程
             {
                 Bubble b1 = _grid.Get(new Index(row, col));
                 if (b1 != null)
@@ -968,7 +968,7 @@ public partial class BubbleManager : MonoBehaviour
 
             row = startIndex.row - 1;
             col = startIndex.col;
-            if (col < colNum && col >= 0)//当前位置有泡泡-编程
+            if (row >= 0 && col < colNum && col >= 0)//当前位置有泡泡-编程
             {
                 Bubble b1 = _grid.Get(new Index(row, col));
                 if (b1 != null)
@@ -991,7 +991,7 @@ public partial class BubbleManager : MonoBehaviour
 
             row = startIndex.row - 2;
             col = startIndex.col - 1;
-            if (col < colNum && col >= 0)//当前位置有泡泡-编程
+            if (row >= 0 && col < colNum && col >= 0)//当前位置有泡泡-编程
             {
                 Bubble b1 = _grid.Get(new Index(row, col));
                 if (b1 != null)
@@ -1014,7 +1014,7 @@ public partial class BubbleManager : MonoBehaviour
 
             row = startIndex.row - 3;
             col = startIndex.col - 1;
-            if (col < colNum && col >= 0)//当前位置有泡泡-编程
+            if (row >= 0 && col < colNum && col >= 0)//当前位置有泡泡-编程
             {
                 Bubble b1 = _grid.Get(new Index(row, col));
                 if (b1 != null)

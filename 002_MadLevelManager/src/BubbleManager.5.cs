@@ -17,8 +17,8 @@ public partial class BubbleManager : MonoBehaviour
         bool isboom = false;
         Index _indexs = new Index(0, 0);
 
-        // Even rows hold 10 columns and odd rows 11; this bound keeps the diagonal from running
-        // past the right edge.
+        // Even rows hold 11 columns and odd rows 10. num is the width of the rows beside the start
+        // row; a cell in a row of the start row's parity is checked against that row's width.
         if (startIndex.row % 2 == 0)
         {
             num = 10;
@@ -44,7 +44,7 @@ public partial class BubbleManager : MonoBehaviour
         {
             line_x = startIndex.row;
             line_y = startIndex.col;
-            if (line_y < num)
+            if (line_y < G.cols)
             {
                 Bubble _ball = _grid.Get(new Index(line_x, line_y));
                 if (_ball != null)
@@ -68,11 +68,10 @@ public partial class BubbleManager : MonoBehaviour
                 }
             }
 
-            // Rows above the start are not checked against zero, so this relies on the grid
-            // accepting those indices.
+            // Rows above row 0 are outside the grid and are skipped.
             line_x = startIndex.row - 1;
             line_y = startIndex.col;
-            if (line_y < num)
+            if (line_x >= 0 && line_y < num)
             {
                 Bubble _ball = _grid.Get(new Index(line_x, line_y));
                 if (_ball != null)
@@ -95,7 +94,7 @@ public partial class BubbleManager : MonoBehaviour
 
             line_x = startIndex.row - 2;
             line_y = startIndex.col + 1;
-            if (line_y < num)
+            if (line_x >= 0 && line_y < G.cols)
             {
                 Bubble _ball = _grid.Get(new Index(line_x, line_y));
                 if (_ball != null)
@@ -118,7 +117,7 @@ public partial class BubbleManager : MonoBehaviour
 
             line_x = startIndex.row - 3;
             line_y = startIndex.col + 1;
-            if (line_y < num)
+            if (line_x >= 0 && line_y < num)
             {
                 Bubble _ball = _grid.Get(new Index(line_x, line_y));
                 if (_ball != null)
@@ -167,7 +166,7 @@ public partial class BubbleManager : MonoBehaviour
 
             line_x = startIndex.row - 1;
             line_y = startIndex.col + 1;
-            if (line_y < num)
+            if (line_x >= 0 && line_y < num)
             {
                 Bubble _ball = _grid.Get(new Index(line_x, line_y));
                 if (_ball != null)
@@ -190,7 +189,7 @@ public partial class BubbleManager : MonoBehaviour
 
             line_x = startIndex.row - 2;
             line_y = startIndex.col + 1;
-            if (line_y < num)
+            if (line_x >= 0 && line_y < G.cols - 1)
             {
                 Bubble _ball = _grid.Get(new Index(line_x, line_y));
                 if (_ball != null)
@@ -213,7 +212,7 @@ public partial class BubbleManager : MonoBehaviour
 
             line_x = startIndex.row - 3;
             line_y = startIndex.col + 2;
-            if (line_y < num)
+            if (line_x >= 0 && line_y < num)
             {
                 Bubble _ball = _grid.Get(new Index(line_x, line_y));
                 if (_ball != null)
@@ -266,16 +265,15 @@ public partial class BubbleManager : MonoBehaviour
         // three to the left.
         for (int index_x = startIndex.col; index_x < startIndex.col + 4; index_x++)
         {
-            // The right-hand limit depends on the parity of the column, not the row. Reaching it
-            // returns from the whole method, so the left sweep, the delayed effect and clearing
-            // _shooter are all skipped.
-            if (startIndex.col % 2 == 0 && index_x > 10)
+            // The right-hand limit is the row's last cell: column 10 on even rows, 9 on odd rows.
+            // Reaching it ends this sweep only.
+            if (startIndex.row % 2 == 0 && index_x > 10)
             {
-                return;
+                break;
             }
-            else if (startIndex.col % 2 != 0 && index_x > 9)
+            else if (startIndex.row % 2 != 0 && index_x > 9)
             {
-                return;
+                break;
             }
 
             Bubble _ball = _grid.Get(new Index(startIndex.row, index_x));
@@ -303,11 +301,11 @@ public partial class BubbleManager : MonoBehaviour
 
         for (int index_x = startIndex.col - 1; index_x > startIndex.col - 4; index_x--)
         {
-            // Hitting the left edge also returns early, skipping the delayed effect and clearing
-            // _shooter.
+            // Hitting the left edge ends this sweep; the delayed effect and clearing _shooter still
+            // follow.
             if (index_x < 0)
             {
-                return;
+                break;
             }
             Bubble _ball = _grid.Get(new Index(startIndex.row, index_x));
             if (_ball != null && _ball.type != Bubble.Type.Color53 && _ball.type != Bubble.Type.Color51)
@@ -338,15 +336,15 @@ public partial class BubbleManager : MonoBehaviour
 
     private void EditBubbleColdType(Bubble bubble)
     {
-        // Locked types Color21 to Color29 lose their child overlay so the ice sprite is not
-        // covered.
+        // Locked types Color21 to Color29 lose their child overlay, where they have one, so the
+        // ice sprite is not covered.
         if (bubble.type >= Bubble.Type.Color21 && bubble.type <= Bubble.Type.Color29)//锁
         {
 
-            GameObject bingkuai = bubble.gameObject.transform.FindChild("child").gameObject;
+            Transform bingkuai = bubble.gameObject.transform.FindChild("child");
             if (bingkuai)
             {
-                bingkuai.SetActive(false);
+                bingkuai.gameObject.SetActive(false);
             }
         }
 
@@ -394,8 +392,8 @@ public partial class BubbleManager : MonoBehaviour
         {
             return false;
         }
-        // Even rows hold 10 columns, odd rows 11. The neighbour offsets below change with row
-        // parity because alternate rows are shifted.
+        // Even rows hold 11 columns, odd rows 10; num is the width of the rows above and below.
+        // The neighbour offsets below change with row parity because alternate rows are shifted.
         if (startIndex.row % 2 == 0)
         {
             num = 10;
@@ -421,7 +419,7 @@ public partial class BubbleManager : MonoBehaviour
                 _newkuang.gameObject.transform.parent = ball_parent.transform;
             }
         }
-        if (startIndex.col + 1 < num)
+        if (startIndex.col + 1 < (startIndex.row % 2 == 0 ? G.cols : G.cols - 1))
         {
             line_x = startIndex.row;
             line_y = startIndex.col + 1;
@@ -586,8 +584,7 @@ public partial class BubbleManager : MonoBehaviour
 
     void CheckbundleBull(Index startIndex)
     {
-        // Every cell in range of startIndex is checked. An empty cell ends the whole pass, so
-        // later cells in the list are not unlocked.
+        // Every cell in range of startIndex is checked; an empty cell is skipped.
         List<Index> _chainlist = GetRange(startIndex);
 
         for (int index = 0; index < _chainlist.Count; index++)
@@ -595,7 +592,7 @@ public partial class BubbleManager : MonoBehaviour
             Bubble _bubble = _grid.Get(_chainlist[index]);
             if (_bubble == null)
             {
-                return;
+                continue;
             }
             Vector3 pos = _bubble.gameObject.transform.position;
             pos.z = -2f;
@@ -874,10 +871,9 @@ public partial class BubbleManager : MonoBehaviour
         // anything not reachable from it through occupied cells is returned as unlinked.
         var Oindex = new Index(4, 5);
         connected.Add(Oindex);
-        // The flag is set on row 5 while the queue starts from row 4, so the seed cell itself
-        // stays unvisited and can be reached again through a neighbour; only cells reachable from
-        // that seed count as connected.
-        _visited[5, 5] = true;
+        // The seed cell is marked visited like every cell put on the queue; only cells reachable
+        // from it count as connected.
+        _visited[4, 5] = true;
 
         while (connected.Count != 0)
         {

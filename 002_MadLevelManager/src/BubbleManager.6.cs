@@ -297,7 +297,7 @@ public partial class BubbleManager : MonoBehaviour
 			balleffect.GetComponent<Bubble>().moveColudCh = MovecloudObject;
 			SetPoint.Set(0,0,0);
 			MovecloudObject.transform.localPosition = SetPoint;
-		}else if ((int)type >= moveEditType){
+		}else if ((int)type == moveEditType){
 			balleffect = Instantiate(ball,position, Quaternion.identity) as GameObject;
 			SpriteRenderer ball_skin = balleffect.GetComponent<SpriteRenderer>();
 			ball_skin.sprite = getBubbleSprite(Bubble.Type.Color1);
@@ -728,8 +728,8 @@ public partial class BubbleManager : MonoBehaviour
 
 
 	 /// <summary>
-	 /// Triggers the first Color36 neighbour of the parked cell and returns its result. The search
-	 /// stops at the first empty neighbour, so cells after it are never checked.
+	 /// Triggers the first Color36 neighbour of the parked cell and returns its result. An empty
+	 /// neighbour is skipped.
 	 /// </summary>
 	 bool CheckFixedSpecialBull(Index index){
 		bool flag = false;
@@ -738,7 +738,7 @@ public partial class BubbleManager : MonoBehaviour
 		for(int i = 0 ; i < allrang.Count ; i++){
 			Bubble tmpbullte =_grid.Get(allrang[i]);
 			if(tmpbullte == null){
-				return flag;
+				continue;
 			}
 			Bubble.Type tmpT = tmpbullte.type;
 			switch(tmpT){
@@ -754,7 +754,7 @@ public partial class BubbleManager : MonoBehaviour
 
 	/// <summary>
 	/// Fires the effect of each special bubble around the parked cell. Several can trigger from one
-	/// landing, and the loop stops at the first empty neighbour.
+	/// landing; a neighbour an earlier effect has emptied is skipped.
 	/// </summary>
 	void CheckFixedBull (Index index){
 		List<Index> allrang = GetRange(index);
@@ -762,7 +762,7 @@ public partial class BubbleManager : MonoBehaviour
 		for(int i = 0 ; i < allrang.Count ; i++){
 			Bubble tmpbullte =_grid.Get(allrang[i]);
 			if(tmpbullte == null){
-				return ;
+				continue ;
 			}
 			switch(tmpbullte.type){
 			case Bubble.Type.Color32:

@@ -82,10 +82,10 @@ public partial class BubbleManager : MonoBehaviour
                 moveCloudTemp.GetComponent<cloudMoveControl>().DestroySelf();
                 iTween.FadeTo(moveCloudTemp, iTween.Hash("amount", 0, "time", 1f, "looptype", iTween.LoopType.none));
             }
+            // The hit bubble has lost its cloud either way, so EditType is taken off its type; a
+            // bubble without a cloud keeps its type.
+            StartCoroutine(EditTypeOfBubble(bull));
         }
-        // This runs even when no cloud was present, so EditType is subtracted from the hit bubble
-        // whether or not the cloud branch added it to that bubble.
-        StartCoroutine(EditTypeOfBubble(bull));
     }
     /// <summary>
     /// 编辑当前碰撞到的泡泡类型
@@ -430,7 +430,7 @@ public partial class BubbleManager : MonoBehaviour
         }
     }
 
-    IEnumerable win_type4()
+    IEnumerator win_type4()
     {
         yield return new WaitForSeconds(1f);
     }

@@ -1114,14 +1114,14 @@ public partial class BubbleManager : MonoBehaviour
 	private void lineOfBull ()
 	{
 		for (int i = 0; i < linepoint_numner; i++) {
-			// Dots start 40 units apart. Each one tweens to the top slot, (n - 1) * 40, taking 0.3
-			// s for every 40 units, so all dots move at the same speed. For example, with 20 dots,
-			// dot 0 travels 760 units in 6 s.
+			// Dots start 40 units apart. Each one tweens to the loop's top, n * 40, taking 0.3 s for
+			// every 40 units, so all dots move at the speed of the loop in complete(). For example,
+			// with 20 dots, dot 0 travels 800 units in 6 s.
 			linearray [i].transform.position = new Vector3 (0, i * 40, 0) + lineMesh.transform.position;
 			
 			Hashtable hash = new Hashtable ();
 			
-			hash.Add ("y", (linepoint_numner - 1) * 40);
+			hash.Add ("y", linepoint_numner * 40);
 			
 			hash.Add ("time", (linepoint_numner - i) * 0.3f);
 			
@@ -1262,9 +1262,8 @@ public partial class BubbleManager : MonoBehaviour
 			    || linearray [i].transform.position.x < _boundRect.left + G.radius) {
 				SetPoint.Set (1f, 1f, 1f);
 				linearray_end [i].gameObject.transform.localScale = SetPoint;
-				// Indexes current_line_point - 1, so this branch needs current_line_point to be at
-				// least 1. At 0 it would read index -1 and throw.
-				if (linearray_end [i].transform.position.y > linearray_position [current_line_point - 1].y) {
+				// With no guide point recorded there is no height to cut the end dot at.
+				if (current_line_point > 0 && linearray_end [i].transform.position.y > linearray_position [current_line_point - 1].y) {
 					SetPoint.Set (0f, 0f, 0f);
 					linearray_end [i].gameObject.transform.localScale = SetPoint;
 				}

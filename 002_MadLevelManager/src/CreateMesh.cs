@@ -745,7 +745,7 @@ public class CreateMesh : Singleton<CreateMesh>
 				}
 				if (i % 2 == 0)
 				{
-					if (startIndex.col < 10)
+					if (startIndex.col < 11)
 					{
 						Bubble bubble = this.boxGrid.Get(new Index(i, startIndex.col));
 						if (bubble != null && bubble.type != Bubble.Type.Color53)
@@ -793,7 +793,7 @@ public class CreateMesh : Singleton<CreateMesh>
 							list.Add(new Index(j, startIndex.col));
 						}
 					}
-					if (startIndex.col + 1 < 10)
+					if (startIndex.col + 1 < 11)
 					{
 						Bubble bubble5 = this.boxGrid.Get(new Index(j, startIndex.col + 1));
 						if (bubble5 != null && bubble5.type != Bubble.Type.Color53)
@@ -962,11 +962,11 @@ public class CreateMesh : Singleton<CreateMesh>
 				int num = 0;
 				if (i % 2 == 0)
 				{
-					num = 10;
+					num = 11;
 				}
 				else
 				{
-					num = 11;
+					num = 10;
 				}
 				for (int j = 0; j < num; j++)
 				{

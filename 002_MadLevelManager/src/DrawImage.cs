@@ -33,8 +33,8 @@ public class DrawImage : MonoBehaviour
             FacebookMainWrapper.instance.getMyProfilePicture();
             IsGetPic = true;
         }
-        // The Facebook picture wins over the Google Play icon once it has arrived.
-        if (FB.IsInitialized && WRPSampleListener.instance.MyProfilePic != null)
+        // While logged in, the Facebook picture wins over the Google Play icon once it has arrived.
+        if (FB.IsLoggedIn && WRPSampleListener.instance.MyProfilePic != null)
         {
             rawPicTexture.mainTexture = WRPSampleListener.instance.MyProfilePic;
         }
@@ -51,7 +51,8 @@ public class DrawImage : MonoBehaviour
                 rawPicTexture.mainTexture = DogTexture;
             }
         }
-        else if (!FB.IsLoggedIn && IsGetPic)
+        // A logout resets the picture whichever branch above ran.
+        if (!FB.IsLoggedIn && IsGetPic)
         {
             rawPicTexture.mainTexture = DogTexture;
             IsGetPic = false;

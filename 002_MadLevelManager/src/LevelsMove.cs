@@ -74,14 +74,20 @@ public class LevelsMove : Singleton<LevelsMove>
                 }
                 bool isRecordEnd = true;
                 int _rows = 0;
-                // Rows are read until a null line; a row longer than G.movecols, or more than
-                // G.moverows rows, throws IndexOutOfRange.
+                // Rows are read until an empty line ends the layout; a text that ends before it is
+                // logged as corrupted. A row longer than G.movecols, or more than G.moverows rows,
+                // throws IndexOutOfRange.
                 while (isRecordEnd) //记录一个关卡的数据
                 {
                     string str = reader.ReadLine();
                     if (str == null)
                     {
                         D.log("[Levels] The data format is corrupted!");
+                        isRecordEnd = false;
+                        continue;
+                    }
+                    if (str.Trim().Length == 0)
+                    {
                         isRecordEnd = false;
                         continue;
                     }

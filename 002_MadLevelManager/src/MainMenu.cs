@@ -41,8 +41,8 @@ public class MainMenu : MonoBehaviour
     private GoogleMobileAdBanner banner1;
 
     /// <summary>
-    /// Flips on each OnApplicationPause call. The banner is destroyed when this goes true and
-    /// recreated when it goes false.
+    /// Set while the application is paused: the banner is destroyed on a pause and recreated when
+    /// the application resumes.
     /// </summary>
     private iAdBanner iadBanner1;
     private bool isPause;
@@ -116,16 +116,15 @@ public class MainMenu : MonoBehaviour
     /// <summary>
     /// 应用程序失去焦点和得到焦点时调用
     /// </summary>
-    void OnApplicationPause()
+    void OnApplicationPause(bool pauseStatus)
     {
-        // This handler takes no pause argument, so it relies on strict alternation of pause and
-        // resume calls.
-        if (this.isPause)
+        // Unity also calls this with false as the object starts, when there is nothing to resume.
+        if (this.isPause && !pauseStatus)
         {
             isPause = false;
             this.banner1 = GoogleMobileAd.CreateAdBanner(TextAnchor.LowerCenter, GADBannerSize.BANNER);
         }
-        else
+        else if (pauseStatus)
         {
             isPause = true;
             this.DestroyAdsView();

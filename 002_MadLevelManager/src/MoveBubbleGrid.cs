@@ -268,7 +268,7 @@ public class MoveBubbleGrid : MonoBehaviour
         int beginrow = this.MaxRow;
         int endrow = beginrow - 3 <= 0 ? 0 : beginrow - 3;
         //行
-        for (int row = endrow; row < beginrow; row++)
+        for (int row = endrow; row <= beginrow; row++)
         {
             //列
             for (int col = 0; col < G.movecols; col++)

@@ -63,9 +63,9 @@ public class RoundedMoveLevel :MonoBehaviour {
                         }
                     }
 
-                    // A destroyed bubble tests false here, so one already popped out of bounds is
-                    // not checked again.
-                    if (relevantBubble)
+                    // Destroy takes effect at the end of the frame; a bubble already popped out of
+                    // bounds has left the grid and is not checked again.
+                    if (boxGrid.Get(k, v) != null)
                     {
                         //碰撞上哪些球
                         bool isColliding = CreateMesh.Instance.IsCollidingOthers(relevantBubble.transform.position, 0.82f);

@@ -150,13 +150,13 @@ public class Sprite_Animation : MonoBehaviour {
             bullemanage.StartFire();
             bullemanage.ball_is_fire = false;
         }
-        // Unlike middle and right, this branch does not return, so after picking an idle clip it
-        // still draws shoot_left[0] for one tick.
+        // As in middle and right, picking an idle clip ends this tick.
         if (_now_shoot_ain_left >= shoot_left.Length)
         {
             _now_shoot_ain_left = 0;
 
             Range_idle();
+            return;
         }
         gameObject.GetComponent<SpriteRenderer>().sprite = shoot_left[_now_shoot_ain_left];
     }

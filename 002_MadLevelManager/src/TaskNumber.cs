@@ -14,16 +14,16 @@ public class TaskNumber : MonoBehaviour {
 	public void SetTaskNumber () {
 		// The setTask methods only add to the count, so it must be reset before every recount.
 		TaskNumberLabel = 0;
-		// Unlike OnEnable, this takes getLevelNumber() without the +1 or the cap.
+		// The levels passed, as OnEnable and TaskItem take them.
 		AllLevel = Singleton<GameDataManager>.Instance.getLevelNumber();
 		selectTask();
 		setLabelEdit();
 	}
 	
 	void OnEnable () {
-		// One past getLevelNumber(), capped at G.GameMaxLevel. It serves both as the level
-		// progress in setTask2 and as the last level summed by getStarNumber.
-		AllLevel = Singleton<GameDataManager>.Instance.getLevelNumber()+1;
+		// The levels passed, as TaskItem counts them, capped at G.GameMaxLevel. It serves both as
+		// the level progress in setTask2 and as the last level summed by getStarNumber.
+		AllLevel = Singleton<GameDataManager>.Instance.getLevelNumber();
 		if(AllLevel > G.GameMaxLevel){
 			AllLevel = G.GameMaxLevel;
 		}
