@@ -1,4 +1,4 @@
-// Jobs 6, 7 and 9 of issue 6: the rotating board (type 4), the moving boards (add 1 and 2) and the
+// The rotating board (type 4), the moving boards (add 1 and 2) and the
 // pots and pens of type 5, played through the start's scenes and taps.
 using System.Linq;
 using UnityEngine;

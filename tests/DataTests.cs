@@ -1,4 +1,4 @@
-// Job 15 (saved progress across a new start) and the data rules it rests on: hearts and their
+// Saved progress across a new start and the data rules it rests on: hearts and their
 // refill, coins for new stars, the level files (header, padding, a key left out, a missing file,
 // a moving board's layouts).
 using System;

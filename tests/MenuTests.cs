@@ -1,4 +1,4 @@
-// Jobs 11 to 14: the main menu, the map, the tasks and the social hooks, run through the menu scene
+// The main menu, the map, the tasks and the social hooks, run through the menu scene
 // the start builds (MainMenu on "UI Root", the Dog on the map, the nine TaskItems, the Facebook panel).
 using System;
 using System.IO;

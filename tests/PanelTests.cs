@@ -1,4 +1,4 @@
-// Job 8: the in-game panels of MainLayerManager; job 10: the HUD (shots and time, shot labels,
+// The in-game panels of MainLayerManager and the HUD (shots and time, shot labels,
 // stars, the target panel closing into the guide, the shooter's and monsters' animation tags).
 using System;
 using System.IO;

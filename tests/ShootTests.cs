@@ -1,6 +1,6 @@
-// Jobs 2 to 4 of issue 6 (aim and shoot, match and drop, special bubbles) and the grid rules of
-// issue 3 they rest on, run through the start's play scene. Screen points: the shooter sits at
-// (240, 130), the board is 462 wide (walls at world x = -210 and 210 for a bubble's centre).
+// Aim and shoot, match and drop, the special bubbles and the grid rules they rest on, run through
+// the start's play scene. Screen points: the shooter sits at (240, 130), the board is 462 wide
+// (walls at world x = -210 and 210 for a bubble's centre).
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;

@@ -1,4 +1,4 @@
-// Job 5: win and lose for each game type, reached by playing shots (a simple player below) or by
+// Win and lose for each game type, reached by playing shots (a simple player below) or by
 // letting the clock or the shots run out; the win panel's stars and coins, the buy panels.
 using System;
 using System.Linq;
