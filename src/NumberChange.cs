@@ -29,7 +29,7 @@ public class NumberChange : MonoBehaviour
 			timeUpdate = 0f;
 
 			switch (Commondata.current_game_type) {
-			case 1:
+			case GameType.Ordinary:
 				// Game type 1 shows target minus elapsed, clamped at 0. Every other type shows the
 				// shots left.
 				number = Commondata.current_target_quliity - Commondata.current_game_time;

@@ -26,7 +26,7 @@ public class monsterCollider : MonoBehaviour {
 			}
 			// In game type 5 the monster dies on every "naodai" contact, whether or not isRanged
 			// was already set.
-			if(Commondata.current_game_type == 5){
+			if(Commondata.current_game_type == GameType.BottonChance){
 				col.gameObject.GetComponent<MonsterAnimMashineController>().monsterDead();
 			}
 		}
