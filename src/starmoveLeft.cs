@@ -8,14 +8,14 @@ public class starmoveLeft : MonoBehaviour {
 
     bool isMoved;
 	//bubble 注入
-    BubbleManager BubleManager;
+    BubbleManager bubbleManager;
 	// Use this for initialization
 	void Start () {
-		GameObject BubbleManager = GameObject.FindGameObjectWithTag("BallController");
-		if(BubbleManager != null){
-			// If no object has the BallController tag, BubleManager stays null and complete will
+		GameObject ballController = GameObject.FindGameObjectWithTag("BallController");
+		if(ballController != null){
+			// If no object has the BallController tag, bubbleManager stays null and complete will
 			// throw.
-			this.BubleManager = BubbleManager.GetComponent<BubbleManager>();
+			this.bubbleManager = ballController.GetComponent<BubbleManager>();
 		}
         isMoved = false;
 	}
@@ -53,7 +53,7 @@ public class starmoveLeft : MonoBehaviour {
     void complete()
     {
         // Lights star slot 1 on the score bar before this flying copy is destroyed.
-        BubleManager.setStarImage(1,true);
+        bubbleManager.setStarImage(1,true);
         Destroy(this.gameObject);
     }
 }

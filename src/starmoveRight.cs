@@ -9,14 +9,14 @@ public class starmoveRight : MonoBehaviour {
 
     bool isMoved;
 	//bubble 注入
-    BubbleManager BubleManager;
+    BubbleManager bubbleManager;
 	// Use this for initialization
 	void Start () {
-		GameObject BubbleManager = GameObject.FindGameObjectWithTag("BallController");
-		if(BubbleManager != null){
-			// If nothing has the BallController tag, BubleManager stays null and complete will
+		GameObject ballController = GameObject.FindGameObjectWithTag("BallController");
+		if(ballController != null){
+			// If nothing has the BallController tag, bubbleManager stays null and complete will
 			// throw.
-			this.BubleManager = BubbleManager.GetComponent<BubbleManager>();
+			this.bubbleManager = ballController.GetComponent<BubbleManager>();
 		}
 
         isMoved = false;
@@ -58,7 +58,7 @@ public class starmoveRight : MonoBehaviour {
     void complete()
     {
         // Lights star slot 3 on the score bar before this flying copy is destroyed.
-        BubleManager.setStarImage(3, true);
+        bubbleManager.setStarImage(3, true);
         Destroy(this.gameObject);
     }
 }
