@@ -28,18 +28,18 @@ public class playStarEffect : MonoBehaviour {
 
 
 
-	public void setVisbile(bool var){
+	public void setVisbile(bool visible){
 
 		if(winStarLeft != null){
-			winStarLeft.SetActive(var);
+			winStarLeft.SetActive(visible);
 		}
 		
 		if(winStarMiddle!= null){
-			winStarMiddle.SetActive(var);
+			winStarMiddle.SetActive(visible);
 		}
 		
 		if(winStarRight!= null){
-			winStarRight.SetActive(var);
+			winStarRight.SetActive(visible);
 		}
 	}
 
