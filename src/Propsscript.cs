@@ -5,13 +5,13 @@ public class Propsscript : MonoBehaviour
 
 
 
-    private UILabel bullemanage01;
+    private UILabel countLabel;
 
 
     void Start()
     {
         
-        this.bullemanage01 = this.gameObject.GetComponent<UILabel>();
+        this.countLabel = this.gameObject.GetComponent<UILabel>();
         // The object name selects which count is loaded into the shared Commondata. Any other name
         // loads nothing.
         if (this.gameObject.name == "Image_clour")
@@ -47,11 +47,11 @@ public class Propsscript : MonoBehaviour
         // Objects with other names keep their label text unchanged.
         if (this.gameObject.name == "Image_clour")
         {
-            this.bullemanage01.text = Commondata.current_clourbull_num.ToString();
+            this.countLabel.text = Commondata.current_clourbull_num.ToString();
         }
         else if (this.gameObject.name == "Image_clean")
         {
-            this.bullemanage01.text = Commondata.current_cleanbull_num.ToString();
+            this.countLabel.text = Commondata.current_cleanbull_num.ToString();
         }
 
     }
