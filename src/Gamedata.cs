@@ -30,11 +30,11 @@ public class Gamedata : MonoBehaviour
         if (add_time >= 1)
         {
             add_time = 0;
-            updataFunction();
+            updateText();
         }
     }
 
-    void updataFunction()
+    void updateText()
     {
         if (gameObject.name == "Text_heart")
         {
