@@ -18,7 +18,7 @@ public class guideAncion : MonoBehaviour {
 		}
 	
 		// Update is called once per frame
-		float dl;
+		float pulseTime;
 		bool isSmall;
 
 		void Update () {
@@ -26,20 +26,20 @@ public class guideAncion : MonoBehaviour {
 				RaycastHit hit;
 				if (Physics.Raycast (ray, out hit)) {
 						Debug.DrawLine (ray.origin, hit.point);
-						GameObject obj=hit.collider.gameObject;
+						GameObject hitObject=hit.collider.gameObject;
 						// Only sets the flag to true; nothing here resets it when the pointer
 						// leaves the zone.
-						if (obj.tag == "touchzone") {
+						if (hitObject.tag == "touchzone") {
 								manager.isCanTouch=true;
 						}
 				}
 				
 				// Pulse timer: after about 0.3 s of accumulated frame time, the hint toggles
 				// scale, so each state lasts roughly 0.3 s plus one frame.
-				if (dl <= 0.3f) {
-						dl = dl + Time.deltaTime;
+				if (pulseTime <= 0.3f) {
+						pulseTime = pulseTime + Time.deltaTime;
 				} else {
-						dl = 0;
+						pulseTime = 0;
 						if (!isSmall) {
 								fingerTouch.transform.localScale = new Vector3 (0.8f, 0.8f, 1f);
 								panelBack.transform.localScale = new Vector3 (0.9f, 0.9f, 1f);
