@@ -65,13 +65,13 @@ public class itweenpath : MonoBehaviour {
 	
 	void completeone()
 	{
-		GameObject someobj = (GameObject)Instantiate(heart_effect);
+		GameObject effect = (GameObject)Instantiate(heart_effect);
 		// Keeps the effect's own Z so it stays on its render layer and takes only X and Y from the
 		// button heart.
-		someobj.transform.position = new Vector3(buttonheartobj.transform.position.x , buttonheartobj.transform.position.y,  someobj.transform.position.z);
-		someobj.SetActive(true);
+		effect.transform.position = new Vector3(buttonheartobj.transform.position.x , buttonheartobj.transform.position.y,  effect.transform.position.z);
+		effect.SetActive(true);
 		
-		ParticleSystem particle = someobj.GetComponent<ParticleSystem>();
+		ParticleSystem particle = effect.GetComponent<ParticleSystem>();
 		particle.Play();
 	}
 }
