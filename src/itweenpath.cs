@@ -65,7 +65,7 @@ public class itweenpath : MonoBehaviour {
 	
 	void completeone()
 	{
-		GameObject effect = (GameObject)Instantiate(heart_effect);
+		GameObject effect = Instantiate(heart_effect);
 		// Keeps the effect's own Z so it stays on its render layer and takes only X and Y from the
 		// button heart.
 		effect.transform.position = new Vector3(buttonheartobj.transform.position.x , buttonheartobj.transform.position.y,  effect.transform.position.z);
