@@ -7,7 +7,7 @@ public class PopEffect : MonoBehaviour
 {
 	public float wart_time;
 	public float add_time;
-	private bool can = false;
+	private bool handedOff = false;
 
 	// Use this for initialization
 	void Start ()
@@ -18,23 +18,23 @@ public class PopEffect : MonoBehaviour
 	// Update is called once per frame
 	void Update ()
 	{
-		if (can) {
+		if (handedOff) {
 			return;
 		}
 
 		add_time += Time.deltaTime;
 
 		if (add_time > wart_time) {
-			// can stays true from here on, so the handoff happens only once. add_time is public,
+			// handedOff stays true from here on, so the handoff happens only once. add_time is public,
 			// so any starting value counts toward the wait.
-			can = true;
+			handedOff = true;
 		}
 
-		if (can) {
-			GameObject create = GameObject.Find ("Createbull");
-			GameObject path = create.transform.Find ("bullbeginPosition").gameObject;
-			bullpath itween_obj = path.GetComponent<bullpath> ();
-			itween_obj.itweenMove (gameObject, 3);
+		if (handedOff) {
+			GameObject createBull = GameObject.Find ("Createbull");
+			GameObject beginPosition = createBull.transform.Find ("bullbeginPosition").gameObject;
+			bullpath bullPath = beginPosition.GetComponent<bullpath> ();
+			bullPath.itweenMove (gameObject, 3);
 		}
 	}
 }
