@@ -21,8 +21,7 @@ public class VisibleBG : MonoBehaviour
 	/// </summary>
 	public virtual void  OnMouseDown()
 	{
-		System.Boolean c = true;
-		if (myCheck == c)
+		if (myCheck == true)
 		{
 			BG.SetActive(false);
 			myCheck = false;
