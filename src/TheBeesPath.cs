@@ -12,7 +12,7 @@ public class TheBeesPath : MonoBehaviour {
 
     //飞行动画  
     public Sprite[] ani_fly = null;
-    private int _now_fly_ain = 0;
+    private int _now_fly_frame = 0;
 
     //图片动画间隔时间  
     public float Ani_Play_Speed = 0f;
@@ -39,14 +39,14 @@ public class TheBeesPath : MonoBehaviour {
     private void playFlyAnimation()
     {
         //播放动画  
-        _now_fly_ain++;
+        _now_fly_frame++;
         // Wraps to 0 so the flight clip loops without end.
-        if (_now_fly_ain >= ani_fly.Length)
+        if (_now_fly_frame >= ani_fly.Length)
         {
-            _now_fly_ain = 0;
+            _now_fly_frame = 0;
         }
         SpriteRenderer renderer = gameObject.GetComponent<SpriteRenderer>();
-        renderer.sprite = ani_fly[_now_fly_ain];
+        renderer.sprite = ani_fly[_now_fly_frame];
     }
 	void OnDrawGizmos() {
 	}
