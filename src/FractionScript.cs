@@ -29,11 +29,11 @@ public class FractionScript : MonoBehaviour
     public void setNumber(int num)
     {
         fraction_num = num;
-        changeNUM();
+        showDigits();
         RemoveSprite();
     }
 
-    void changeNUM()
+    void showDigits()
     {
         int fraction = fraction_num;
 
