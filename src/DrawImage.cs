@@ -9,7 +9,7 @@ using Facebook;
 public class DrawImage : MonoBehaviour
 {
     public UITexture rawPicTexture;
-    bool IsGetPic = false;
+    bool PicRequested = false;
     Texture2D FBTexture;
     public Texture2D DogTexture;
     void Start()
@@ -26,12 +26,12 @@ public class DrawImage : MonoBehaviour
     void Update()
     {
 
-        // Asks for the picture once per login; IsGetPic resets on logout so a new login asks
+        // Asks for the picture once per login; PicRequested resets on logout so a new login asks
         // again.
-        if (FB.IsLoggedIn&&!IsGetPic)
+        if (FB.IsLoggedIn&&!PicRequested)
         {
             FacebookMainWrapper.instance.getMyProfilePicture();
-            IsGetPic = true;
+            PicRequested = true;
         }
         // While logged in, the Facebook picture wins over the Google Play icon once it has arrived.
         if (FB.IsLoggedIn && WRPSampleListener.instance.MyProfilePic != null)
@@ -52,10 +52,10 @@ public class DrawImage : MonoBehaviour
             }
         }
         // A logout resets the picture whichever branch above ran.
-        if (!FB.IsLoggedIn && IsGetPic)
+        if (!FB.IsLoggedIn && PicRequested)
         {
             rawPicTexture.mainTexture = DogTexture;
-            IsGetPic = false;
+            PicRequested = false;
         }
 
     }
