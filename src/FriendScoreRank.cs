@@ -49,11 +49,11 @@ public class FriendScoreRank : MonoBehaviour {
             friendPrb.transform.localScale = new Vector3(1, 1, 1);
             friendPrb.transform.FindChild("FriendName").GetComponent<UILabel>().text = WRPSampleListener.instance.FriendRankName[i];
 
-            string RankId = WRPSampleListener.instance.FriendRankId[i];
+            string rankId = WRPSampleListener.instance.FriendRankId[i];
             
             // The player's own entry uses the profile picture; others are matched by id to the
             // friends picture list.
-            if (RankId == WRPSampleListener.instance.Myid)
+            if (rankId == WRPSampleListener.instance.Myid)
             {
                 friendPrb.transform.FindChild("TouXiang").GetComponent<UITexture>().mainTexture = WRPSampleListener.instance.MyProfilePic;
             }
@@ -61,8 +61,8 @@ public class FriendScoreRank : MonoBehaviour {
             {
                 for(int j=0;j<WRPSampleListener.instance.MyFriendsId.Length;j++)
                 {
-                    string Friendid = WRPSampleListener.instance.MyFriendsId[j];
-                    if(RankId == Friendid)
+                    string friendId = WRPSampleListener.instance.MyFriendsId[j];
+                    if(rankId == friendId)
                     {
                         friendPrb.transform.FindChild("TouXiang").GetComponent<UITexture>().mainTexture = WRPSampleListener.instance.MyFriendsPic[j];
                     }
