@@ -220,38 +220,38 @@ public partial class BubbleManager : MonoBehaviour {
 		float num2 = Mathf.Sqrt (3f) * (float)(G.rows - 1) * G.radius + 2f * G.radius;
 		_boundRect = new LBRect (0f - num / 2f, 0f - num2 / 2f, num, num2);
 		compressor.transform.position = new Vector3 (0f, _boundRect.top, -1f);
-		if (Commondata.current_game_type != 4) {
+		if (Commondata.current_game_type != GameType.RoundedFlags) {
 			ball_parent.transform.position = new Vector3 (ball_parent.transform.position.x, _boundRect.top, ball_parent.transform.position.z);
 		}
 		GameTargetPanel.SetActive (true);
 		isGuide = true;
 		// The visited map is sized to the grid and rebuilt for each level.
 		_visited = new bool[G.rows, G.cols];
-		if (Commondata.current_game_type == 1) {
+		if (Commondata.current_game_type == GameType.Ordinary) {
 			traget1.SetActive (true);
 			traget2.SetActive (false);
 			traget3.SetActive (false);
 			traget4.SetActive (false);
 			traget5.SetActive (false);
-		} else if (Commondata.current_game_type == 2) {
+		} else if (Commondata.current_game_type == GameType.CollectChesses) {
 			traget1.SetActive (false);
 			traget2.SetActive (true);
 			traget3.SetActive (false);
 			traget4.SetActive (false);
 			traget5.SetActive (false);
-		} else if (Commondata.current_game_type == 3) {
+		} else if (Commondata.current_game_type == GameType.SaveMonster) {
 			traget1.SetActive (false);
 			traget2.SetActive (false);
 			traget3.SetActive (true);
 			traget4.SetActive (false);
 			traget5.SetActive (false);
-		} else if (Commondata.current_game_type == 4) {
+		} else if (Commondata.current_game_type == GameType.RoundedFlags) {
 			traget1.SetActive (false);
 			traget2.SetActive (false);
 			traget3.SetActive (false);
 			traget4.SetActive (true);
 			traget5.SetActive (false);
-		} else if (Commondata.current_game_type == 5) {
+		} else if (Commondata.current_game_type == GameType.BottonChance) {
 			traget1.SetActive (false);
 			traget2.SetActive (false);
 			traget3.SetActive (false);
@@ -264,14 +264,14 @@ public partial class BubbleManager : MonoBehaviour {
 			traget4.SetActive (false);
 			traget5.SetActive (false);
 		}
-		if (Commondata.current_game_type == 4) {
+		if (Commondata.current_game_type == GameType.RoundedFlags) {
 			Meshes = GameObject.Find ("-Ball");
 			_Meshes = GameObject.Find ("-Meshes");
 			ball_is_move = true;
 		}
 		num = (float)G.cols * G.radius * 2f;
 		num2 = Mathf.Sqrt (3f) * (float)(G.rows - 1) * G.radius + 2f * G.radius;
-		if (Commondata.current_game_type == 4) {
+		if (Commondata.current_game_type == GameType.RoundedFlags) {
 			// Mode 4 shifts the bottom edge up by two diameters. Every later IndexToPosition call,
 			// including the mesh squares and bubbles below, uses this shifted rectangle.
 			_boundRect = new LBRect (0f - num / 2f, 0f - num2 / 2f + 4f * G.radius, num, num2);
@@ -279,21 +279,21 @@ public partial class BubbleManager : MonoBehaviour {
 			_boundRect = new LBRect (0f - num / 2f, 0f - num2 / 2f, num, num2);
 		}
 		compressor.transform.position = new Vector3 (0f, _boundRect.top, -1f);
-		if (Commondata.current_game_type == 4) {
+		if (Commondata.current_game_type == GameType.RoundedFlags) {
 			_Meshes.transform.position = Misc.IndexToPosition (_boundRect, new Index (4, 5), -1f);
 		}
 		Target_quantity = Commondata.current_target_quliity;
 		_grid.Reset ();
 		// Mode 4 clears old mesh squares before the loop adds new ones, so squares stays in step
 		// with GetSquare's indexing.
-		if (Commondata.current_game_type == 4) {
+		if (Commondata.current_game_type == GameType.RoundedFlags) {
 			ResetSquare ();
 		}
 		int num3 = 0;
 		if (level != null) {
 			for (int i = 0; i < G.rows; i++) {
 				for (int j = 0; j < G.cols; j++) {
-					if (Commondata.current_game_type == 4) {
+					if (Commondata.current_game_type == GameType.RoundedFlags) {
 						Vector3 positotion = Misc.IndexToPosition (_boundRect, new Index (i, j), -1f);
 						if (i % 2 == 0) {
 							GameObject gameObject = UnityEngine.Object.Instantiate (thePrefab);
@@ -315,7 +315,7 @@ public partial class BubbleManager : MonoBehaviour {
 					// "-" and the empty string mark empty cells.
 					if (text != "-" && text != "-" && text != string.Empty) {
 						Vector3 position;
-						if (Commondata.current_game_type == 4) {
+						if (Commondata.current_game_type == GameType.RoundedFlags) {
 							position = Misc.IndexToPosition (_boundRect, new Index (i, j), -1f);
 						} else {
 							position = Misc.IndexToPosition (_boundRect, new Index (i, j), -1f);
@@ -331,14 +331,14 @@ public partial class BubbleManager : MonoBehaviour {
 						} else {
 							// Each Color81..88 bubble gets a hinge after a delay, and hingeNumber
 							// counts them.
-							if (Commondata.current_game_addType == 2 && oneBubbleAtPosition.type >= Bubble.Type.Color81 && oneBubbleAtPosition.type <= Bubble.Type.Color88) {
+							if (Commondata.current_game_addType == GameType.AddUnEqualStep2 && oneBubbleAtPosition.type >= Bubble.Type.Color81 && oneBubbleAtPosition.type <= Bubble.Type.Color88) {
 								hingeNumber++;
 								StartCoroutine (setCreater (oneBubbleAtPosition));
 							}
 							if (oneBubbleAtPosition.type == Bubble.Type.Color32) {
 								oneBubbleAtPosition.bull_sprite = bull_sprite;
 							}
-							if (Commondata.current_game_type == 5) {
+							if (Commondata.current_game_type == GameType.BottonChance) {
 								if (int.Parse (text) > 100) {
 									oneBubbleAtPosition.gameObject.AddComponent<CircleCollider2D> ();
 								}
@@ -357,7 +357,7 @@ public partial class BubbleManager : MonoBehaviour {
 							} else {
 								_grid.Set (i, j, oneBubbleAtPosition);
 							}
-							if (Commondata.current_game_type == 4) {
+							if (Commondata.current_game_type == GameType.RoundedFlags) {
 								oneBubbleAtPosition.row = i;
 								oneBubbleAtPosition.col = j;
 								oneBubbleAtPosition.transform.parent = Meshes.transform;
@@ -373,7 +373,7 @@ public partial class BubbleManager : MonoBehaviour {
 			}
 		}
 		current_max_rows = G.rowsInData;
-		if (Commondata.current_game_type != 4) {
+		if (Commondata.current_game_type != GameType.RoundedFlags) {
 			// For non-type-4 modes the top is moved again from show_rows, so only that many rows
 			// sit in view at the start. With radius r and show_rows 8, top = -sqrt(3)*2*r*10 + 2r.
 			_boundRect.top = 0f - Mathf.Sqrt (3f) * 2f * G.radius * ((float)show_rows + 2f) + 2f * G.radius;
@@ -383,7 +383,7 @@ public partial class BubbleManager : MonoBehaviour {
 		sprite_animation.Shoot_begin ();
 		Commondata.max_Fraction = G.bull_fraction * num3;
 		is_first_loader = true;
-		if (Commondata.current_game_type != 4) {
+		if (Commondata.current_game_type != GameType.RoundedFlags) {
 			StartCoroutine (resetLayer (2f));
 		}
 		Commondata.top_target_show = true;
@@ -569,13 +569,13 @@ public partial class BubbleManager : MonoBehaviour {
 		gamecanstar = true;
 		isLineTouch = false;
 		switch (Commondata.current_game_type) {
-		case 1:
+		case GameType.Ordinary:
 			startFireTypeOne ();
 			break;
-		case 2:
-		case 3:
-		case 4:
-		case 5:
+		case GameType.CollectChesses:
+		case GameType.SaveMonster:
+		case GameType.RoundedFlags:
+		case GameType.BottonChance:
 			startFireTypeTwo ();
 			break;
 		}
