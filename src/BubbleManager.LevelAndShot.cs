@@ -126,77 +126,77 @@ public partial class BubbleManager : MonoBehaviour {
 	}
 
 	public void playBgAndMusic() {
-		// num picks the theme 1..5, which selects the scenery effect and the background sprite. A
+		// theme is 1..5 and selects the scenery effect and the background sprite. A
 		// level outside every range keeps theme 1 and starts no music.
-		int num = 1;
+		int theme = 1;
 		if (Commondata.level_number >= 1 && Commondata.level_number <= 11) {
-			num = 1;
+			theme = 1;
 			Singleton<AudioManager>.Instance.PlayMusic (gamebgclip1, 1f);
 		} else if (Commondata.level_number >= 12 && Commondata.level_number <= 30) {
-			num = 3;
+			theme = 3;
 			Singleton<AudioManager>.Instance.PlayMusic (gamebgclip3, 1f);
 		} else if (Commondata.level_number >= 31 && Commondata.level_number <= 40) {
-			num = 2;
+			theme = 2;
 			Singleton<AudioManager>.Instance.PlayMusic (gamebgclip2, 1f);
 		} else if (Commondata.level_number >= 41 && Commondata.level_number <= 50) {
-			num = 5;
+			theme = 5;
 			Singleton<AudioManager>.Instance.PlayMusic (gamebgclip5, 1f);
 		} else if (Commondata.level_number >= 51 && Commondata.level_number <= 70) {
-			num = 4;
+			theme = 4;
 			Singleton<AudioManager>.Instance.PlayMusic (gamebgclip4, 1f);
 		} else if (Commondata.level_number >= 71 && Commondata.level_number <= 90) {
-			num = 2;
+			theme = 2;
 			Singleton<AudioManager>.Instance.PlayMusic (gamebgclip2, 1f);
 		} else if (Commondata.level_number >= 91 && Commondata.level_number <= 101) {
-			num = 3;
+			theme = 3;
 			Singleton<AudioManager>.Instance.PlayMusic (gamebgclip3, 1f);
 		} else if (Commondata.level_number >= 102 && Commondata.level_number <= 120) {
-			num = 1;
+			theme = 1;
 			Singleton<AudioManager>.Instance.PlayMusic (gamebgclip1, 1f);
 		} else if (Commondata.level_number >= 121 && Commondata.level_number <= 135) {
-			num = 1;
+			theme = 1;
 			Singleton<AudioManager>.Instance.PlayMusic (gamebgclip1, 1f);
 		} else if (Commondata.level_number >= 136 && Commondata.level_number <= 150) {
-			num = 5;
+			theme = 5;
 			Singleton<AudioManager>.Instance.PlayMusic (gamebgclip5, 1f);
 		} else if (Commondata.level_number >= 151 && Commondata.level_number <= 170) {
-			num = 4;
+			theme = 4;
 			Singleton<AudioManager>.Instance.PlayMusic (gamebgclip4, 1f);
 		} else if (Commondata.level_number >= 171 && Commondata.level_number <= 202) {
-			num = 2;
+			theme = 2;
 			Singleton<AudioManager>.Instance.PlayMusic (gamebgclip2, 1f);
 		} else if (Commondata.level_number >= 203 && Commondata.level_number <= 213) {
-			num = 1;
+			theme = 1;
 			Singleton<AudioManager>.Instance.PlayMusic (gamebgclip1, 1f);
 		} else if (Commondata.level_number >= 214 && Commondata.level_number <= 223) {
-			num = 3;
+			theme = 3;
 			Singleton<AudioManager>.Instance.PlayMusic (gamebgclip3, 1f);
 		} else if (Commondata.level_number >= 224 && Commondata.level_number <= 233) {
-			num = 4;
+			theme = 4;
 			Singleton<AudioManager>.Instance.PlayMusic (gamebgclip4, 1f);
 		} else if (Commondata.level_number >= 234 && Commondata.level_number <= 245) {
-			num = 2;
+			theme = 2;
 			Singleton<AudioManager>.Instance.PlayMusic (gamebgclip2, 1f);
 		} else if (Commondata.level_number >= 246 && Commondata.level_number <= 255) {
-			num = 3;
+			theme = 3;
 			Singleton<AudioManager>.Instance.PlayMusic (gamebgclip3, 1f);
 		} else if (Commondata.level_number >= 256 && Commondata.level_number <= 260) {
-			num = 1;
+			theme = 1;
 			Singleton<AudioManager>.Instance.PlayMusic (gamebgclip1, 1f);
 		}
-		if (num == 2) {
+		if (theme == 2) {
 			effect_snow.SetActive (true);
-		} else if (num == 4) {
+		} else if (theme == 4) {
 			effect_huoshan.SetActive (true);
 		} else {
 			effect_cloud.SetActive (true);
 		}
-		if (num == 1 || num == 2) {
+		if (theme == 1 || theme == 2) {
 			CharistmasTree.SetActive (true);
 		}
 		SpriteRenderer spriteRenderer = game_bg.GetComponent<SpriteRenderer> ();
 		// game_bg_sprite needs an entry for each theme, 0..4.
-		spriteRenderer.sprite = game_bg_sprite [num - 1];
+		spriteRenderer.sprite = game_bg_sprite [theme - 1];
 	}
 
 	public void LoadNextLevel() {
