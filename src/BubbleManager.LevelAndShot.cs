@@ -214,11 +214,11 @@ public partial class BubbleManager : MonoBehaviour {
 		monster_54.SetActive (false);
 		Singleton<Levels>.Instance.LoadLevelData (Commondata.level_number);
 		LevelData level = Singleton<Levels>.Instance.GetLevel (0);
-		float num = (float)G.cols * G.radius * 2f;
+		float boardWidth = (float)G.cols * G.radius * 2f;
 		// The hex rows are spaced sqrt(3)*r apart, plus one diameter for the first and last
 		// half-bubbles. With 3 rows and r = 1, the height is 2*1.732 + 2, which is about 5.46.
-		float num2 = Mathf.Sqrt (3f) * (float)(G.rows - 1) * G.radius + 2f * G.radius;
-		_boundRect = new LBRect (0f - num / 2f, 0f - num2 / 2f, num, num2);
+		float boardHeight = Mathf.Sqrt (3f) * (float)(G.rows - 1) * G.radius + 2f * G.radius;
+		_boundRect = new LBRect (0f - boardWidth / 2f, 0f - boardHeight / 2f, boardWidth, boardHeight);
 		compressor.transform.position = new Vector3 (0f, _boundRect.top, -1f);
 		if (Commondata.current_game_type != GameType.RoundedFlags) {
 			ball_parent.transform.position = new Vector3 (ball_parent.transform.position.x, _boundRect.top, ball_parent.transform.position.z);
@@ -269,14 +269,14 @@ public partial class BubbleManager : MonoBehaviour {
 			_Meshes = GameObject.Find ("-Meshes");
 			ball_is_move = true;
 		}
-		num = (float)G.cols * G.radius * 2f;
-		num2 = Mathf.Sqrt (3f) * (float)(G.rows - 1) * G.radius + 2f * G.radius;
+		boardWidth = (float)G.cols * G.radius * 2f;
+		boardHeight = Mathf.Sqrt (3f) * (float)(G.rows - 1) * G.radius + 2f * G.radius;
 		if (Commondata.current_game_type == GameType.RoundedFlags) {
 			// Mode 4 shifts the bottom edge up by two diameters. Every later IndexToPosition call,
 			// including the mesh squares and bubbles below, uses this shifted rectangle.
-			_boundRect = new LBRect (0f - num / 2f, 0f - num2 / 2f + 4f * G.radius, num, num2);
+			_boundRect = new LBRect (0f - boardWidth / 2f, 0f - boardHeight / 2f + 4f * G.radius, boardWidth, boardHeight);
 		} else {
-			_boundRect = new LBRect (0f - num / 2f, 0f - num2 / 2f, num, num2);
+			_boundRect = new LBRect (0f - boardWidth / 2f, 0f - boardHeight / 2f, boardWidth, boardHeight);
 		}
 		compressor.transform.position = new Vector3 (0f, _boundRect.top, -1f);
 		if (Commondata.current_game_type == GameType.RoundedFlags) {
@@ -289,42 +289,42 @@ public partial class BubbleManager : MonoBehaviour {
 		if (Commondata.current_game_type == GameType.RoundedFlags) {
 			ResetSquare ();
 		}
-		int num3 = 0;
+		int bubbleCount = 0;
 		if (level != null) {
 			for (int i = 0; i < G.rows; i++) {
 				for (int j = 0; j < G.cols; j++) {
 					if (Commondata.current_game_type == GameType.RoundedFlags) {
-						Vector3 positotion = Misc.IndexToPosition (_boundRect, new Index (i, j), -1f);
+						Vector3 cellPosition = Misc.IndexToPosition (_boundRect, new Index (i, j), -1f);
 						if (i % 2 == 0) {
-							GameObject gameObject = UnityEngine.Object.Instantiate (thePrefab);
-							gameObject.transform.position = positotion;
-							gameObject.transform.parent = _Meshes.transform;
-							GameObject[] array = GameObject.FindGameObjectsWithTag ("Mesh");
-							gameObject.name += array.Length;
-							squares.Add (gameObject);
+							GameObject square = UnityEngine.Object.Instantiate (thePrefab);
+							square.transform.position = cellPosition;
+							square.transform.parent = _Meshes.transform;
+							GameObject[] meshes = GameObject.FindGameObjectsWithTag ("Mesh");
+							square.name += meshes.Length;
+							squares.Add (square);
 						} else if (j != 10) {
-							GameObject gameObject2 = UnityEngine.Object.Instantiate (thePrefab);
-							gameObject2.transform.position = positotion;
-							gameObject2.transform.parent = _Meshes.transform;
-							GameObject[] array = GameObject.FindGameObjectsWithTag ("Mesh");
-							gameObject2.name += array.Length;
-							squares.Add (gameObject2);
+							GameObject square = UnityEngine.Object.Instantiate (thePrefab);
+							square.transform.position = cellPosition;
+							square.transform.parent = _Meshes.transform;
+							GameObject[] meshes = GameObject.FindGameObjectsWithTag ("Mesh");
+							square.name += meshes.Length;
+							squares.Add (square);
 						}
 					}
-					string text = level.data [i, j];
+					string cell = level.data [i, j];
 					// "-" and the empty string mark empty cells.
-					if (text != "-" && text != "-" && text != string.Empty) {
+					if (cell != "-" && cell != "-" && cell != string.Empty) {
 						Vector3 position;
 						if (Commondata.current_game_type == GameType.RoundedFlags) {
 							position = Misc.IndexToPosition (_boundRect, new Index (i, j), -1f);
 						} else {
 							position = Misc.IndexToPosition (_boundRect, new Index (i, j), -1f);
 						}
-						Bubble oneBubbleAtPosition = GetOneBubbleAtPosition (position, Bubble.CharToType (text));
+						Bubble oneBubbleAtPosition = GetOneBubbleAtPosition (position, Bubble.CharToType (cell));
 						// When extras are on, the cell text must parse as an integer. The cell
 						// matching moveEditType only places CreateParent; its bubble is destroyed
 						// and not counted.
-						if (Commondata.current_game_addType > 0 && int.Parse (text) == moveEditType) {
+						if (Commondata.current_game_addType > 0 && int.Parse (cell) == moveEditType) {
 							CreateParent.gameObject.transform.position = oneBubbleAtPosition.transform.position;
 							CreateParent.gameObject.transform.parent = ball_parent.transform;
 							UnityEngine.Object.Destroy (oneBubbleAtPosition.gameObject);
@@ -339,7 +339,7 @@ public partial class BubbleManager : MonoBehaviour {
 								oneBubbleAtPosition.bull_sprite = bull_sprite;
 							}
 							if (Commondata.current_game_type == GameType.BottonChance) {
-								if (int.Parse (text) > 100) {
+								if (int.Parse (cell) > 100) {
 									oneBubbleAtPosition.gameObject.AddComponent<CircleCollider2D> ();
 								}
 								// In mode 5, Color54 bubbles are kept in ball_54_list instead of
@@ -364,9 +364,9 @@ public partial class BubbleManager : MonoBehaviour {
 							} else {
 								oneBubbleAtPosition.gameObject.transform.parent = ball_parent.transform;
 							}
-							// num3 counts placed bubbles and sets the maximum score: bull_fraction
+							// bubbleCount counts placed bubbles and sets the maximum score: bull_fraction
 							// per bubble.
-							num3++;
+							bubbleCount++;
 						}
 					}
 				}
@@ -381,7 +381,7 @@ public partial class BubbleManager : MonoBehaviour {
 		}
 		last_row_count = current_max_rows;
 		sprite_animation.Shoot_begin ();
-		Commondata.max_Fraction = G.bull_fraction * num3;
+		Commondata.max_Fraction = G.bull_fraction * bubbleCount;
 		is_first_loader = true;
 		if (Commondata.current_game_type != GameType.RoundedFlags) {
 			StartCoroutine (resetLayer (2f));
