@@ -463,13 +463,13 @@ public partial class BubbleManager : MonoBehaviour {
 	private void UpdateTouch() {
 		if (Input.touchCount > 0 && isLineTouch && _shooter != null) {
 			Touch touch = Input.GetTouch (0);
-			Finger finger2 = new Finger ();
-			finger2.x = touch.position.x;
-			finger2.y = touch.position.y;
+			Finger finger = new Finger ();
+			finger.x = touch.position.x;
+			finger.y = touch.position.y;
 			// Only touches above the shooter's screen height aim; lower ones are ignored.
-			if (finger2.y > Camera.main.WorldToScreenPoint (shoot_point.transform.localPosition).y) {
-				HandleTouchBegan (finger2);
-				SetPoint.Set (finger2.x, finger2.y, 0f);
+			if (finger.y > Camera.main.WorldToScreenPoint (shoot_point.transform.localPosition).y) {
+				HandleTouchBegan (finger);
+				SetPoint.Set (finger.x, finger.y, 0f);
 				Begin_point = SetPoint;
 			}
 		} else if (Input.touchCount == 0 && isCancleTouch) {
@@ -487,25 +487,25 @@ public partial class BubbleManager : MonoBehaviour {
 			if (!isFingerTouch) {
 				hide ();
 			}
-			Touch touch2 = Input.GetTouch (0);
-			Finger finger3 = new Finger ();
-			finger3.x = touch2.position.x;
-			finger3.y = touch2.position.y;
-			if (finger3.y > Camera.main.WorldToScreenPoint (shoot_point.transform.localPosition).y) {
-				if (touch2.phase == TouchPhase.Began) {
-					HandleTouchBegan (finger3);
-					SetPoint.Set (finger3.x, finger3.y, 0f);
+			Touch touch = Input.GetTouch (0);
+			Finger finger = new Finger ();
+			finger.x = touch.position.x;
+			finger.y = touch.position.y;
+			if (finger.y > Camera.main.WorldToScreenPoint (shoot_point.transform.localPosition).y) {
+				if (touch.phase == TouchPhase.Began) {
+					HandleTouchBegan (finger);
+					SetPoint.Set (finger.x, finger.y, 0f);
 					Begin_point = SetPoint;
 				}
-				if (touch2.phase == TouchPhase.Moved) {
-					HandleTouchMoved (finger3);
+				if (touch.phase == TouchPhase.Moved) {
+					HandleTouchMoved (finger);
 				}
-				if (touch2.phase == TouchPhase.Ended) {
-					HandleTouchEnded (finger3);
+				if (touch.phase == TouchPhase.Ended) {
+					HandleTouchEnded (finger);
 					ClearLingArrayPoint ();
 				}
-				if (touch2.phase == TouchPhase.Canceled) {
-					HandleTouchCanceled (finger3);
+				if (touch.phase == TouchPhase.Canceled) {
+					HandleTouchCanceled (finger);
 					ClearLingArrayPoint ();
 				}
 			} else {
