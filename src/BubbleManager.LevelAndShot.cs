@@ -43,23 +43,23 @@ public partial class BubbleManager : MonoBehaviour {
 					Hashtable iTop = new Hashtable ();
 					Hashtable iTop2 = new Hashtable ();
 					float x;
-					float num;
+					float y;
 					float x2;
-					float num2;
+					float y2;
 					// The animated dots are mirrored horizontally depending on isRight.
 					if (isRight) {
 						x = linearray [i].transform.localPosition.x - xPoint;
-						num = linearray [i].transform.localPosition.y + yPoint;
+						y = linearray [i].transform.localPosition.y + yPoint;
 						x2 = linearray [i].transform.localPosition.x - x1Point;
-						num2 = linearray [i].transform.localPosition.y + y1Point;
+						y2 = linearray [i].transform.localPosition.y + y1Point;
 					} else {
 						x = linearray [i].transform.localPosition.x + xPoint;
-						num = linearray [i].transform.localPosition.y + yPoint;
+						y = linearray [i].transform.localPosition.y + yPoint;
 						x2 = linearray [i].transform.localPosition.x + x1Point;
-						num2 = linearray [i].transform.localPosition.y + y1Point;
+						y2 = linearray [i].transform.localPosition.y + y1Point;
 					}
 					iTop.Add ("x", x);
-					iTop.Add ("y", num);
+					iTop.Add ("y", y);
 					iTop.Add ("time", 0.3f);
 					iTop.Add ("easetype", iTween.EaseType.linear);
 					iTop.Add ("loopType", iTween.LoopType.none);
@@ -68,12 +68,12 @@ public partial class BubbleManager : MonoBehaviour {
 					iTop.Add ("oncompleteparams", i);
 					iTop.Add ("oncompletetarget", base.gameObject);
 					iTween.MoveTo (linearray_middle [i].gameObject, iTop);
-					Vector3[] array = new Vector3[2];
-					SetPoint.Set (x, num, 0f);
-					array [0] = SetPoint;
-					SetPoint.Set (x2, num2, 0f);
-					array [1] = SetPoint;
-					iTop2.Add ("path", array);
+					Vector3[] path = new Vector3[2];
+					SetPoint.Set (x, y, 0f);
+					path [0] = SetPoint;
+					SetPoint.Set (x2, y2, 0f);
+					path [1] = SetPoint;
+					iTop2.Add ("path", path);
 					iTop2.Add ("time", 0.3f);
 					iTop2.Add ("easetype", iTween.EaseType.linear);
 					iTop2.Add ("loopType", iTween.LoopType.none);
