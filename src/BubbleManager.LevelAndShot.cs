@@ -117,10 +117,10 @@ public partial class BubbleManager : MonoBehaviour {
 			}
 		} else {
 			for (int j = 0; j < 11; j++) {
-				GameObject gameObject = UnityEngine.Object.Instantiate (SavaAnimation_dogbone) as GameObject;
-				gameObject.transform.parent = ball_parent.transform;
-				top_nume.Add (gameObject);
-				gameObject.SetActive (false);
+				GameObject marker = UnityEngine.Object.Instantiate (SavaAnimation_dogbone) as GameObject;
+				marker.transform.parent = ball_parent.transform;
+				top_nume.Add (marker);
+				marker.SetActive (false);
 			}
 		}
 	}
@@ -414,25 +414,25 @@ public partial class BubbleManager : MonoBehaviour {
 	}
 
 	public GameObject GetSquare(int row, int col) {
-		int num = 0;
+		int oddRowsAbove = 0;
 		for (int i = row - 1; i >= 0; i--) {
 			if (i % 2 != 0) {
-				num++;
+				oddRowsAbove++;
 			}
 		}
 		// Odd rows hold one square fewer, because the build loop skips column 10 on odd rows, so
 		// the flat index drops one slot for every odd row above this one. With G.cols of 11, row 3
-		// col 2 gives num = 1 (row 1 only) and index 3*11 + 2 - 1 = 34.
-		return squares [row * G.cols + col - num];
+		// col 2 gives oddRowsAbove = 1 (row 1 only) and index 3*11 + 2 - 1 = 34.
+		return squares [row * G.cols + col - oddRowsAbove];
 	}
 
 	public void ResetSquare() {
 		// All objects tagged Mesh are destroyed, and the list starts empty for the rebuild.
 		squares = new List<GameObject> ();
-		GameObject[] array = GameObject.FindGameObjectsWithTag ("Mesh");
-		GameObject[] array2 = array;
-		foreach (GameObject obj in array2) {
-			UnityEngine.Object.Destroy (obj);
+		GameObject[] meshes = GameObject.FindGameObjectsWithTag ("Mesh");
+		GameObject[] array2 = meshes;
+		foreach (GameObject mesh in array2) {
+			UnityEngine.Object.Destroy (mesh);
 		}
 		GameObject.Find ("-Meshes").GetComponent<RoundedLevel> ().Reset ();
 	}
@@ -599,10 +599,10 @@ public partial class BubbleManager : MonoBehaviour {
 		_dy = Mathf.Sin (_shootingAngle * ((float)Math.PI / 180f));
 		// Range(0, 4) returns 0..3. Both 0 and 3 fall to shoot03, so it plays about twice as often
 		// as each of the others.
-		int num = UnityEngine.Random.Range (0, 4);
-		if (num == 1) {
+		int shotSound = UnityEngine.Random.Range (0, 4);
+		if (shotSound == 1) {
 			Singleton<AudioManager>.Instance.PlaySound (shoot01);
-		} else if (num == 2) {
+		} else if (shotSound == 2) {
 			Singleton<AudioManager>.Instance.PlaySound (shoot02);
 		} else {
 			Singleton<AudioManager>.Instance.PlaySound (shoot03);
