@@ -1081,7 +1081,7 @@ public partial class BubbleManager : MonoBehaviour
 		// dot and an end dot used for the bounce trail. All three lists share the same index.
 		for (var i = 0; i < linepoint_numner; i++) {
 
-			GameObject lineBubble1 =(GameObject)Instantiate(LineQiu);
+			GameObject lineBubble1 =Instantiate(LineQiu);
 			lineBubble1.transform.parent = lineMesh.transform;
 			linearray.Add (lineBubble1);
 			linearray [i].transform.parent = lineMesh.transform;
@@ -1090,7 +1090,7 @@ public partial class BubbleManager : MonoBehaviour
 			linearray_position.Add (lineBubble1.transform.position);
 			linearray [i].SetActive (false);
 
-			GameObject lineBubble2 =(GameObject)Instantiate(LineQiu);
+			GameObject lineBubble2 =Instantiate(LineQiu);
 			lineBubble2.transform.parent = lineMesh.transform;
 			linearray_middle.Add (lineBubble2);
 			linearray_middle [i].gameObject.SetActive (false);
@@ -1098,7 +1098,7 @@ public partial class BubbleManager : MonoBehaviour
 			linearray_middle_bool.Add (true);
 			
 
-			GameObject lineBubble3 =(GameObject)Instantiate(LineQiu);
+			GameObject lineBubble3 =Instantiate(LineQiu);
 			lineBubble3.transform.parent = lineMesh.transform;
 			linearray_end.Add (lineBubble3);
 			linearray_end [i].gameObject.SetActive (false);
