@@ -117,7 +117,7 @@ public partial class BubbleManager : MonoBehaviour {
 			}
 		} else {
 			for (int j = 0; j < 11; j++) {
-				GameObject marker = UnityEngine.Object.Instantiate (SavaAnimation_dogbone) as GameObject;
+				GameObject marker = UnityEngine.Object.Instantiate (SavaAnimation_dogbone);
 				marker.transform.parent = ball_parent.transform;
 				top_nume.Add (marker);
 				marker.SetActive (false);
@@ -214,10 +214,10 @@ public partial class BubbleManager : MonoBehaviour {
 		monster_54.SetActive (false);
 		Singleton<Levels>.Instance.LoadLevelData (Commondata.level_number);
 		LevelData level = Singleton<Levels>.Instance.GetLevel (0);
-		float boardWidth = (float)G.cols * G.radius * 2f;
+		float boardWidth = G.cols * G.radius * 2f;
 		// The hex rows are spaced sqrt(3)*r apart, plus one diameter for the first and last
 		// half-bubbles. With 3 rows and r = 1, the height is 2*1.732 + 2, which is about 5.46.
-		float boardHeight = Mathf.Sqrt (3f) * (float)(G.rows - 1) * G.radius + 2f * G.radius;
+		float boardHeight = Mathf.Sqrt (3f) * (G.rows - 1) * G.radius + 2f * G.radius;
 		_boundRect = new LBRect (0f - boardWidth / 2f, 0f - boardHeight / 2f, boardWidth, boardHeight);
 		compressor.transform.position = new Vector3 (0f, _boundRect.top, -1f);
 		if (Commondata.current_game_type != GameType.RoundedFlags) {
@@ -269,8 +269,8 @@ public partial class BubbleManager : MonoBehaviour {
 			_Meshes = GameObject.Find ("-Meshes");
 			ball_is_move = true;
 		}
-		boardWidth = (float)G.cols * G.radius * 2f;
-		boardHeight = Mathf.Sqrt (3f) * (float)(G.rows - 1) * G.radius + 2f * G.radius;
+		boardWidth = G.cols * G.radius * 2f;
+		boardHeight = Mathf.Sqrt (3f) * (G.rows - 1) * G.radius + 2f * G.radius;
 		if (Commondata.current_game_type == GameType.RoundedFlags) {
 			// Mode 4 shifts the bottom edge up by two diameters. Every later IndexToPosition call,
 			// including the mesh squares and bubbles below, uses this shifted rectangle.
@@ -376,7 +376,7 @@ public partial class BubbleManager : MonoBehaviour {
 		if (Commondata.current_game_type != GameType.RoundedFlags) {
 			// For non-type-4 modes the top is moved again from show_rows, so only that many rows
 			// sit in view at the start. With radius r and show_rows 8, top = -sqrt(3)*2*r*10 + 2r.
-			_boundRect.top = 0f - Mathf.Sqrt (3f) * 2f * G.radius * ((float)show_rows + 2f) + 2f * G.radius;
+			_boundRect.top = 0f - Mathf.Sqrt (3f) * 2f * G.radius * (show_rows + 2f) + 2f * G.radius;
 			ball_parent.transform.position = new Vector3 (ball_parent.transform.position.x, _boundRect.top, ball_parent.transform.position.z);
 		}
 		last_row_count = current_max_rows;
@@ -430,8 +430,7 @@ public partial class BubbleManager : MonoBehaviour {
 		// All objects tagged Mesh are destroyed, and the list starts empty for the rebuild.
 		squares = new List<GameObject> ();
 		GameObject[] meshes = GameObject.FindGameObjectsWithTag ("Mesh");
-		GameObject[] array2 = meshes;
-		foreach (GameObject mesh in array2) {
+		foreach (GameObject mesh in meshes) {
 			UnityEngine.Object.Destroy (mesh);
 		}
 		GameObject.Find ("-Meshes").GetComponent<RoundedLevel> ().Reset ();
