@@ -919,17 +919,17 @@ public partial class BubbleManager : MonoBehaviour
 	/// tag is expected to be 1, 2 or 3, standing for the left, middle and right star. Any other
 	/// value does nothing.
 	/// </summary>
-	public void setStarImage (int tag, bool var)
+	public void setStarImage (int tag, bool active)
 	{
 		switch (tag) {
 		case 1:
-			StarImageLeft.SetActive (var);
+			StarImageLeft.SetActive (active);
 			break;
 		case 2:
-			StarImageMiddle.SetActive (var);
+			StarImageMiddle.SetActive (active);
 			break;
 		case 3:
-			StarImageRight.SetActive (var);
+			StarImageRight.SetActive (active);
 			break;
 		}
 	}
