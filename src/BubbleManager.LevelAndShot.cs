@@ -657,9 +657,9 @@ public partial class BubbleManager : MonoBehaviour {
 	private bool IsCollidingOthers(Vector3 shooterPosition, float epsilon) {
 		// Only the lowest 13 rows are tested, from MaxRow down to MaxRow - 12, clamped at row 0. A
 		// bubble higher up is never reported as a hit.
-		for (int num = _grid.MaxRow - 12 >= 0 ? (_grid.MaxRow - 12) : 0, maxRow = _grid.MaxRow; maxRow >= num; maxRow--) {
+		for (int lowestRow = _grid.MaxRow - 12 >= 0 ? (_grid.MaxRow - 12) : 0, row = _grid.MaxRow; row >= lowestRow; row--) {
 			for (int i = 0; i < G.cols; i++) {
-				Bubble bubble = _grid.Get (maxRow, i);
+				Bubble bubble = _grid.Get (row, i);
 				if (null != bubble) {
 					Vector3 position = bubble.transform.position;
 					// When bounce is on, Color69..72 bubbles deflect instead of stopping the shot.
@@ -681,13 +681,13 @@ public partial class BubbleManager : MonoBehaviour {
 		// tells UpdateMove to park the shot in CreateMesh's grid rather than through ParkBubble.
 		if (Commondata.current_game_addType > 0) {
 			MoveBubbleGrid boxGrid = Singleton<CreateMesh>.Instance.boxGrid;
-			for (int num2 = (boxGrid.MaxRow - 12 >= 0) ? (boxGrid.MaxRow - 12) : 0, maxRow2 = boxGrid.MaxRow; maxRow2 >= num2; maxRow2--) {
+			for (int lowestRow = (boxGrid.MaxRow - 12 >= 0) ? (boxGrid.MaxRow - 12) : 0, row = boxGrid.MaxRow; row >= lowestRow; row--) {
 				for (int j = 0; j < G.movecols; j++) {
-					Bubble bubble2 = boxGrid.Get (maxRow2, j);
-					if (null != bubble2) {
-						Vector3 position2 = bubble2.transform.position;
-						if (IsCloseEnough (shooterPosition, position2, epsilon)) {
-							collider_ball = bubble2;
+					Bubble boxBubble = boxGrid.Get (row, j);
+					if (null != boxBubble) {
+						Vector3 boxPosition = boxBubble.transform.position;
+						if (IsCloseEnough (shooterPosition, boxPosition, epsilon)) {
+							collider_ball = boxBubble;
 							AddCollider = true;
 							return true;
 						}
@@ -703,9 +703,9 @@ public partial class BubbleManager : MonoBehaviour {
 	/// counts as a plain hit here.
 	/// </summary>
 	private bool IsCollidingOthers2(Vector3 shooterPosition, float epsilon) {
-		for (int num = (_grid.MaxRow - 12 >= 0) ? (_grid.MaxRow - 12) : 0, maxRow = _grid.MaxRow; maxRow >= num; maxRow--) {
+		for (int lowestRow = (_grid.MaxRow - 12 >= 0) ? (_grid.MaxRow - 12) : 0, row = _grid.MaxRow; row >= lowestRow; row--) {
 			for (int i = 0; i < G.cols; i++) {
-				Bubble bubble = _grid.Get (maxRow, i);
+				Bubble bubble = _grid.Get (row, i);
 				if (null != bubble) {
 					Vector3 position = bubble.transform.position;
 					if (IsCloseEnough (shooterPosition, position, epsilon)) {
@@ -717,13 +717,13 @@ public partial class BubbleManager : MonoBehaviour {
 		}
 		if (Commondata.current_game_addType > 0) {
 			MoveBubbleGrid boxGrid = Singleton<CreateMesh>.Instance.boxGrid;
-			for (int num2 = (boxGrid.MaxRow - 12 >= 0) ? (boxGrid.MaxRow - 12) : 0, maxRow2 = boxGrid.MaxRow; maxRow2 >= num2; maxRow2--) {
+			for (int lowestRow = (boxGrid.MaxRow - 12 >= 0) ? (boxGrid.MaxRow - 12) : 0, row = boxGrid.MaxRow; row >= lowestRow; row--) {
 				for (int j = 0; j < G.movecols; j++) {
-					Bubble bubble2 = boxGrid.Get (maxRow2, j);
-					if (null != bubble2) {
-						Vector3 position2 = bubble2.transform.position;
-						if (IsCloseEnough (shooterPosition, position2, epsilon)) {
-							collider_ball = bubble2;
+					Bubble boxBubble = boxGrid.Get (row, j);
+					if (null != boxBubble) {
+						Vector3 boxPosition = boxBubble.transform.position;
+						if (IsCloseEnough (shooterPosition, boxPosition, epsilon)) {
+							collider_ball = boxBubble;
 							AddCollider = true;
 							return true;
 						}
