@@ -1201,13 +1201,13 @@ public partial class BubbleManager : MonoBehaviour
 		Vector3 worldPoint = Camera.main.ScreenToWorldPoint (SetPoint);
 		
 		
-		Vector3 shootingDirection = GetShooterPosition ();
+		Vector3 shooterPosition = GetShooterPosition ();
 		// Touches below the shooter leave the angle and bounce offsets from the previous touch in
 		// place; the dots are still refreshed below.
-		if (worldPoint.y >= shootingDirection.y) {
+		if (worldPoint.y >= shooterPosition.y) {
 			// Atan2 gives the angle in degrees from the shooter to the touch, measured from the
 			// positive x axis, so straight up is 90.
-			_shootingAngle = 180f / Mathf.PI * Mathf.Atan2 (worldPoint.y - shootingDirection.y, worldPoint.x - shootingDirection.x);
+			_shootingAngle = 180f / Mathf.PI * Mathf.Atan2 (worldPoint.y - shooterPosition.y, worldPoint.x - shooterPosition.x);
 			// Keeps the shot at least G.shootingMinAngle away from horizontal on both sides, so
 			// the line can never point flat along the floor.
 			_shootingAngle = Mathf.Clamp (_shootingAngle, 0 + G.shootingMinAngle, 180 - G.shootingMinAngle);
