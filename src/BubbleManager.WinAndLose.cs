@@ -134,13 +134,13 @@ public partial class BubbleManager : MonoBehaviour
                     Singleton<PushUserData>.Instance.RewardBubbles();
                 }
                 Commondata.Combo_number = 0;
-                if (Commondata.current_game_type == 4)
+                if (Commondata.current_game_type == GameType.RoundedFlags)
                 {
                     GameObject NaoDai = GameObject.Find("naodai");
                     RotateMonster = NaoDai.GetComponent<BigMonsterAnimMashineController>();
                     RotateMonster.scared();
                 }
-                else if (Commondata.current_game_type == 5)
+                else if (Commondata.current_game_type == GameType.BottonChance)
                 {
                     GameObject NaoDai = GameObject.Find("naodai");
                     DropMonster = NaoDai.GetComponent<MonsterAnimMashineController>();
@@ -180,13 +180,13 @@ public partial class BubbleManager : MonoBehaviour
         {
             // A non-matching shot after a streak of 4 or more makes the monster react before the
             // combo is cleared to 0.
-            if (Commondata.current_game_type == 4 && Commondata.Combo_number >= 4)
+            if (Commondata.current_game_type == GameType.RoundedFlags && Commondata.Combo_number >= 4)
             {
                 GameObject NaoDai = GameObject.Find("naodai");
                 RotateMonster = NaoDai.GetComponent<BigMonsterAnimMashineController>();
                 RotateMonster.happy();
             }
-            else if (Commondata.current_game_type == 5 && Commondata.Combo_number >= 4)
+            else if (Commondata.current_game_type == GameType.BottonChance && Commondata.Combo_number >= 4)
             {
                 GameObject NaoDai = GameObject.Find("naodai");
                 DropMonster = NaoDai.GetComponent<MonsterAnimMashineController>();
@@ -203,7 +203,7 @@ public partial class BubbleManager : MonoBehaviour
     /// <param name="index"></param>
     private void BullShake(Index index)
     {
-        if (Commondata.current_game_type == 4)  //收集金币关卡
+        if (Commondata.current_game_type == GameType.RoundedFlags)  //收集金币关卡
         {
             _grid.BullShakeRotate(index, _boundRect);
         }
@@ -220,7 +220,7 @@ public partial class BubbleManager : MonoBehaviour
     private void OnUnlink(Index index)
     {
         List<Index> chain;
-        if (Commondata.current_game_type == 4)
+        if (Commondata.current_game_type == GameType.RoundedFlags)
         {
             // Level type 4 uses a rotating grid, so floating bubbles are found by a separate
             // routine.
@@ -273,19 +273,19 @@ public partial class BubbleManager : MonoBehaviour
         }
         switch (Commondata.current_game_type)
         {
-            case 1:
+            case GameType.Ordinary:
                 winorlose_one();
                 break;
-            case 2:
+            case GameType.CollectChesses:
                 winorlose_two();
                 break;
-            case 3:
+            case GameType.SaveMonster:
                 winorlose_three();
                 break;
-            case 4:
+            case GameType.RoundedFlags:
                 winorlose_four();
                 break;
-            case 5:
+            case GameType.BottonChance:
                 winorlose_five();
                 break;
             default:
@@ -470,14 +470,14 @@ public partial class BubbleManager : MonoBehaviour
         // staggered so the flash, leftover shots, fireworks and the reward panel play in order;
         // the delays differ by level type.
         iswinorlose = true;
-        if (Commondata.current_game_type == 4)
+        if (Commondata.current_game_type == GameType.RoundedFlags)
         {
             Invoke("showNext0", 0f);
             Invoke("showNext1", 3.5f);
             Invoke("showNext2", 6.0f);
             Invoke("showNext3", 9f);
         }
-        else if (Commondata.current_game_type == 1)
+        else if (Commondata.current_game_type == GameType.Ordinary)
         {
             Invoke("showNext0", 0f);
             Invoke("showNext1", 0.5f);
@@ -512,7 +512,7 @@ public partial class BubbleManager : MonoBehaviour
         // without triggering more checks.
         DropAllBull();
         sprite_animation.Shoot_win();
-        if (Commondata.current_game_type == 2)
+        if (Commondata.current_game_type == GameType.CollectChesses)
         {
             if (top_nume.Count > 0)
             {
@@ -532,7 +532,7 @@ public partial class BubbleManager : MonoBehaviour
     private void showNext1()
     {
         showAds();
-        if (Commondata.current_game_type == 2)
+        if (Commondata.current_game_type == GameType.CollectChesses)
         {
             if (top_nume.Count > 0)
             {
@@ -689,7 +689,7 @@ public partial class BubbleManager : MonoBehaviour
     /// </summary>
     private void loseCallback()
     {
-        if (Commondata.current_game_type == 1)
+        if (Commondata.current_game_type == GameType.Ordinary)
         {
             planbuytime.SetActive(true);
             loseText1.SetActive(true);
@@ -708,19 +708,19 @@ public partial class BubbleManager : MonoBehaviour
             loseText5.SetActive(false);
             switch (Commondata.current_game_type)
             {
-                case 2:
+                case GameType.CollectChesses:
                     loseText2.SetActive(true);
                     loseText2.transform.FindChild("TextEdit").GetComponent<UILabel>().text = num.ToString();
                     break;
-                case 3:
+                case GameType.SaveMonster:
                     loseText3.SetActive(true);
                     loseText3.transform.FindChild("TextEdit").GetComponent<UILabel>().text = num.ToString();
                     break;
-                case 4:
+                case GameType.RoundedFlags:
                     loseText4.SetActive(true);
                     loseText4.transform.FindChild("TextEdit").GetComponent<UILabel>().text = _grid.Count.ToString();
                     break;
-                case 5:
+                case GameType.BottonChance:
                     loseText5.SetActive(true);
                     loseText5.transform.FindChild("TextEdit").GetComponent<UILabel>().text = num.ToString();
                     break;
@@ -766,7 +766,7 @@ public partial class BubbleManager : MonoBehaviour
             Destroy(_next.gameObject);
         }
         int num = 0;
-        if (Commondata.current_game_type == 1)
+        if (Commondata.current_game_type == GameType.Ordinary)
         {
             // In time mode, the leftover seconds become bonus shots, clamped at 0, and the clock
             // is set to full so it cannot be counted again.
