@@ -84,7 +84,7 @@ public class CreateMesh : Singleton<CreateMesh>
 	private void Update()
 	{
 		// Only mode 2 is kept inside the play area.
-		if (Commondata.current_game_addType == 2)
+		if (Commondata.current_game_addType == GameType.AddUnEqualStep2)
 		{
 			for (int i = 0; i < G.moverows; i++)
 			{
@@ -157,7 +157,7 @@ public class CreateMesh : Singleton<CreateMesh>
 		}
 		// Always runs, so bubbles cut off by either removal fall in the same shot.
 		this.OnUnlink();
-		if (Commondata.current_game_addType == 2)
+		if (Commondata.current_game_addType == GameType.AddUnEqualStep2)
 		{
 			this.bullmanger.resetLayerBuyAdd();
 		}
@@ -430,7 +430,7 @@ public class CreateMesh : Singleton<CreateMesh>
 				}
 				// In mode 2, (0,5) is the anchor used by GetUnlinked. Clearing it drops everything
 				// and releases the hinges.
-				if (bubbles[i].row == 0 && bubbles[i].col == 5 && Commondata.current_game_addType == 2)
+				if (bubbles[i].row == 0 && bubbles[i].col == 5 && Commondata.current_game_addType == GameType.AddUnEqualStep2)
 				{
 					Debug.Log("Comman 2");
 					this.dropAllBox();
@@ -701,7 +701,7 @@ public class CreateMesh : Singleton<CreateMesh>
 		{
 			List<Index> doubleRange = this.GetDoubleRange(index);
 			// In game type 4, centre cell (4,5) of the board is never removed by the blast.
-			if (Commondata.current_game_type != 4 || (Commondata.current_game_type == 4 && (index.row != 4 || index.col != 5)))
+			if (Commondata.current_game_type != GameType.RoundedFlags || (Commondata.current_game_type == GameType.RoundedFlags && (index.row != 4 || index.col != 5)))
 			{
 				doubleRange.Add(index);
 			}
@@ -849,7 +849,7 @@ public class CreateMesh : Singleton<CreateMesh>
 		if (startIndex.col - 1 >= 0)
 		{
 			Bubble bubble = this.boxGrid.Get(new Index(startIndex.row, startIndex.col - 1));
-			if (bubble != null && (Commondata.current_game_type != 4 || (Commondata.current_game_type == 4 && bubble.type != Bubble.Type.Color53)))
+			if (bubble != null && (Commondata.current_game_type != GameType.RoundedFlags || (Commondata.current_game_type == GameType.RoundedFlags && bubble.type != Bubble.Type.Color53)))
 			{
 				list.Add(new Index(startIndex.row, startIndex.col - 1));
 			}
@@ -857,7 +857,7 @@ public class CreateMesh : Singleton<CreateMesh>
 		if (startIndex.col + 1 < G.movecols)
 		{
 			Bubble bubble2 = this.boxGrid.Get(new Index(startIndex.row, startIndex.col + 1));
-			if (bubble2 != null && (Commondata.current_game_type != 4 || (Commondata.current_game_type == 4 && bubble2.type != Bubble.Type.Color53)))
+			if (bubble2 != null && (Commondata.current_game_type != GameType.RoundedFlags || (Commondata.current_game_type == GameType.RoundedFlags && bubble2.type != Bubble.Type.Color53)))
 			{
 				list.Add(new Index(startIndex.row, startIndex.col + 1));
 			}
@@ -867,7 +867,7 @@ public class CreateMesh : Singleton<CreateMesh>
 			if (startIndex.col - 1 >= 0)
 			{
 				Bubble bubble3 = this.boxGrid.Get(new Index(startIndex.row + 1, startIndex.col - 1));
-				if (bubble3 != null && (Commondata.current_game_type != 4 || (Commondata.current_game_type == 4 && bubble3.type != Bubble.Type.Color53)))
+				if (bubble3 != null && (Commondata.current_game_type != GameType.RoundedFlags || (Commondata.current_game_type == GameType.RoundedFlags && bubble3.type != Bubble.Type.Color53)))
 				{
 					list.Add(new Index(startIndex.row + 1, startIndex.col - 1));
 				}
@@ -876,13 +876,13 @@ public class CreateMesh : Singleton<CreateMesh>
 		else if (startIndex.col + 1 < G.movecols)
 		{
 			Bubble bubble4 = this.boxGrid.Get(new Index(startIndex.row + 1, startIndex.col + 1));
-			if (bubble4 != null && (Commondata.current_game_type != 4 || (Commondata.current_game_type == 4 && bubble4.type != Bubble.Type.Color53)))
+			if (bubble4 != null && (Commondata.current_game_type != GameType.RoundedFlags || (Commondata.current_game_type == GameType.RoundedFlags && bubble4.type != Bubble.Type.Color53)))
 			{
 				list.Add(new Index(startIndex.row + 1, startIndex.col + 1));
 			}
 		}
 		Bubble bubble5 = this.boxGrid.Get(new Index(startIndex.row + 1, startIndex.col));
-		if (bubble5 != null && (Commondata.current_game_type != 4 || (Commondata.current_game_type == 4 && bubble5.type != Bubble.Type.Color53)))
+		if (bubble5 != null && (Commondata.current_game_type != GameType.RoundedFlags || (Commondata.current_game_type == GameType.RoundedFlags && bubble5.type != Bubble.Type.Color53)))
 		{
 			list.Add(new Index(startIndex.row + 1, startIndex.col));
 		}
@@ -891,7 +891,7 @@ public class CreateMesh : Singleton<CreateMesh>
 			if (startIndex.col - 1 >= 0 && startIndex.row - 1 >= 0)
 			{
 				Bubble bubble6 = this.boxGrid.Get(new Index(startIndex.row - 1, startIndex.col - 1));
-				if (bubble6 != null && (Commondata.current_game_type != 4 || (Commondata.current_game_type == 4 && bubble6.type != Bubble.Type.Color53)))
+				if (bubble6 != null && (Commondata.current_game_type != GameType.RoundedFlags || (Commondata.current_game_type == GameType.RoundedFlags && bubble6.type != Bubble.Type.Color53)))
 				{
 					list.Add(new Index(startIndex.row - 1, startIndex.col - 1));
 				}
@@ -900,7 +900,7 @@ public class CreateMesh : Singleton<CreateMesh>
 		else if (startIndex.col + 1 < G.movecols && startIndex.row - 1 >= 0)
 		{
 			Bubble bubble7 = this.boxGrid.Get(new Index(startIndex.row - 1, startIndex.col + 1));
-			if (bubble7 != null && (Commondata.current_game_type != 4 || (Commondata.current_game_type == 4 && bubble7.type != Bubble.Type.Color53)))
+			if (bubble7 != null && (Commondata.current_game_type != GameType.RoundedFlags || (Commondata.current_game_type == GameType.RoundedFlags && bubble7.type != Bubble.Type.Color53)))
 			{
 				list.Add(new Index(startIndex.row - 1, startIndex.col + 1));
 			}
@@ -908,7 +908,7 @@ public class CreateMesh : Singleton<CreateMesh>
 		if (startIndex.row - 1 >= 0)
 		{
 			Bubble bubble8 = this.boxGrid.Get(new Index(startIndex.row - 1, startIndex.col));
-			if (bubble8 != null && (Commondata.current_game_type != 4 || (Commondata.current_game_type == 4 && bubble8.type != Bubble.Type.Color53)))
+			if (bubble8 != null && (Commondata.current_game_type != GameType.RoundedFlags || (Commondata.current_game_type == GameType.RoundedFlags && bubble8.type != Bubble.Type.Color53)))
 			{
 				list.Add(new Index(startIndex.row - 1, startIndex.col));
 			}
@@ -971,7 +971,7 @@ public class CreateMesh : Singleton<CreateMesh>
 				for (int j = 0; j < num; j++)
 				{
 					Bubble bubble2 = this.boxGrid.Get(new Index(i, j));
-					if (bubble2 != null && this.IsDoubleRangeCloseEnough(bubble2.gameObject.transform.position, bubble.gameObject.transform.position) && (Commondata.current_game_type != 4 || (Commondata.current_game_type == 4 && bubble2.type != Bubble.Type.Color53)))
+					if (bubble2 != null && this.IsDoubleRangeCloseEnough(bubble2.gameObject.transform.position, bubble.gameObject.transform.position) && (Commondata.current_game_type != GameType.RoundedFlags || (Commondata.current_game_type == GameType.RoundedFlags && bubble2.type != Bubble.Type.Color53)))
 					{
 						list.Add(new Index(i, j));
 					}
@@ -1043,7 +1043,7 @@ public class CreateMesh : Singleton<CreateMesh>
 	private void checkTop()
 	{
 		bool flag = false;
-		if (Commondata.current_game_addType == 2)
+		if (Commondata.current_game_addType == GameType.AddUnEqualStep2)
 		{
 			for (int i = 0; i < G.movecols; i++)
 			{
