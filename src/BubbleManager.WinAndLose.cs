@@ -246,11 +246,11 @@ public partial class BubbleManager : MonoBehaviour
     /// </summary>
     void WinOrLose()
     {
-        float num = Commondata.current_Fraction;
+        float score = Commondata.current_Fraction;
         float max = Commondata.max_Fraction;
         // Star sounds play once per threshold: at one third, two thirds and the full max score.
         // The flags keep the per-frame check from repeating the sound.
-        if (num >= max)
+        if (score >= max)
         {
             if (start_can_3)
             {
@@ -258,7 +258,7 @@ public partial class BubbleManager : MonoBehaviour
                 start_can_3 = false;
             }
         }
-        else if (num >= max * 2.0f / 3.0f)
+        else if (score >= max * 2.0f / 3.0f)
         {
             if (start_can_2)
             {
@@ -266,7 +266,7 @@ public partial class BubbleManager : MonoBehaviour
                 start_can_2 = false;
             }
         }
-        else if (num >= max / 3.0f && start_can_1)
+        else if (score >= max / 3.0f && start_can_1)
         {
             Singleton<AudioManager>.Instance.PlaySound(mainscenegetstar);
             start_can_1 = false;
@@ -545,11 +545,11 @@ public partial class BubbleManager : MonoBehaviour
         shooterAllBull();
     }
 
-    IEnumerator TopBallANimtion(GameObject obj, float wait)
+    IEnumerator TopBallANimtion(GameObject topBall, float wait)
     {
         yield return new WaitForSeconds(wait);
 
-        TweenScale scal = obj.GetComponent<TweenScale>();
+        TweenScale scal = topBall.GetComponent<TweenScale>();
         scal.from = new Vector3(1, 1, 1);
         scal.to = new Vector3(0, 0, 0);
         scal.duration = 0.8f;
@@ -585,7 +585,7 @@ public partial class BubbleManager : MonoBehaviour
 
     private void randomPlayFireWord()
     {
-        int[] filpoles = new int[4] {   G.effect_firework_blue, 
+        int[] fireworkEffects = new int[4] {   G.effect_firework_blue, 
                                         G.effect_firework_orange, 
                                         G.effect_firework_green, 
                                         G.effect_firework_red
@@ -597,7 +597,7 @@ public partial class BubbleManager : MonoBehaviour
         Vector3 fireWork4 = GameObject.Find("FireWork4").gameObject.transform.position;
         Vector3[] FireWorkPosition = new Vector3[] { fireWork1, fireWork2, fireWork3, fireWork4 };
         int ranPosition = Random.Range(0, 4);
-        createEffect(filpoles[ran], FireWorkPosition[ranPosition]);
+        createEffect(fireworkEffects[ran], FireWorkPosition[ranPosition]);
         Singleton<AudioManager>.Instance.PlaySound(winflower);
     }
 
@@ -700,7 +700,7 @@ public partial class BubbleManager : MonoBehaviour
         {
             planbuybubble.SetActive(true);
             // Remaining target count; for type 4 the bubble count is shown instead.
-            int num = (Target_quantity - Target_current_number);
+            int remaining = (Target_quantity - Target_current_number);
             loseText1.SetActive(false);
             loseText2.SetActive(false);
             loseText3.SetActive(false);
@@ -710,11 +710,11 @@ public partial class BubbleManager : MonoBehaviour
             {
                 case GameType.CollectChesses:
                     loseText2.SetActive(true);
-                    loseText2.transform.FindChild("TextEdit").GetComponent<UILabel>().text = num.ToString();
+                    loseText2.transform.FindChild("TextEdit").GetComponent<UILabel>().text = remaining.ToString();
                     break;
                 case GameType.SaveMonster:
                     loseText3.SetActive(true);
-                    loseText3.transform.FindChild("TextEdit").GetComponent<UILabel>().text = num.ToString();
+                    loseText3.transform.FindChild("TextEdit").GetComponent<UILabel>().text = remaining.ToString();
                     break;
                 case GameType.RoundedFlags:
                     loseText4.SetActive(true);
@@ -722,7 +722,7 @@ public partial class BubbleManager : MonoBehaviour
                     break;
                 case GameType.BottonChance:
                     loseText5.SetActive(true);
-                    loseText5.transform.FindChild("TextEdit").GetComponent<UILabel>().text = num.ToString();
+                    loseText5.transform.FindChild("TextEdit").GetComponent<UILabel>().text = remaining.ToString();
                     break;
                 default:
                     break;
@@ -765,28 +765,28 @@ public partial class BubbleManager : MonoBehaviour
         {
             Destroy(_next.gameObject);
         }
-        int num = 0;
+        int shotCount = 0;
         if (Commondata.current_game_type == GameType.Ordinary)
         {
             // In time mode, the leftover seconds become bonus shots, clamped at 0, and the clock
             // is set to full so it cannot be counted again.
-            num = Commondata.current_target_quliity - Commondata.current_game_time;//应该随机球体出现的个数
-            if (num <= 0)
+            shotCount = Commondata.current_target_quliity - Commondata.current_game_time;//应该随机球体出现的个数
+            if (shotCount <= 0)
             {
-                num = 0;
+                shotCount = 0;
             }
             Commondata.current_game_time = Commondata.current_target_quliity;
         }
         else
         {
-            num = Commondata.current_bull_number;
+            shotCount = Commondata.current_bull_number;
             Commondata.current_bull_number = 0;
         }
         StartCoroutine(ShooterBegin(0f));
-        StartCoroutine(ShooterIng(0.8f, num));
+        StartCoroutine(ShooterIng(0.8f, shotCount));
         // The vortex closes after the 0.8s opening, 0.2s per shot and 0.5s of slack. For example,
         // 5 shots gives 0.8+1+0.5=2.3s.
-        StartCoroutine(ShooterEnd(0.8f + num * 0.2f + 0.5f));
+        StartCoroutine(ShooterEnd(0.8f + shotCount * 0.2f + 0.5f));
     }
 
     IEnumerator ShooterBegin(float wait)
@@ -797,11 +797,11 @@ public partial class BubbleManager : MonoBehaviour
         iTween.ScaleTo(win_xuanwo, iTween.Hash("scale", new Vector3(50.29917F, 50.29917F, 50.29917F), "easetype", "easeInOutSine", "time", 0.8f, "oncomplete", "completeAnimation"));
     }
 
-    IEnumerator ShooterIng(float wait, int num)
+    IEnumerator ShooterIng(float wait, int shotCount)
     {
         yield return new WaitForSeconds(wait);
-        // The loop runs num+1 times, so at least one bubble is shot even when num is 0.
-        for (int i = num; i >= 0; i--)
+        // The loop runs shotCount+1 times, so at least one bubble is shot even when shotCount is 0.
+        for (int i = shotCount; i >= 0; i--)
         {
             // Random.Range with ints excludes the upper bound, so only colours 1 to 8 are used.
             Bubble.Type type_bull = getBullType(Random.Range(1, 9));
@@ -940,9 +940,9 @@ public partial class BubbleManager : MonoBehaviour
         }
     }
 
-    private Bubble.Type getBullType(int num)
+    private Bubble.Type getBullType(int typeNumber)
     {
-        switch (num)
+        switch (typeNumber)
         {
             case 1:
                 return Bubble.Type.Color1;
@@ -1027,9 +1027,9 @@ public partial class BubbleManager : MonoBehaviour
     }
 
 
-    public void createEffect(int var, Vector3 effect_pos)
+    public void createEffect(int effectIndex, Vector3 effect_pos)
     {
-        GameObject explosion = (GameObject)Instantiate(ParticleExamples[var]);
+        GameObject explosion = (GameObject)Instantiate(ParticleExamples[effectIndex]);
         // The position is reset to x=0,z=0 before activation, then moved to the target once the
         // auto-stop components are attached.
         explosion.transform.position = new Vector3(0.0f, explosion.transform.position.y, 0.0f);
