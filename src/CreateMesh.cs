@@ -189,20 +189,20 @@ public class CreateMesh : Singleton<CreateMesh>
 
 	public void LoadData()
 	{
-		// num2 is the left edge, 10 radii left of the board origin. num3 is the top edge, which is
+		// left is the left edge, 10 radii left of the board origin. top is the top edge, which is
 		// higher on the rotating board.
-		float num = 0f;
-		float num2 = 0f;
-		float num3 = 0f;
+		float offsetX = 0f;
+		float left = 0f;
+		float top = 0f;
 		if (Commondata.current_game_addType == 1)
 		{
-			num2 = -G.radius * 10f;
-			num3 = Mathf.Sqrt(3f) * G.radius * 4.5f;
+			left = -G.radius * 10f;
+			top = Mathf.Sqrt(3f) * G.radius * 4.5f;
 		}
 		else
 		{
-			num2 = -G.radius * 10f;
-			num3 = G.radius;
+			left = -G.radius * 10f;
+			top = G.radius;
 		}
 		Singleton<LevelsMove>.Instance.LoadLevelData(Commondata.level_number);
 		LevelDataMove level = Singleton<LevelsMove>.Instance.GetLevel(0);
@@ -215,49 +215,49 @@ public class CreateMesh : Singleton<CreateMesh>
 				// each odd row, in row order.
 				if (i % 2 == 0)
 				{
-					num = 0f;
+					offsetX = 0f;
 				}
 				else
 				{
-					num = G.radius;
+					offsetX = G.radius;
 				}
 				if (i % 2 == 0)
 				{
-					GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.boxPrefab);
+					GameObject box = UnityEngine.Object.Instantiate<GameObject>(this.boxPrefab);
 					// Row spacing is sqrt(3)*r. Example: cell (1,0) sits at x = -10r + r = -9r, y
-					// = num3 - r - 1.732r.
-					this.setPoint.Set(num2 + (float)j * G.radius * 2f + num, num3 - G.radius - Mathf.Sqrt(3f) * G.radius * (float)i, 0f);
-					gameObject.transform.parent = base.transform;
-					gameObject.transform.localPosition = this.setPoint;
-					gameObject.name = gameObject.name + i + j;
-					gameObject.GetComponent<MoveMode>().boxRow = i;
-					gameObject.GetComponent<MoveMode>().boxCol = j;
-					this.squares.Add(gameObject);
+					// = top - r - 1.732r.
+					this.setPoint.Set(left + (float)j * G.radius * 2f + offsetX, top - G.radius - Mathf.Sqrt(3f) * G.radius * (float)i, 0f);
+					box.transform.parent = base.transform;
+					box.transform.localPosition = this.setPoint;
+					box.name = box.name + i + j;
+					box.GetComponent<MoveMode>().boxRow = i;
+					box.GetComponent<MoveMode>().boxCol = j;
+					this.squares.Add(box);
 				}
 				else if (j != 10)
 				{
-					GameObject gameObject2 = UnityEngine.Object.Instantiate<GameObject>(this.boxPrefab);
-					this.setPoint.Set(num2 + (float)j * G.radius * 2f + num, num3 - G.radius - Mathf.Sqrt(3f) * G.radius * (float)i, 0f);
-					gameObject2.transform.parent = base.transform;
-					gameObject2.transform.localPosition = this.setPoint;
-					gameObject2.name = gameObject2.name + i + j;
-					gameObject2.GetComponent<MoveMode>().boxRow = i;
-					gameObject2.GetComponent<MoveMode>().boxCol = j;
-					this.squares.Add(gameObject2);
+					GameObject box = UnityEngine.Object.Instantiate<GameObject>(this.boxPrefab);
+					this.setPoint.Set(left + (float)j * G.radius * 2f + offsetX, top - G.radius - Mathf.Sqrt(3f) * G.radius * (float)i, 0f);
+					box.transform.parent = base.transform;
+					box.transform.localPosition = this.setPoint;
+					box.name = box.name + i + j;
+					box.GetComponent<MoveMode>().boxRow = i;
+					box.GetComponent<MoveMode>().boxCol = j;
+					this.squares.Add(box);
 				}
 				// level.data must cover every row and column of the board. A cell of "-" or an
 				// empty string leaves no bubble.
-				string text = level.data[i, j];
-				if (text != "-" && text != "-" && text != string.Empty)
+				string cell = level.data[i, j];
+				if (cell != "-" && cell != "-" && cell != string.Empty)
 				{
 					GameObject square = this.GetSquare(i, j);
-					Bubble oneBubbleAtPosition = this.bullmanger.GetOneBubbleAtPosition(square.transform.position, Bubble.CharToType(text));
-					oneBubbleAtPosition.gameObject.transform.parent = this.BallOfContain.transform;
-					oneBubbleAtPosition.tag = "moveball";
-					oneBubbleAtPosition.gameObject.layer = 9;
-					oneBubbleAtPosition.row = i;
-					oneBubbleAtPosition.col = j;
-					this.boxGrid.Set(i, j, oneBubbleAtPosition);
+					Bubble bubble = this.bullmanger.GetOneBubbleAtPosition(square.transform.position, Bubble.CharToType(cell));
+					bubble.gameObject.transform.parent = this.BallOfContain.transform;
+					bubble.tag = "moveball";
+					bubble.gameObject.layer = 9;
+					bubble.row = i;
+					bubble.col = j;
+					this.boxGrid.Set(i, j, bubble);
 				}
 			}
 		}
