@@ -119,11 +119,11 @@ public class CreateMesh : Singleton<CreateMesh>
 						{
 							Debug.Log("test " + base.gameObject.GetComponent<Rigidbody2D>().velocity);
 							base.gameObject.GetComponent<Rigidbody2D>().velocity = new Vector2(0f, 0f);
-							float x2 = base.gameObject.transform.position.x + G.radius;
+							float x = base.gameObject.transform.position.x + G.radius;
 							iTween.MoveTo(base.gameObject, iTween.Hash(new object[]
 							{
 								"x",
-								x2,
+								x,
 								"time",
 								2f,
 								"easetype",
@@ -270,15 +270,15 @@ public class CreateMesh : Singleton<CreateMesh>
 	/// </summary>
 	public GameObject GetSquare(int row, int col)
 	{
-		int num = 0;
+		int oddRowsAbove = 0;
 		for (int i = row - 1; i >= 0; i--)
 		{
 			if (i % 2 != 0)
 			{
-				num++;
+				oddRowsAbove++;
 			}
 		}
-		return this.squares[row * G.cols + col - num];
+		return this.squares[row * G.cols + col - oddRowsAbove];
 	}
 
 	private void OnChain(Index index)
@@ -959,16 +959,16 @@ public class CreateMesh : Singleton<CreateMesh>
 		{
 			if (i >= 0 && i < G.moverows)
 			{
-				int num = 0;
+				int rowLength = 0;
 				if (i % 2 == 0)
 				{
-					num = 11;
+					rowLength = 11;
 				}
 				else
 				{
-					num = 10;
+					rowLength = 10;
 				}
-				for (int j = 0; j < num; j++)
+				for (int j = 0; j < rowLength; j++)
 				{
 					Bubble bubble2 = this.boxGrid.Get(new Index(i, j));
 					if (bubble2 != null && this.IsDoubleRangeCloseEnough(bubble2.gameObject.transform.position, bubble.gameObject.transform.position) && (Commondata.current_game_type != GameType.RoundedFlags || (Commondata.current_game_type == GameType.RoundedFlags && bubble2.type != Bubble.Type.Color53)))
@@ -987,9 +987,9 @@ public class CreateMesh : Singleton<CreateMesh>
 	/// </summary>
 	private bool IsDoubleRangeCloseEnough(Vector3 pos1, Vector3 pos2)
 	{
-		float num = pos1.x - pos2.x;
-		float num2 = pos1.y - pos2.y;
-		return num * num + num2 * num2 <= 4f * G.radius * (4f * G.radius);
+		float dx = pos1.x - pos2.x;
+		float dy = pos1.y - pos2.y;
+		return dx * dx + dy * dy <= 4f * G.radius * (4f * G.radius);
 	}
 
 	private List<Index> Gethorizontal(Index startIndex)
@@ -1012,9 +1012,9 @@ public class CreateMesh : Singleton<CreateMesh>
 	/// </summary>
 	public bool IsCollidingOthers(Vector3 shooterPosition, float epsilon)
 	{
-		int num = (this.bullmanger._grid.MaxRow - 12 >= 0) ? (this.bullmanger._grid.MaxRow - 12) : 0;
+		int minRow = (this.bullmanger._grid.MaxRow - 12 >= 0) ? (this.bullmanger._grid.MaxRow - 12) : 0;
 		int maxRow = this.bullmanger._grid.MaxRow;
-		for (int i = maxRow; i >= num; i--)
+		for (int i = maxRow; i >= minRow; i--)
 		{
 			for (int j = 0; j < G.cols; j++)
 			{
@@ -1034,15 +1034,15 @@ public class CreateMesh : Singleton<CreateMesh>
 
 	private bool IsCloseEnough(Vector3 pos1, Vector3 pos2, float collisionEpsilon)
 	{
-		float num = pos1.x - pos2.x;
-		float num2 = pos1.y - pos2.y;
+		float dx = pos1.x - pos2.x;
+		float dy = pos1.y - pos2.y;
 		// With epsilon 1 the limit is one diameter (2r), that is, two bubbles just touching.
-		return num * num + num2 * num2 <= 2f * G.radius * collisionEpsilon * (2f * G.radius * collisionEpsilon);
+		return dx * dx + dy * dy <= 2f * G.radius * collisionEpsilon * (2f * G.radius * collisionEpsilon);
 	}
 
 	private void checkTop()
 	{
-		bool flag = false;
+		bool topHasBubble = false;
 		if (Commondata.current_game_addType == GameType.AddUnEqualStep2)
 		{
 			for (int i = 0; i < G.movecols; i++)
@@ -1050,11 +1050,11 @@ public class CreateMesh : Singleton<CreateMesh>
 				Bubble bubble = this.boxGrid.Get(new Index(0, i));
 				if (bubble != null)
 				{
-					flag = true;
+					topHasBubble = true;
 					break;
 				}
 			}
-			if (!flag)
+			if (!topHasBubble)
 			{
 				UnityEngine.Debug.Log("Top is clean");
 			}
@@ -1066,17 +1066,17 @@ public class CreateMesh : Singleton<CreateMesh>
 	/// </summary>
 	public int GetMax_boxCross()
 	{
-		int num = 0;
+		int deepestRow = 0;
 		for (int i = 0; i < G.moverows; i++)
 		{
 			for (int j = 0; j < G.movecols; j++)
 			{
-				if (this._visited[i, j] && num < i)
+				if (this._visited[i, j] && deepestRow < i)
 				{
-					num = i;
+					deepestRow = i;
 				}
 			}
 		}
-		return num;
+		return deepestRow;
 	}
 }
