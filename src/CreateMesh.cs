@@ -177,12 +177,12 @@ public class CreateMesh : Singleton<CreateMesh>
 
 	private void destroy(ArrayList b)
 	{
-		foreach (GameObject gameObject in b)
+		foreach (GameObject ball in b)
 		{
-			if (gameObject)
+			if (ball)
 			{
-				gameObject.layer = 0;
-				gameObject.GetComponent<Bubble>().BeginRemove(0.05f, this.bullmanger.boom0);
+				ball.layer = 0;
+				ball.GetComponent<Bubble>().BeginRemove(0.05f, this.bullmanger.boom0);
 			}
 		}
 	}
@@ -532,18 +532,18 @@ public class CreateMesh : Singleton<CreateMesh>
 
 	public void resetHinges()
 	{
-		foreach (GameObject gameObject in this.hinges)
+		foreach (GameObject hinge in this.hinges)
 		{
-			if (gameObject)
+			if (hinge)
 			{
-				UnityEngine.Object.Destroy(gameObject);
+				UnityEngine.Object.Destroy(hinge);
 			}
 		}
 		// Zero gravity stops the freed board from falling under its own body.
-		Rigidbody2D component = base.gameObject.GetComponent<Rigidbody2D>();
-		if (component)
+		Rigidbody2D body = base.gameObject.GetComponent<Rigidbody2D>();
+		if (body)
 		{
-			component.gravityScale = 0f;
+			body.gravityScale = 0f;
 		}
 	}
 
@@ -611,12 +611,12 @@ public class CreateMesh : Singleton<CreateMesh>
 			Index index = list[0];
 			list.RemoveAt(0);
 			Index[] neighbours = Misc.GetNeighbours(index);
-			foreach (Index index2 in neighbours)
+			foreach (Index next in neighbours)
 			{
-				if (this.IsIndexValid(index2) && !this._visited[index2.row, index2.col] && this.boxGrid.Get(index2) != null)
+				if (this.IsIndexValid(next) && !this._visited[next.row, next.col] && this.boxGrid.Get(next) != null)
 				{
-					list.Add(index2);
-					this._visited[index2.row, index2.col] = true;
+					list.Add(next);
+					this._visited[next.row, next.col] = true;
 				}
 			}
 		}
@@ -645,12 +645,12 @@ public class CreateMesh : Singleton<CreateMesh>
 			Index index = list[0];
 			list.RemoveAt(0);
 			Index[] neighbours = Misc.GetNeighbours(index);
-			foreach (Index index2 in neighbours)
+			foreach (Index next in neighbours)
 			{
-				if (this.IsIndexValid(index2) && !this._visited[index2.row, index2.col] && this.boxGrid.Get(index2) != null)
+				if (this.IsIndexValid(next) && !this._visited[next.row, next.col] && this.boxGrid.Get(next) != null)
 				{
-					list.Add(index2);
-					this._visited[index2.row, index2.col] = true;
+					list.Add(next);
+					this._visited[next.row, next.col] = true;
 				}
 			}
 		}
