@@ -522,7 +522,7 @@ public partial class BubbleManager : MonoBehaviour
                 }
 
             }
-            StartCoroutine(GameComplateFireWorkChain());
+            StartCoroutine(GameCompleteFireworkChain());
         }
     }
 
@@ -538,14 +538,14 @@ public partial class BubbleManager : MonoBehaviour
             {
                 for (int i = 0; i < top_nume.Count; i++)
                 {
-                    StartCoroutine(TopBallANimtion(top_nume[i], i * 0.15f));
+                    StartCoroutine(TopBallAnimation(top_nume[i], i * 0.15f));
                 }
             }
         }
         shooterAllBull();
     }
 
-    IEnumerator TopBallANimtion(GameObject topBall, float wait)
+    IEnumerator TopBallAnimation(GameObject topBall, float wait)
     {
         yield return new WaitForSeconds(wait);
 
@@ -601,7 +601,7 @@ public partial class BubbleManager : MonoBehaviour
         Singleton<AudioManager>.Instance.PlaySound(winflower);
     }
 
-    IEnumerator GameComplateFireWorkChain()
+    IEnumerator GameCompleteFireworkChain()
     {
         int[] fireworks = new int[] {   G.effect_small_firework1,
                                         G.effect_small_firework2,
