@@ -73,8 +73,8 @@ public class MainMenu : MonoBehaviour
         this.GoogleFriendPanel = root.transform.Find("GoogleFriend").gameObject;
 
         // A missing key defaults to 1, so music and sound start on for a new player.
-        Commondata.game_music = PlayerPrefs.GetInt("Paopao_music", 1);
-        Commondata.game_sound = PlayerPrefs.GetInt("Paopao_Sound", 1);
+        Commondata.game_music = PlayerPrefs.GetInt("Paopao_music", G.open);
+        Commondata.game_sound = PlayerPrefs.GetInt("Paopao_Sound", G.open);
 
         Singleton<AudioManager>.Instance.PlayMusic(this.uibgclip, 1);
 
@@ -220,7 +220,7 @@ public class MainMenu : MonoBehaviour
 
         // Index 0 is the on image and 1 is the off image. Any value other than 0 or 1 leaves the
         // button unchanged.
-        if (Commondata.game_music == 1)
+        if (Commondata.game_music == G.open)
         {
 
             musicsprite.spriteName = this.music_image[0].name;
@@ -230,7 +230,7 @@ public class MainMenu : MonoBehaviour
             musicbutton.hoverSprite = this.music_image[0].name;
             musicbutton.pressedSprite = this.music_image[0].name;
         }
-        else if (Commondata.game_music == 0)
+        else if (Commondata.game_music == G.close)
         {
             musicsprite.spriteName = this.music_image[1].name;
             musicbutton.normalSprite = this.music_image[1].name;
@@ -247,7 +247,7 @@ public class MainMenu : MonoBehaviour
         UISprite soundsprite = sound.GetComponent<UISprite>();
         UIButton soundbutton = sound.GetComponent<UIButton>();
 
-        if (Commondata.game_sound == 1)
+        if (Commondata.game_sound == G.open)
         {
 
             soundsprite.spriteName = this.sound_image[0].name;
@@ -256,7 +256,7 @@ public class MainMenu : MonoBehaviour
             soundbutton.pressedSprite = this.sound_image[0].name;
         }
 
-        else if (Commondata.game_sound == 0)
+        else if (Commondata.game_sound == G.close)
         {
 
             soundsprite.spriteName = this.sound_image[1].name;
@@ -272,14 +272,14 @@ public class MainMenu : MonoBehaviour
     {
         // The click is played before the flag flips.
         Singleton<AudioManager>.Instance.PlaySound(btn_click);
-        if (Commondata.game_music == 1)
+        if (Commondata.game_music == G.open)
         {
-            Commondata.game_music = 0;
+            Commondata.game_music = G.close;
             Singleton<AudioManager>.Instance.stopMusic();
         }
-        else if (Commondata.game_music == 0)
+        else if (Commondata.game_music == G.close)
         {
-            Commondata.game_music = 1;
+            Commondata.game_music = G.open;
             Singleton<AudioManager>.Instance.PlayMusic(this.uibgclip, 1);
         }
         this.updataMusic();
@@ -295,13 +295,13 @@ public class MainMenu : MonoBehaviour
         Singleton<AudioManager>.Instance.PlaySound(btn_click);
 
         // Only the flag changes here. Nothing is stopped, so sounds already playing continue.
-        if (Commondata.game_sound == 1)
+        if (Commondata.game_sound == G.open)
         {
-            Commondata.game_sound = 0;
+            Commondata.game_sound = G.close;
         }
-        else if (Commondata.game_sound == 0)
+        else if (Commondata.game_sound == G.close)
         {
-            Commondata.game_sound = 1;
+            Commondata.game_sound = G.open;
 
         }
         this.updataSound();

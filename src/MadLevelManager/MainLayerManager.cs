@@ -457,14 +457,14 @@ namespace MadLevelManager
         {
             GameObject a = planset.transform.Find("Buttonmusic").gameObject;
             UIButton imageview = a.GetComponent<UIButton>();
-            if (Commondata.game_music == 1)
+            if (Commondata.game_music == G.open)
             {
                 imageview.normalSprite = music_image[0].name;
                 imageview.hoverSprite = music_image[0].name;
                 imageview.pressedSprite = music_image[0].name;
                 imageview.disabledSprite = music_image[0].name;
             }
-            else if (Commondata.game_music == 0)
+            else if (Commondata.game_music == G.close)
             {
                 imageview.normalSprite = music_image[1].name;
                 imageview.hoverSprite = music_image[1].name;
@@ -477,14 +477,14 @@ namespace MadLevelManager
         {
             GameObject a = planset.transform.Find("Buttonsound").gameObject;
             UIButton imageview = a.GetComponent<UIButton>();
-            if (Commondata.game_sound == 1)
+            if (Commondata.game_sound == G.open)
             {
                 imageview.normalSprite = sound_image[0].name;
                 imageview.hoverSprite = sound_image[0].name;
                 imageview.pressedSprite = sound_image[0].name;
                 imageview.disabledSprite = sound_image[0].name;
             }
-            else if (Commondata.game_sound == 0)
+            else if (Commondata.game_sound == G.close)
             {
                 imageview.normalSprite = sound_image[1].name;
                 imageview.hoverSprite = sound_image[1].name;
@@ -496,14 +496,14 @@ namespace MadLevelManager
         public void ToggleMusic()
         {
             Singleton<AudioManager>.Instance.PlaySound(btn_click);
-            if (Commondata.game_music == 1)
+            if (Commondata.game_music == G.open)
             {
-                Commondata.game_music = 0;
+                Commondata.game_music = G.close;
                 Singleton<AudioManager>.Instance.stopMusic();
             }
-            else if (Commondata.game_music == 0)
+            else if (Commondata.game_music == G.close)
             {
-                Commondata.game_music = 1;
+                Commondata.game_music = G.open;
                 Singleton<AudioManager>.Instance.UnpauseMusic();
                 // Restarts the background track, since stopMusic above discarded it rather than
                 // pausing it.
@@ -517,13 +517,13 @@ namespace MadLevelManager
         public void ToggleSound()
         {
             Singleton<AudioManager>.Instance.PlaySound(btn_click);
-            if (Commondata.game_sound == 1)
+            if (Commondata.game_sound == G.open)
             {
-                Commondata.game_sound = 0;
+                Commondata.game_sound = G.close;
             }
-            else if (Commondata.game_sound == 0)
+            else if (Commondata.game_sound == G.close)
             {
-                Commondata.game_sound = 1;
+                Commondata.game_sound = G.open;
             }
 
             updataSound();
