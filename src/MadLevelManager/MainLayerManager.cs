@@ -757,7 +757,7 @@ namespace MadLevelManager
         {
             // Game type 1 is the timed mode, so its buy-time panel is the one closed; other types
             // use the buy-bubbles panel.
-            if (Commondata.current_game_type == 1)
+            if (Commondata.current_game_type == GameType.Ordinary)
             {
                 plan_time.SetActive(false);
             }
