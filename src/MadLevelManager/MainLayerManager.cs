@@ -578,7 +578,7 @@ namespace MadLevelManager
             // armed; without stock the buy panel keeps play paused until closed.
             Commondata.game_is_pause = true;//游戏暂停
             int count = 0;
-            int buy_num = GameDataManager.Instance.getCoinCountNumber();
+            int coin_num = GameDataManager.Instance.getCoinCountNumber();
 
             if (tag == 11)
             {
@@ -592,7 +592,7 @@ namespace MadLevelManager
                     planbg.SetActive(true);
                     // Offers the buy button only with 10 or more coins; otherwise the no-gold
                     // button is shown in its place.
-                    if (buy_num < 10)
+                    if (coin_num < 10)
                     {
                         nogoldtobuy.SetActive(true);
                         proptobuy.SetActive(false);
@@ -620,7 +620,7 @@ namespace MadLevelManager
                     GameObject nogoldtobuy = plan_clour.transform.Find("NagtiveButton").gameObject;
                     plan_clour.SetActive(true);
                     planbg.SetActive(true);
-                    if (buy_num < 10)
+                    if (coin_num < 10)
                     {
                         nogoldtobuy.SetActive(true);
                         proptobuy.SetActive(false);
@@ -659,9 +659,9 @@ namespace MadLevelManager
         /** 消除球购买代码逻辑 */
         public void Plan_buy_Clean()
         {
-            int num = GameDataManager.Instance.getCoinCountNumber();
+            int coin_num = GameDataManager.Instance.getCoinCountNumber();
             // With too few coins nothing is bought, and the panel still closes and resumes play.
-            if (num >= G.price_props)
+            if (coin_num >= G.price_props)
             {
                 // Adds one ball and takes the prop price from coins in one call.
                 bullemanage.ChangeCleanBallNum(1, -G.price_props);
@@ -671,8 +671,8 @@ namespace MadLevelManager
         /** 颜色球购买代码逻辑 */
         public void Plan_buy_clour()
         {
-            int num = GameDataManager.Instance.getCoinCountNumber();
-            if (num >= G.price_props)
+            int coin_num = GameDataManager.Instance.getCoinCountNumber();
+            if (coin_num >= G.price_props)
             {
                 bullemanage.ChangeClourBallNum(1, -G.price_props);
             }
@@ -688,9 +688,9 @@ namespace MadLevelManager
         /**购买补充箭矢面板的购买按钮走这个方法*/
         public void Plan_buy_bubbles()
         {
-            int num = GameDataManager.Instance.getCoinCountNumber();
+            int coin_num = GameDataManager.Instance.getCoinCountNumber();
 
-            if (num >= G.price_bubbles)
+            if (coin_num >= G.price_bubbles)
             {
                 GameDataManager.Instance.AddCoinNumber(-G.price_bubbles);
                 bullemanage.resetbuyBallData();
@@ -718,9 +718,9 @@ namespace MadLevelManager
         /**购买延长时间面板的购买按钮走这个方法*/
         public void Plan_buy_times()
         {
-            int num = GameDataManager.Instance.getCoinCountNumber();
+            int coin_num = GameDataManager.Instance.getCoinCountNumber();
             // Extra time is charged at the same price as extra bubbles.
-            if (num >= G.price_bubbles)
+            if (coin_num >= G.price_bubbles)
             {
                 GameDataManager.Instance.AddCoinNumber(-G.price_bubbles);
                 bullemanage.resetbuyTimeData();
