@@ -592,7 +592,7 @@ namespace MadLevelManager
                     planbg.SetActive(true);
                     // Offers the buy button only with 10 or more coins; otherwise the no-gold
                     // button is shown in its place.
-                    if (coin_num < 10)
+                    if (coin_num < G.price_props)
                     {
                         nogoldtobuy.SetActive(true);
                         proptobuy.SetActive(false);
@@ -620,7 +620,7 @@ namespace MadLevelManager
                     GameObject nogoldtobuy = plan_clour.transform.Find("NagtiveButton").gameObject;
                     plan_clour.SetActive(true);
                     planbg.SetActive(true);
-                    if (coin_num < 10)
+                    if (coin_num < G.price_props)
                     {
                         nogoldtobuy.SetActive(true);
                         proptobuy.SetActive(false);
