@@ -104,9 +104,9 @@ namespace MadLevelManager
             }
         }
 
-        IEnumerator WaitForTime(float d_w)
+        IEnumerator WaitForTime(float delay)
         {
-            yield return new WaitForSeconds(d_w);
+            yield return new WaitForSeconds(delay);
 
             // Holds back the exchange button from level 1 and the prop bar from level 5, shown two
             // seconds after load.
@@ -455,8 +455,8 @@ namespace MadLevelManager
         /// </summary>
         public void updataMusic()
         {
-            GameObject a = planset.transform.Find("Buttonmusic").gameObject;
-            UIButton imageview = a.GetComponent<UIButton>();
+            GameObject music = planset.transform.Find("Buttonmusic").gameObject;
+            UIButton imageview = music.GetComponent<UIButton>();
             if (Commondata.game_music == G.open)
             {
                 imageview.normalSprite = music_image[0].name;
@@ -475,8 +475,8 @@ namespace MadLevelManager
 
         public void updataSound()
         {
-            GameObject a = planset.transform.Find("Buttonsound").gameObject;
-            UIButton imageview = a.GetComponent<UIButton>();
+            GameObject sound = planset.transform.Find("Buttonsound").gameObject;
+            UIButton imageview = sound.GetComponent<UIButton>();
             if (Commondata.game_sound == G.open)
             {
                 imageview.normalSprite = sound_image[0].name;
@@ -679,10 +679,10 @@ namespace MadLevelManager
             ClosePlanBuyClour();
         }
 
-        public void Close_panel(GameObject gameobject)
+        public void Close_panel(GameObject panel)
         {
             Singleton<AudioManager>.Instance.PlaySound(btn_click);
-            gameobject.SetActive(false);
+            panel.SetActive(false);
         }
 
         /**购买补充箭矢面板的购买按钮走这个方法*/
