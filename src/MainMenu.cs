@@ -307,13 +307,13 @@ public class MainMenu : MonoBehaviour
         this.updataSound();
         PlayerPrefs.SetInt("Paopao_Sound", Commondata.game_sound);
     }
-    public void Close_panel(GameObject gameobject)
+    public void Close_panel(GameObject panel)
     {
         Singleton<AudioManager>.Instance.PlaySound(btn_click);
         Commondata.menulayer_iscanplay = true;
-        gameobject.SetActive(false);
+        panel.SetActive(false);
     }
-    public void Close_rete_panel(GameObject gameobject)
+    public void Close_rete_panel(GameObject panel)
     {
         Singleton<AudioManager>.Instance.PlaySound(btn_click);
         Commondata.menulayer_iscanplay = true;
@@ -327,13 +327,13 @@ public class MainMenu : MonoBehaviour
         }
         Commondata.rate_is_loading = false;
 
-        gameobject.SetActive(false);
+        panel.SetActive(false);
     }
     /// <summary>
     /// 购买心
     /// </summary>
-    /// <param name="gameobject"></param>
-    public void buyHeart(GameObject gameobject)
+    /// <param name="panel"></param>
+    public void buyHeart(GameObject panel)
     {
         Singleton<AudioManager>.Instance.PlaySound(btn_click);
         Commondata.menulayer_iscanplay = true;
@@ -351,7 +351,7 @@ public class MainMenu : MonoBehaviour
         {
 
         }
-        gameobject.SetActive(false);
+        panel.SetActive(false);
     }
     /// <summary>
     /// 应用点赞
