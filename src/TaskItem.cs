@@ -374,8 +374,8 @@ public class TaskItem : MonoBehaviour {
 	/// Claims the current tier of one task. Each PlayerPrefs key holds how many tiers are already
 	/// claimed, and a key already at its last value matches no branch, so nothing is paid twice.
 	/// </summary>
-	public void onButtonClick(string var){
-		int buttonNumber = int.Parse(var);
+	public void onButtonClick(string number){
+		int buttonNumber = int.Parse(number);
 		int state = 10;
 		switch (buttonNumber)
 		{
