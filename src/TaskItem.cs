@@ -38,8 +38,7 @@ public class TaskItem : MonoBehaviour {
 	/// numbers outside 1-9 leave the item unchanged.
 	/// </summary>
 	void selectTask(){
-		string num = labelEdit.GetComponent<UILabel>().text;
-		int buttonNumber = int.Parse(num);
+		int buttonNumber = int.Parse(labelEdit.GetComponent<UILabel>().text);
 		switch (buttonNumber)
 		{
 		case 1:
@@ -501,8 +500,7 @@ public class TaskItem : MonoBehaviour {
 	}
 
 	private int getLevelStarNumber(int level){
-		int curLevelStar = Singleton<GameDataManager>.Instance.getLevelStar(level);
-		return curLevelStar;
+		return Singleton<GameDataManager>.Instance.getLevelStar(level);
 	}
 	
 	void Update () {
