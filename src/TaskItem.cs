@@ -137,7 +137,7 @@ public class TaskItem : MonoBehaviour {
 		rightLabel.GetComponent<UILabel>().text = allLevel.ToString();
 		UIProgressBar progressBar = progress.GetComponent<UIProgressBar>();
 		// For example, state 1 with level 12 reached gives 12/30 = 0.4.
-		progressBar.value = (float)curLevel*1.0f/(float)allLevel;
+		progressBar.value = curLevel*1.0f/allLevel;
 	}
 	
 	void setTask3(){
@@ -178,7 +178,7 @@ public class TaskItem : MonoBehaviour {
 		leftLabel.GetComponent<UILabel>().text = curLevel.ToString();
 		rightLabel.GetComponent<UILabel>().text = allLevel.ToString();
 		UIProgressBar progressBar = progress.GetComponent<UIProgressBar>();
-		progressBar.value = (float)curLevel*1.0f/(float)allLevel;
+		progressBar.value = curLevel*1.0f/allLevel;
 	}
 
 	/// <summary>
@@ -228,7 +228,7 @@ public class TaskItem : MonoBehaviour {
 		leftLabel.GetComponent<UILabel>().text = curLevel.ToString();
 		rightLabel.GetComponent<UILabel>().text = allLevel.ToString();
 		UIProgressBar progressBar = progress.GetComponent<UIProgressBar>();
-		progressBar.value = (float)curLevel*1.0f/(float)allLevel;
+		progressBar.value = curLevel*1.0f/allLevel;
 	}
 	
 	void setTask5(){
@@ -252,7 +252,7 @@ public class TaskItem : MonoBehaviour {
 		rightLabel.GetComponent<UILabel>().text = "20";
 		rightLabel2.GetComponent<UILabel>().text = "x"+GoldNumber[14];
 		UIProgressBar progressBar = progress.GetComponent<UIProgressBar>();
-		progressBar.value = (float)number*1.0f/20.0f;
+		progressBar.value = number*1.0f/20.0f;
 	}
 	
 	void setTask6(){
@@ -275,7 +275,7 @@ public class TaskItem : MonoBehaviour {
 		rightLabel.GetComponent<UILabel>().text = "20";
 		rightLabel2.GetComponent<UILabel>().text = "x"+GoldNumber[15];
 		UIProgressBar progressBar = progress.GetComponent<UIProgressBar>();
-		progressBar.value = (float)number*1.0f/20.0f;
+		progressBar.value = number*1.0f/20.0f;
 	}
 	
 	void setTask7(){
@@ -309,7 +309,7 @@ public class TaskItem : MonoBehaviour {
 		leftLabel.GetComponent<UILabel>().text = curLevel.ToString();
 		rightLabel.GetComponent<UILabel>().text = allLevel.ToString();
 		UIProgressBar progressBar = progress.GetComponent<UIProgressBar>();
-		progressBar.value = (float)curLevel*1.0f/(float)allLevel;
+		progressBar.value = curLevel*1.0f/allLevel;
 	}
 	
 	void setTask8(){
@@ -342,7 +342,7 @@ public class TaskItem : MonoBehaviour {
 		leftLabel.GetComponent<UILabel>().text = curLevel.ToString();
 		rightLabel.GetComponent<UILabel>().text = allLevel.ToString();
 		UIProgressBar progressBar = progress.GetComponent<UIProgressBar>();
-		progressBar.value = (float)curLevel*1.0f/(float)allLevel;
+		progressBar.value = curLevel*1.0f/allLevel;
 	}
 	
 	void setTask9(){
@@ -366,7 +366,7 @@ public class TaskItem : MonoBehaviour {
 		rightLabel.GetComponent<UILabel>().text = "500";
 		rightLabel2.GetComponent<UILabel>().text = "x"+GoldNumber[20];
 		UIProgressBar progressBar = progress.GetComponent<UIProgressBar>();
-		progressBar.value = (float)number*1.0f/500.0f;
+		progressBar.value = number*1.0f/500.0f;
 	}
 
 	/// <summary>
