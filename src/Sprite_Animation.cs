@@ -8,7 +8,7 @@ public class Sprite_Animation : MonoBehaviour {
 
     //动画 射击向左-----------------------------  
     public Sprite[] shoot_left = null;
-    private int _now_shoot_ain_left = 0;
+    private int _now_shoot_ani_left = 0;
 
     //动画 射击向中-----------------------------  
     public Sprite[] shoot_middle = null;
@@ -105,35 +105,35 @@ public class Sprite_Animation : MonoBehaviour {
             }
             if (_middle)
             {
-                SHOOT_AIN_MIDDLE();
+                SHOOT_ANI_MIDDLE();
             }
             if (_right)
             {
-                SHOOT_AIN_RIGHT();
+                SHOOT_ANI_RIGHT();
             }
             if (_idle_1)
             {
-                SHOOT_AIN_IDLE_1();
+                SHOOT_ANI_IDLE_1();
             }
             if (_idle_2)
             {
-                SHOOT_AIN_IDLE_2();
+                SHOOT_ANI_IDLE_2();
             }
             if (_fiveshoot)
             {
-                SHOOT_AIN_FIVE_SHOOT();
+                SHOOT_ANI_FIVE_SHOOT();
             }
             if (_begin)
             {
-                SHOOT_AIN_BEGIN();
+                SHOOT_ANI_BEGIN();
             }
             if (_win)
             {
-                SHOOT_AIN_WIN();
+                SHOOT_ANI_WIN();
             }
             if (_faild)
             {
-                SHOOT_AIN_FAILD();
+                SHOOT_ANI_FAILD();
             }
         }
     }
@@ -142,26 +142,26 @@ public class Sprite_Animation : MonoBehaviour {
     {
         // The counter is bumped before it is shown, so frame 0 only appears when a clip wraps, and
         // each clip really starts on frame 1.
-        _now_shoot_ain_left++;
+        _now_shoot_ani_left++;
 
         // Frame 4 of each shooting clip is when the bubble leaves: StartFire runs and ball_is_fire
         // is cleared, so this clip needs more than 4 frames or nothing fires.
-        if (_now_shoot_ain_left == 4) {
+        if (_now_shoot_ani_left == 4) {
             bullemanage.StartFire();
             bullemanage.ball_is_fire = false;
         }
         // As in middle and right, picking an idle clip ends this tick.
-        if (_now_shoot_ain_left >= shoot_left.Length)
+        if (_now_shoot_ani_left >= shoot_left.Length)
         {
-            _now_shoot_ain_left = 0;
+            _now_shoot_ani_left = 0;
 
             Range_idle();
             return;
         }
-        gameObject.GetComponent<SpriteRenderer>().sprite = shoot_left[_now_shoot_ain_left];
+        gameObject.GetComponent<SpriteRenderer>().sprite = shoot_left[_now_shoot_ani_left];
     }
     //***************开枪到发射**************************  
-    private void SHOOT_AIN_MIDDLE()
+    private void SHOOT_ANI_MIDDLE()
     {
         _now_shoot_ani_middle++;
 
@@ -181,7 +181,7 @@ public class Sprite_Animation : MonoBehaviour {
         gameObject.GetComponent<SpriteRenderer>().sprite = shoot_middle[_now_shoot_ani_middle];
     }
     //***************开枪到发射**************************  
-    private void SHOOT_AIN_RIGHT()
+    private void SHOOT_ANI_RIGHT()
     {
         _now_shoot_ani_right++;
 
@@ -201,7 +201,7 @@ public class Sprite_Animation : MonoBehaviour {
         gameObject.GetComponent<SpriteRenderer>().sprite = shoot_right[_now_shoot_ani_right];
     }
     //***************两种站立动作**************************  
-    private void SHOOT_AIN_IDLE_1()
+    private void SHOOT_ANI_IDLE_1()
     {
         _now_shoot_ani_idle_1++;
         // The idle counters are not reset here; Range_idle calls a setter that zeroes the chosen
@@ -214,7 +214,7 @@ public class Sprite_Animation : MonoBehaviour {
         gameObject.GetComponent<SpriteRenderer>().sprite = shoot_idle_1[_now_shoot_ani_idle_1];
     }
     //***************两种站立动作**************************  
-    private void SHOOT_AIN_IDLE_2()
+    private void SHOOT_ANI_IDLE_2()
     {
         _now_shoot_ani_idle_2++;
         if (_now_shoot_ani_idle_2 >= shoot_idle_2.Length)
@@ -225,7 +225,7 @@ public class Sprite_Animation : MonoBehaviour {
         gameObject.GetComponent<SpriteRenderer>().sprite = shoot_idle_2[_now_shoot_ani_idle_2];
     }
     //***************连续发射**************************  
-    private void SHOOT_AIN_FIVE_SHOOT()
+    private void SHOOT_ANI_FIVE_SHOOT()
     {
         _now_shoot_ani_fiveshoot++;
         // The five-shot clip never ends by itself: on its last frame it restarts through
@@ -238,7 +238,7 @@ public class Sprite_Animation : MonoBehaviour {
         gameObject.GetComponent<SpriteRenderer>().sprite = shoot_fiveshoot[_now_shoot_ani_fiveshoot];
     }
     //***************怪物出生**************************  
-    private void SHOOT_AIN_BEGIN()
+    private void SHOOT_ANI_BEGIN()
     {
         _now_shoot_ani_begin++;
         // Frame 39 of the spawn clip loads the first shooter bubble, so shoot_begin must be longer
@@ -256,7 +256,7 @@ public class Sprite_Animation : MonoBehaviour {
         gameObject.GetComponent<SpriteRenderer>().sprite = shoot_begin[_now_shoot_ani_begin];
     }
     //***************胜利**************************  
-    private void SHOOT_AIN_WIN()
+    private void SHOOT_ANI_WIN()
     {
         _now_shoot_ani_win++;
         if (_now_shoot_ani_win >= shoot_win.Length)
@@ -267,7 +267,7 @@ public class Sprite_Animation : MonoBehaviour {
         gameObject.GetComponent<SpriteRenderer>().sprite = shoot_win[_now_shoot_ani_win];
     }
     //***************失败**************************  
-    private void SHOOT_AIN_FAILD()
+    private void SHOOT_ANI_FAILD()
     {
         _now_shoot_ani_faild++;
         if (_now_shoot_ani_faild >= shoot_faild.Length)
@@ -296,7 +296,7 @@ public class Sprite_Animation : MonoBehaviour {
         _faild = false;
         _begin = false;
         _fiveshoot = false;
-        _now_shoot_ain_left = 0;
+        _now_shoot_ani_left = 0;
         Singleton<AudioManager>.Instance.PlaySound(clip_left);
     }
     //向中
