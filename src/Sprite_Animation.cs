@@ -433,14 +433,14 @@ public class Sprite_Animation : MonoBehaviour {
     {
         // Random.Range with ints leaves out the upper bound, so this yields only 1 or 2 and one of
         // the two branches always runs.
-        int _num = Random.Range(1, 3);
+        int idle_clip = Random.Range(1, 3);
 
 
-        if (_num == 1)
+        if (idle_clip == 1)
         {
             Shoot_idle_1();
         }
-        else if (_num == 2)
+        else if (idle_clip == 2)
         {
             Shoot_idle_2();
         }
