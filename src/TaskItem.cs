@@ -143,28 +143,28 @@ public class TaskItem : MonoBehaviour {
 	void setTask3(){
 		int state = PlayerPrefs.GetInt("TaskStar",0);
 		UILabel label = description.GetComponent<UILabel>();
-		int curLevel = getStarNumber();
-		int allLevel = 300;
+		int curStar = getStarNumber();
+		int allStar = 300;
 		if( state == 0){
 			label.text = "50";
-			allLevel = 50;
+			allStar = 50;
 			rightLabel2.GetComponent<UILabel>().text = "x"+GoldNumber[5];
 		}else if(state == 1){
 			label.text = "100";
-			allLevel = 100;
+			allStar = 100;
 			rightLabel2.GetComponent<UILabel>().text = "x"+GoldNumber[6];
 		}else if(state == 2){
 			label.text = "200";
-			allLevel = 200;
+			allStar = 200;
 			rightLabel2.GetComponent<UILabel>().text = "x"+GoldNumber[7];
 		}else if(state == 3){
 			label.text = "300";
-			allLevel = 300;
+			allStar = 300;
 			rightLabel2.GetComponent<UILabel>().text = "x"+GoldNumber[8];
 		}
-		if(curLevel >= allLevel || state == 4){
+		if(curStar >= allStar || state == 4){
 			if(state == 4){
-				curLevel = allLevel;
+				curStar = allStar;
 				progress.SetActive(true);
 				getReward.SetActive(false);
 			}else{
@@ -175,46 +175,46 @@ public class TaskItem : MonoBehaviour {
 			progress.SetActive(true);
 			getReward.SetActive(false);
 		}
-		leftLabel.GetComponent<UILabel>().text = curLevel.ToString();
-		rightLabel.GetComponent<UILabel>().text = allLevel.ToString();
+		leftLabel.GetComponent<UILabel>().text = curStar.ToString();
+		rightLabel.GetComponent<UILabel>().text = allStar.ToString();
 		UIProgressBar progressBar = progress.GetComponent<UIProgressBar>();
-		progressBar.value = curLevel*1.0f/allLevel;
+		progressBar.value = curStar*1.0f/allStar;
 	}
 
 	/// <summary>
-	/// Each tier asks for 3 stars on one fixed level (15, 22, 36, 90, 109), so allLevel is a star
+	/// Each tier asks for 3 stars on one fixed level (15, 22, 36, 90, 109), so allStar is a star
 	/// count, not a level.
 	/// </summary>
 	void setTask4(){
 		int state = PlayerPrefs.GetInt("TaskLevelStar",0);
 		UILabel label = description.GetComponent<UILabel>();
-		int curLevel = 0;
-		int allLevel = 3;
+		int curStar = 0;
+		int allStar = 3;
 		if( state == 0){
 			label.text = "15";
-			curLevel = getLevelStarNumber(15);
+			curStar = getLevelStarNumber(15);
 			rightLabel2.GetComponent<UILabel>().text = "x"+GoldNumber[9];
 		}else if(state == 1){
 			label.text = "22";
-			curLevel = getLevelStarNumber(22);
+			curStar = getLevelStarNumber(22);
 			rightLabel2.GetComponent<UILabel>().text = "x"+GoldNumber[10];
 		}else if(state == 2){
 			label.text = "36";
-			curLevel = getLevelStarNumber(36);
+			curStar = getLevelStarNumber(36);
 			rightLabel2.GetComponent<UILabel>().text = "x"+GoldNumber[11];
 		}else if(state == 3){
 			label.text = "90";
-			curLevel = getLevelStarNumber(90);
+			curStar = getLevelStarNumber(90);
 			rightLabel2.GetComponent<UILabel>().text = "x"+GoldNumber[12];
 		}else if(state == 4){
 			label.text = "109";
-			curLevel = getLevelStarNumber(109);
+			curStar = getLevelStarNumber(109);
 			rightLabel2.GetComponent<UILabel>().text = "x"+GoldNumber[13];
 		}
 		// State 5 means all five tiers are claimed.
-		if(curLevel >= allLevel || state == 5){
+		if(curStar >= allStar || state == 5){
 			if(state == 5){
-				curLevel = allLevel;
+				curStar = allStar;
 				progress.SetActive(true);
 				getReward.SetActive(false);
 			}else{
@@ -225,10 +225,10 @@ public class TaskItem : MonoBehaviour {
 			progress.SetActive(true);
 			getReward.SetActive(false);
 		}
-		leftLabel.GetComponent<UILabel>().text = curLevel.ToString();
-		rightLabel.GetComponent<UILabel>().text = allLevel.ToString();
+		leftLabel.GetComponent<UILabel>().text = curStar.ToString();
+		rightLabel.GetComponent<UILabel>().text = allStar.ToString();
 		UIProgressBar progressBar = progress.GetComponent<UIProgressBar>();
-		progressBar.value = curLevel*1.0f/allLevel;
+		progressBar.value = curStar*1.0f/allStar;
 	}
 	
 	void setTask5(){
@@ -281,21 +281,21 @@ public class TaskItem : MonoBehaviour {
 	void setTask7(){
 		int state = PlayerPrefs.GetInt("TaskExchange",0);
 		UILabel label = description.GetComponent<UILabel>();
-		int curLevel = Singleton<GameDataManager>.Instance.getExchangeNumber();
-		int allLevel = 600;
+		int curExchange = Singleton<GameDataManager>.Instance.getExchangeNumber();
+		int allExchange = 600;
 		if( state == 0){
 			label.text = "100";
-			allLevel = 100;
+			allExchange = 100;
 			rightLabel2.GetComponent<UILabel>().text = "x"+GoldNumber[16];
 		}else if(state == 1){
 			label.text = "600";
-			allLevel = 600;
+			allExchange = 600;
 			rightLabel2.GetComponent<UILabel>().text = "x"+GoldNumber[17];
 		}
 		// State 2 means both tiers, 100 and 600, are claimed.
-		if(curLevel >= allLevel || state == 2){
+		if(curExchange >= allExchange || state == 2){
 			if(state == 2){
-				curLevel = allLevel;
+				curExchange = allExchange;
 				progress.SetActive(true);
 				getReward.SetActive(false);
 			}else{
@@ -306,29 +306,29 @@ public class TaskItem : MonoBehaviour {
 			progress.SetActive(true);
 			getReward.SetActive(false);
 		}
-		leftLabel.GetComponent<UILabel>().text = curLevel.ToString();
-		rightLabel.GetComponent<UILabel>().text = allLevel.ToString();
+		leftLabel.GetComponent<UILabel>().text = curExchange.ToString();
+		rightLabel.GetComponent<UILabel>().text = allExchange.ToString();
 		UIProgressBar progressBar = progress.GetComponent<UIProgressBar>();
-		progressBar.value = curLevel*1.0f/allLevel;
+		progressBar.value = curExchange*1.0f/allExchange;
 	}
 	
 	void setTask8(){
 		int state = PlayerPrefs.GetInt("TaskShoot",0);
 		UILabel label = description.GetComponent<UILabel>();
-		int curLevel = Singleton<GameDataManager>.Instance.getShootNumber();
-		int allLevel = 10000;
+		int curShoot = Singleton<GameDataManager>.Instance.getShootNumber();
+		int allShoot = 10000;
 		if( state == 0){
 			label.text = "5000";
-			allLevel = 5000;
+			allShoot = 5000;
 			rightLabel2.GetComponent<UILabel>().text = "x"+GoldNumber[18];
 		}else if(state == 1){
 			label.text = "10000";
-			allLevel = 10000;
+			allShoot = 10000;
 			rightLabel2.GetComponent<UILabel>().text = "x"+GoldNumber[19];
 		}
-		if(curLevel >= allLevel || state == 2){
+		if(curShoot >= allShoot || state == 2){
 			if(state == 2){
-				curLevel = allLevel;
+				curShoot = allShoot;
 				progress.SetActive(true);
 				getReward.SetActive(false);
 			}else{
@@ -339,10 +339,10 @@ public class TaskItem : MonoBehaviour {
 			progress.SetActive(true);
 			getReward.SetActive(false);
 		}
-		leftLabel.GetComponent<UILabel>().text = curLevel.ToString();
-		rightLabel.GetComponent<UILabel>().text = allLevel.ToString();
+		leftLabel.GetComponent<UILabel>().text = curShoot.ToString();
+		rightLabel.GetComponent<UILabel>().text = allShoot.ToString();
 		UIProgressBar progressBar = progress.GetComponent<UIProgressBar>();
-		progressBar.value = curLevel*1.0f/allLevel;
+		progressBar.value = curShoot*1.0f/allShoot;
 	}
 	
 	void setTask9(){
