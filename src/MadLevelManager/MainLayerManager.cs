@@ -456,40 +456,40 @@ namespace MadLevelManager
         public void updataMusic()
         {
             GameObject music = planset.transform.Find("Buttonmusic").gameObject;
-            UIButton imageview = music.GetComponent<UIButton>();
+            UIButton musicbutton = music.GetComponent<UIButton>();
             if (Commondata.game_music == G.open)
             {
-                imageview.normalSprite = music_image[0].name;
-                imageview.hoverSprite = music_image[0].name;
-                imageview.pressedSprite = music_image[0].name;
-                imageview.disabledSprite = music_image[0].name;
+                musicbutton.normalSprite = music_image[0].name;
+                musicbutton.hoverSprite = music_image[0].name;
+                musicbutton.pressedSprite = music_image[0].name;
+                musicbutton.disabledSprite = music_image[0].name;
             }
             else if (Commondata.game_music == G.close)
             {
-                imageview.normalSprite = music_image[1].name;
-                imageview.hoverSprite = music_image[1].name;
-                imageview.pressedSprite = music_image[1].name;
-                imageview.disabledSprite = music_image[1].name;
+                musicbutton.normalSprite = music_image[1].name;
+                musicbutton.hoverSprite = music_image[1].name;
+                musicbutton.pressedSprite = music_image[1].name;
+                musicbutton.disabledSprite = music_image[1].name;
             }
         }
 
         public void updataSound()
         {
             GameObject sound = planset.transform.Find("Buttonsound").gameObject;
-            UIButton imageview = sound.GetComponent<UIButton>();
+            UIButton soundbutton = sound.GetComponent<UIButton>();
             if (Commondata.game_sound == G.open)
             {
-                imageview.normalSprite = sound_image[0].name;
-                imageview.hoverSprite = sound_image[0].name;
-                imageview.pressedSprite = sound_image[0].name;
-                imageview.disabledSprite = sound_image[0].name;
+                soundbutton.normalSprite = sound_image[0].name;
+                soundbutton.hoverSprite = sound_image[0].name;
+                soundbutton.pressedSprite = sound_image[0].name;
+                soundbutton.disabledSprite = sound_image[0].name;
             }
             else if (Commondata.game_sound == G.close)
             {
-                imageview.normalSprite = sound_image[1].name;
-                imageview.hoverSprite = sound_image[1].name;
-                imageview.pressedSprite = sound_image[1].name;
-                imageview.disabledSprite = sound_image[1].name;
+                soundbutton.normalSprite = sound_image[1].name;
+                soundbutton.hoverSprite = sound_image[1].name;
+                soundbutton.pressedSprite = sound_image[1].name;
+                soundbutton.disabledSprite = sound_image[1].name;
             }
         }
 
