@@ -965,13 +965,13 @@ public partial class BubbleManager : MonoBehaviour
         // value loads no bubble but still resets the fired flags.
         switch (Commondata.current_game_type)
         {
-            case 1:
+            case GameType.Ordinary:
                 LoadShoottype_one();
                 break;
-            case 2:
-            case 3:
-            case 4:
-            case 5:
+            case GameType.CollectChesses:
+            case GameType.SaveMonster:
+            case GameType.RoundedFlags:
+            case GameType.BottonChance:
                 LoadShoottype_two();
                 break;
         }
