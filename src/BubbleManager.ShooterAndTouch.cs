@@ -364,13 +364,13 @@ public partial class BubbleManager : MonoBehaviour
 			}
 		}
 		// In game type 4 the top edge reflects the bubble instead of parking it.
-		if(y > _boundRect.top && Commondata.current_game_type == 4){
+		if(y > _boundRect.top && Commondata.current_game_type == GameType.RoundedFlags){
 			dy *= -1f;
 			BouncePosition = _shooter.transform.position;
 		}
 		// In game type 4 a bubble that falls well below the field (eight radii under the bottom)
 		// is thrown away and a new shooter is loaded at once.
-		if(y < _boundRect.bottom - 8 * G.radius && Commondata.current_game_type == 4){
+		if(y < _boundRect.bottom - 8 * G.radius && Commondata.current_game_type == GameType.RoundedFlags){
 			Destroy(_shooter.gameObject);
 			_shooter = null;
 			LoadShooterBubble();
@@ -385,14 +385,14 @@ public partial class BubbleManager : MonoBehaviour
 		}
 		
 		//top - park
-		if (y > _boundRect.top - G.radius && Commondata.current_game_type != 4){
+		if (y > _boundRect.top - G.radius && Commondata.current_game_type != GameType.RoundedFlags){
 			y = _boundRect.top - G.radius;
 			shouldPark = true;
 		}
 
 		float _max_y = 0f;
 		int block = 0;		
-		if(Commondata.current_game_type == 4) {
+		if(Commondata.current_game_type == GameType.RoundedFlags) {
 			_max_y = 24*G.radius;
 		}else{
 			// Uses the row twelve above the lowest filled row, never below row 0. _max_y becomes
@@ -449,7 +449,7 @@ public partial class BubbleManager : MonoBehaviour
 				_shooter.row = index.row;
 				_shooter.col = index.col;			
 			} else {
-				if(Commondata.current_game_type == 4) {
+				if(Commondata.current_game_type == GameType.RoundedFlags) {
 				index = Misc.PositionToRotalIndex2(collider_ball,new Vector3(x,y),this);
 				} else {
 				index =  Misc.PositionToIndex(_boundRect,new Vector3(x,y));
@@ -464,7 +464,7 @@ public partial class BubbleManager : MonoBehaviour
 							break;
 						}
 					}
-					if(Commondata.current_game_type == 4) {
+					if(Commondata.current_game_type == GameType.RoundedFlags) {
 						index = Misc.PositionToRotalIndex2(collider_ball,new Vector3(x,y),this);
 					} else {
 						index =  Misc.PositionToIndex(_boundRect,new Vector3(x,y));
@@ -477,7 +477,7 @@ public partial class BubbleManager : MonoBehaviour
 
 			   // In game type 4 the bubble parks on the centre of the square at the chosen index,
 			   // and park_index remembers that index.
-			   if(Commondata.current_game_type == 4) {
+			   if(Commondata.current_game_type == GameType.RoundedFlags) {
 			   GameObject tarSquare = GetSquare(index.row,index.col);
 			   park_index = index;
 			   x = tarSquare.transform.position.x;
@@ -702,7 +702,7 @@ public partial class BubbleManager : MonoBehaviour
 		break;
 		case Bubble.Type.Color13:
 			List<Index> mbull = GetDoubleRange(index);
-			 if(Commondata.current_game_type != 4  || (Commondata.current_game_type == 4 && (index.row!=4 || index.col!=5))){
+			 if(Commondata.current_game_type != GameType.RoundedFlags  || (Commondata.current_game_type == GameType.RoundedFlags && (index.row!=4 || index.col!=5))){
 			mbull.Add(index);
 			 }
 			createEffect(G.effect_boom3,pos);
