@@ -13,19 +13,19 @@ public partial class BubbleManager : MonoBehaviour
 
         int line_x = 0;
         int line_y = 0;
-        int num = 0;
+        int colNum = 0;
         bool isboom = false;
         Index _indexs = new Index(0, 0);
 
-        // Even rows hold 11 columns and odd rows 10. num is the width of the rows beside the start
+        // Even rows hold 11 columns and odd rows 10. colNum is the width of the rows beside the start
         // row; a cell in a row of the start row's parity is checked against that row's width.
         if (startIndex.row % 2 == 0)
         {
-            num = 10;
+            colNum = 10;
         }
         else
         {
-            num = 11;
+            colNum = 11;
         }
 
         //冻住自己
@@ -71,7 +71,7 @@ public partial class BubbleManager : MonoBehaviour
             // Rows above row 0 are outside the grid and are skipped.
             line_x = startIndex.row - 1;
             line_y = startIndex.col;
-            if (line_x >= 0 && line_y < num)
+            if (line_x >= 0 && line_y < colNum)
             {
                 Bubble _ball = _grid.Get(new Index(line_x, line_y));
                 if (_ball != null)
@@ -117,7 +117,7 @@ public partial class BubbleManager : MonoBehaviour
 
             line_x = startIndex.row - 3;
             line_y = startIndex.col + 1;
-            if (line_x >= 0 && line_y < num)
+            if (line_x >= 0 && line_y < colNum)
             {
                 Bubble _ball = _grid.Get(new Index(line_x, line_y));
                 if (_ball != null)
@@ -143,7 +143,7 @@ public partial class BubbleManager : MonoBehaviour
         {
             line_x = startIndex.row;
             line_y = startIndex.col;
-            if (line_y < num)
+            if (line_y < colNum)
             {
                 Bubble _ball = _grid.Get(new Index(line_x, line_y));
                 if (_ball != null)
@@ -166,7 +166,7 @@ public partial class BubbleManager : MonoBehaviour
 
             line_x = startIndex.row - 1;
             line_y = startIndex.col + 1;
-            if (line_x >= 0 && line_y < num)
+            if (line_x >= 0 && line_y < colNum)
             {
                 Bubble _ball = _grid.Get(new Index(line_x, line_y));
                 if (_ball != null)
@@ -212,7 +212,7 @@ public partial class BubbleManager : MonoBehaviour
 
             line_x = startIndex.row - 3;
             line_y = startIndex.col + 2;
-            if (line_x >= 0 && line_y < num)
+            if (line_x >= 0 && line_y < colNum)
             {
                 Bubble _ball = _grid.Get(new Index(line_x, line_y));
                 if (_ball != null)
@@ -387,20 +387,20 @@ public partial class BubbleManager : MonoBehaviour
         bool isCreate = false;
         int line_x = 0;
         int line_y = 0;
-        int num = 0;
+        int colNum = 0;
         if (_shooter == null)
         {
             return false;
         }
-        // Even rows hold 11 columns, odd rows 10; num is the width of the rows above and below.
+        // Even rows hold 11 columns, odd rows 10; colNum is the width of the rows above and below.
         // The neighbour offsets below change with row parity because alternate rows are shifted.
         if (startIndex.row % 2 == 0)
         {
-            num = 10;
+            colNum = 10;
         }
         else
         {
-            num = 11;
+            colNum = 11;
         }
         // Same-row neighbours are bounds checked on both sides.
         if (startIndex.col - 1 >= 0)
@@ -442,7 +442,7 @@ public partial class BubbleManager : MonoBehaviour
             // those indices.
             line_x = startIndex.row + 1;
             line_y = startIndex.col;
-            if (line_y < num)
+            if (line_y < colNum)
             {
                 Bubble _ball = _grid.Get(new Index(line_x, line_y));
                 if (_ball == null)
@@ -459,7 +459,7 @@ public partial class BubbleManager : MonoBehaviour
 
             line_x = startIndex.row + 1;
             line_y = startIndex.col - 1;
-            if (line_y < num && line_y >= 0)
+            if (line_y < colNum && line_y >= 0)
             {
                 Bubble _ball = _grid.Get(new Index(line_x, line_y));
                 if (_ball == null)
@@ -476,7 +476,7 @@ public partial class BubbleManager : MonoBehaviour
 
             line_x = startIndex.row - 1;
             line_y = startIndex.col - 1;
-            if (line_y < num && line_x >= 0 && line_y >= 0)
+            if (line_y < colNum && line_x >= 0 && line_y >= 0)
             {
                 Bubble _ball = _grid.Get(new Index(line_x, line_y));
                 if (_ball == null)
@@ -493,7 +493,7 @@ public partial class BubbleManager : MonoBehaviour
 
             line_x = startIndex.row - 1;
             line_y = startIndex.col;
-            if (line_y < num && line_x >= 0)
+            if (line_y < colNum && line_x >= 0)
             {
                 Bubble _ball = _grid.Get(new Index(line_x, line_y));
                 if (_ball == null)
@@ -513,7 +513,7 @@ public partial class BubbleManager : MonoBehaviour
         {
             line_x = startIndex.row + 1;
             line_y = startIndex.col;
-            if (line_y < num)
+            if (line_y < colNum)
             {
                 Bubble _ball = _grid.Get(new Index(line_x, line_y));
                 if (_ball == null)
@@ -530,7 +530,7 @@ public partial class BubbleManager : MonoBehaviour
 
             line_x = startIndex.row + 1;
             line_y = startIndex.col + 1;
-            if (line_y < num && line_y >= 0)
+            if (line_y < colNum && line_y >= 0)
             {
                 Bubble _ball = _grid.Get(new Index(line_x, line_y));
                 if (_ball == null)
@@ -547,7 +547,7 @@ public partial class BubbleManager : MonoBehaviour
 
             line_x = startIndex.row - 1;
             line_y = startIndex.col + 1;
-            if (line_y < num && line_y >= 0 && line_x >= 0)
+            if (line_y < colNum && line_y >= 0 && line_x >= 0)
             {
                 Bubble _ball = _grid.Get(new Index(line_x, line_y));
                 if (_ball == null)
@@ -563,7 +563,7 @@ public partial class BubbleManager : MonoBehaviour
             }
             line_x = startIndex.row - 1;
             line_y = startIndex.col;
-            if (line_y < num && line_x >= 0)
+            if (line_y < colNum && line_x >= 0)
             {
                 Bubble _ball = _grid.Get(new Index(line_x, line_y));
                 if (_ball == null)
