@@ -30,13 +30,13 @@ public partial class BubbleManager : MonoBehaviour
 				_shooter = null;
 			}
 
-			bool flag = true;
+			bool replaceNext = true;
 			// A pending combo reward replaces the shot with a Color13 bubble. _next is kept for
-			// the following shot, because flag=false skips destroying it and returns early.
+			// the following shot, because replaceNext=false skips destroying it and returns early.
 			if(_next){ //不为空
 				if(Commondata.Combo_RewardBull == 1){
 					Commondata.Combo_RewardBull = 0;
-					flag = false;
+					replaceNext = false;
 					_shooter = GetOneBubbleAtPosition(GetNextPosition(),Bubble.Type.Color13);
 					changeBullEffect(_shooter,effect26);
 					sprite_animation.Shoot_Five();
@@ -77,10 +77,10 @@ public partial class BubbleManager : MonoBehaviour
 				AudioManager.Instance.PlaySound(reciprocal_tenball);
 			}
 			
-			if( flag && _next){
+			if( replaceNext && _next){
 				Destroy(_next.gameObject);
 			} else {
-				flag = true;
+				replaceNext = true;
 				return;
 			}
 		
@@ -682,9 +682,9 @@ public partial class BubbleManager : MonoBehaviour
 	}
 
 	bool CheckShootBull (Index index,Vector3 pos){
-		bool flag = false;
+		bool handled = false;
 		if(_shooter == null){
-			return flag;
+			return handled;
 		}
 		switch (_shooter.type){
 		case Bubble.Type.Color11:
@@ -692,13 +692,13 @@ public partial class BubbleManager : MonoBehaviour
 			AudioManager.Instance.PlaySound(boom_clean);
 			RemoveBubbles  (reward_square,BubbleManager.RemoveType.OtherRemoval);
 			if (reward_square.Count > 0) {
-			flag = true;
+			handled = true;
 			}	
 		break;
 		case Bubble.Type.Color12:
 			GetWithball(index);
 			AudioManager.Instance.PlaySound(boom_color);
-			flag = true;
+			handled = true;
 		break;
 		case Bubble.Type.Color13:
 			List<Index> mbull = GetDoubleRange(index);
@@ -709,7 +709,7 @@ public partial class BubbleManager : MonoBehaviour
 			AudioManager.Instance.PlaySound(boom_blast);
 			RemoveBubbles  (mbull,BubbleManager.RemoveType.OtherRemoval);
 			if (mbull.Count > 0) {
-			flag =true;
+			handled =true;
 			}
 		break;
 		case Bubble.Type.Color14:
@@ -719,11 +719,11 @@ public partial class BubbleManager : MonoBehaviour
 			AudioManager.Instance.PlaySound(boom_transverse);
 			RemoveBubbles  (allhorizontal,BubbleManager.RemoveType.OtherRemoval);
 			if (allhorizontal.Count > 0) {
-			flag =true;
+			handled =true;
 			}
 		break;
 		}
-		return flag;
+		return handled;
 	}
 
 
@@ -732,7 +732,7 @@ public partial class BubbleManager : MonoBehaviour
 	 /// neighbour is skipped.
 	 /// </summary>
 	 bool CheckFixedSpecialBull(Index index){
-		bool flag = false;
+		bool created = false;
 	   List<Index> allrang = GetRange(index);
 
 		for(int i = 0 ; i < allrang.Count ; i++){
@@ -749,7 +749,7 @@ public partial class BubbleManager : MonoBehaviour
 			
 		}
 
-		return flag;
+		return created;
 	}
 
 	/// <summary>
