@@ -118,10 +118,10 @@ public partial class BubbleManager : MonoBehaviour
 			return;
 		}
 
-		Bubble Last_tag   ;
+		Bubble nextCopy   ;
 		// A copy of the next bubble's type is made before _next is destroyed, because the new
 		// shooter needs that type afterwards. The copy is destroyed at the end.
-		Last_tag = GetOneBubbleAtPosition(GetNextPosition(),_next.type);	
+		nextCopy = GetOneBubbleAtPosition(GetNextPosition(),_next.type);	
 		if( _next == null ){
 			return;
 		}
@@ -149,7 +149,7 @@ public partial class BubbleManager : MonoBehaviour
 		
 		if(_shooter){	
 			 Destroy(_shooter.gameObject);
-			 _shooter = GetOneBubbleAtPosition(GetNextPosition(),Last_tag.type);	
+			 _shooter = GetOneBubbleAtPosition(GetNextPosition(),nextCopy.type);	
 			if(_shooter.type == Bubble.Type.Color11){	
 				changeBullEffect(_shooter,effect24);			
 			} else if (_shooter.type == Bubble.Type.Color12){			
@@ -167,7 +167,7 @@ public partial class BubbleManager : MonoBehaviour
 		}
 
 
-		Destroy(Last_tag.gameObject);
+		Destroy(nextCopy.gameObject);
 		AudioManager.Instance.PlaySound(exchange);
 		GameDataManager.Instance.setExchangeNumber();
 	}
@@ -553,15 +553,15 @@ public partial class BubbleManager : MonoBehaviour
 		left_is_canRecord = false;
 		right_is_canRecord = false;
  
-				int ii = 0;
+				int step = 0;
 		// Simulates the same stepping as a real shot. Only every second step is kept as a dot, and
 		// no more than linepoint_numner dots are kept.
 		while(getLineofsightPoint(G.bubbleSpeed,collisionEpsilon,current_x,current_y,_dx,_dy)) {
-				if(current_line_point < linepoint_numner && ii % 2 == 0 ){
+				if(current_line_point < linepoint_numner && step % 2 == 0 ){
 					linearray_position[current_line_point] = new Vector3(current_x,current_y,LineQiu.transform.position.z);
 					current_line_point++;
 			}
-				   ii++;
+				   step++;
 		}
 
 		if(_shooter){
@@ -688,10 +688,10 @@ public partial class BubbleManager : MonoBehaviour
 		}
 		switch (_shooter.type){
 		case Bubble.Type.Color11:
-			List<Index> reward_square = GetClearobstacles(index);
+			List<Index> clearobstacles = GetClearobstacles(index);
 			AudioManager.Instance.PlaySound(boom_clean);
-			RemoveBubbles  (reward_square,BubbleManager.RemoveType.OtherRemoval);
-			if (reward_square.Count > 0) {
+			RemoveBubbles  (clearobstacles,BubbleManager.RemoveType.OtherRemoval);
+			if (clearobstacles.Count > 0) {
 			handled = true;
 			}	
 		break;
@@ -701,14 +701,14 @@ public partial class BubbleManager : MonoBehaviour
 			handled = true;
 		break;
 		case Bubble.Type.Color13:
-			List<Index> mbull = GetDoubleRange(index);
+			List<Index> doubleRange = GetDoubleRange(index);
 			 if(Commondata.current_game_type != GameType.RoundedFlags  || (Commondata.current_game_type == GameType.RoundedFlags && (index.row!=4 || index.col!=5))){
-			mbull.Add(index);
+			doubleRange.Add(index);
 			 }
 			createEffect(G.effect_boom3,pos);
 			AudioManager.Instance.PlaySound(boom_blast);
-			RemoveBubbles  (mbull,BubbleManager.RemoveType.OtherRemoval);
-			if (mbull.Count > 0) {
+			RemoveBubbles  (doubleRange,BubbleManager.RemoveType.OtherRemoval);
+			if (doubleRange.Count > 0) {
 			handled =true;
 			}
 		break;
