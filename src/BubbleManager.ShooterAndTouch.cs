@@ -736,14 +736,14 @@ public partial class BubbleManager : MonoBehaviour
 	   List<Index> allrang = GetRange(index);
 
 		for(int i = 0 ; i < allrang.Count ; i++){
-			Bubble tmpbullte =_grid.Get(allrang[i]);
-			if(tmpbullte == null){
+			Bubble neighbour =_grid.Get(allrang[i]);
+			if(neighbour == null){
 				continue;
 			}
-			Bubble.Type tmpT = tmpbullte.type;
+			Bubble.Type tmpT = neighbour.type;
 			switch(tmpT){
 			case Bubble.Type.Color36:
-				AddBullBoomEffect(tmpbullte.type,tmpbullte.gameObject.transform.position);
+				AddBullBoomEffect(neighbour.type,neighbour.gameObject.transform.position);
 				return AddBull(allrang[i]);
 			}
 			
@@ -760,37 +760,37 @@ public partial class BubbleManager : MonoBehaviour
 		List<Index> allrang = GetRange(index);
 
 		for(int i = 0 ; i < allrang.Count ; i++){
-			Bubble tmpbullte =_grid.Get(allrang[i]);
-			if(tmpbullte == null){
+			Bubble neighbour =_grid.Get(allrang[i]);
+			if(neighbour == null){
 				continue ;
 			}
-			switch(tmpbullte.type){
+			switch(neighbour.type){
 			case Bubble.Type.Color32:
-					 AddBullBoomEffect(tmpbullte.type,tmpbullte.gameObject.transform.position);
+					 AddBullBoomEffect(neighbour.type,neighbour.gameObject.transform.position);
 					 RainBow(index);
 				break;
 			case Bubble.Type.Color34:      
-					AddBullBoomEffect(tmpbullte.type,tmpbullte.gameObject.transform.position);  
+					AddBullBoomEffect(neighbour.type,neighbour.gameObject.transform.position);  
 					RangeBoom(allrang[i]);
 					break;
 			case Bubble.Type.Color35:
-					AddBullBoomEffect(tmpbullte.type,tmpbullte.gameObject.transform.position);
+					AddBullBoomEffect(neighbour.type,neighbour.gameObject.transform.position);
 					HorizontalBoom(allrang[i]);
 				break;							
 			case Bubble.Type.Color37:
 					IceBlock(allrang[i],index);
-				AddBullBoomEffect(tmpbullte.type,tmpbullte.gameObject.transform.position);
+				AddBullBoomEffect(neighbour.type,neighbour.gameObject.transform.position);
 				break;  
 			case Bubble.Type.Color38:
 					SnowBlock(allrang[i],index);
-				AddBullBoomEffect(tmpbullte.type,tmpbullte.gameObject.transform.position);
+				AddBullBoomEffect(neighbour.type,neighbour.gameObject.transform.position);
 				break;  
 			case Bubble.Type.Color39:
-				AddBullBoomEffect(tmpbullte.type,tmpbullte.gameObject.transform.position);
+				AddBullBoomEffect(neighbour.type,neighbour.gameObject.transform.position);
 				AddShooterBall(allrang[i],index);
 				break;
 			case Bubble.Type.Color40:
-				AddBullBoomEffect(tmpbullte.type,tmpbullte.gameObject.transform.position);
+				AddBullBoomEffect(neighbour.type,neighbour.gameObject.transform.position);
 				ReduceShooterBall(allrang[i],index);
 				break;
 			case Bubble.Type.Color41:
