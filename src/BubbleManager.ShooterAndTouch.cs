@@ -740,8 +740,7 @@ public partial class BubbleManager : MonoBehaviour
 			if(neighbour == null){
 				continue;
 			}
-			Bubble.Type tmpT = neighbour.type;
-			switch(tmpT){
+			switch(neighbour.type){
 			case Bubble.Type.Color36:
 				AddBullBoomEffect(neighbour.type,neighbour.gameObject.transform.position);
 				return AddBull(allrang[i]);
