@@ -233,7 +233,7 @@ public partial class BubbleManager : MonoBehaviour
 		SpriteRenderer tmpSpriteRenderer = shooterbull.GetComponent<SpriteRenderer>();
 		tmpSpriteRenderer.sprite = null;
 
-	   GameObject trailObject = (GameObject) Instantiate(effect);
+	   GameObject trailObject = Instantiate(effect);
 		trailObject.transform.parent = shooterbull.transform;
 		trailObject.transform.position = shooterbull.transform.position;
 		trailObject.SetActive(true);
@@ -292,7 +292,7 @@ public partial class BubbleManager : MonoBehaviour
 			// Moving-cloud types are drawn with the sprite of their base colour, found by
 			// subtracting EditType.
 			ball_skin.sprite = getBubbleSprite(type - EditType);
-		   GameObject MovecloudObject = (GameObject) Instantiate(MoveCloudPrefab);
+		   GameObject MovecloudObject = Instantiate(MoveCloudPrefab);
 			MovecloudObject.transform.parent = balleffect.transform;
 			balleffect.GetComponent<Bubble>().moveColudCh = MovecloudObject;
 			SetPoint.Set(0,0,0);
