@@ -869,8 +869,8 @@ public partial class BubbleManager : MonoBehaviour
 
         // The rotating layout is anchored on a fixed centre cell instead of the whole top row;
         // anything not reachable from it through occupied cells is returned as unlinked.
-        var Oindex = new Index(4, 5);
-        connected.Add(Oindex);
+        var centreIndex = new Index(4, 5);
+        connected.Add(centreIndex);
         // The seed cell is marked visited like every cell put on the queue; only cells reachable
         // from it count as connected.
         _visited[4, 5] = true;
@@ -1011,10 +1011,10 @@ public partial class BubbleManager : MonoBehaviour
             {
                 // The next bubble only carries over if its type is still on the board; otherwise a
                 // None bubble is loaded.
-                List<Bubble.Type> _bubbleType = _grid.GetAllUniqueTypes();
+                List<Bubble.Type> allUnique = _grid.GetAllUniqueTypes();
                 //判断当前预判炮气的颜色
 
-                if (_bubbleType.Contains(_next.type))
+                if (allUnique.Contains(_next.type))
                 {
                     _shooter = GetOneBubbleAtPosition(GetNextPosition(), _next.type);
                 }
