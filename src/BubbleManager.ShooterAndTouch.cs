@@ -66,10 +66,10 @@ public partial class BubbleManager : MonoBehaviour
 					createEffect(G.getlineboom,hugePopEffectpos.transform.position); 
 				}
 
-				   GameObject CreateONE = GameObject.Find("Createbull"); 
-				   GameObject ONE =  CreateONE.transform.Find("bullbeginPosition").gameObject;
-				   bullpath m_Parth =ONE.GetComponent<bullpath>();
-				   m_Parth.itweenMove(_shooter.gameObject,1);
+				   GameObject Createbull = GameObject.Find("Createbull"); 
+				   GameObject beginPosition =  Createbull.transform.Find("bullbeginPosition").gameObject;
+				   bullpath path =beginPosition.GetComponent<bullpath>();
+				   path.itweenMove(_shooter.gameObject,1);
 			}
 
 			// The warning sound plays exactly when ten bubbles are left.
@@ -140,10 +140,10 @@ public partial class BubbleManager : MonoBehaviour
 			}
 
 
-		   GameObject CreateONE = GameObject.Find("Createbull"); 
-		   GameObject ONE =  CreateONE.transform.Find("bullbeginPosition").gameObject;
-		   bullpath m_Parth =ONE.GetComponent<bullpath>();
-		   m_Parth.itweenMove(_next.gameObject,2);
+		   GameObject Createbull = GameObject.Find("Createbull"); 
+		   GameObject beginPosition =  Createbull.transform.Find("bullbeginPosition").gameObject;
+		   bullpath path =beginPosition.GetComponent<bullpath>();
+		   path.itweenMove(_next.gameObject,2);
 		}
 		
 		
@@ -160,10 +160,10 @@ public partial class BubbleManager : MonoBehaviour
 				changeBullEffect(_shooter,effect27);
 			}
 
-		   GameObject CreateONE = GameObject.Find("Createbull"); 
-		   GameObject ONE =  CreateONE.transform.Find("bullbeginPosition").gameObject;
-		   bullpath m_Parth =ONE.GetComponent<bullpath>();
-		   m_Parth.itweenMove(_shooter.gameObject,1);
+		   GameObject Createbull = GameObject.Find("Createbull"); 
+		   GameObject beginPosition =  Createbull.transform.Find("bullbeginPosition").gameObject;
+		   bullpath path =beginPosition.GetComponent<bullpath>();
+		   path.itweenMove(_shooter.gameObject,1);
 		}
 
 
