@@ -936,17 +936,17 @@ public partial class BubbleManager : MonoBehaviour
     public Vector3 GetShooterPosition()
     {
         GameObject Createbull = GameObject.Find("Createbull");
-        GameObject foottarget = Createbull.transform.Find("bullendPosition").gameObject;
-        return foottarget.transform.position;
+        GameObject endPosition = Createbull.transform.Find("bullendPosition").gameObject;
+        return endPosition.transform.position;
     }
 
     /// <returns>The next position.</returns>
     Vector3 GetNextPosition()
     {
         GameObject Createbull = GameObject.Find("Createbull");
-        GameObject foottarget = Createbull.transform.Find("bullbeginPosition").gameObject;
+        GameObject beginPosition = Createbull.transform.Find("bullbeginPosition").gameObject;
 
-        return foottarget.transform.position;
+        return beginPosition.transform.position;
     }
     /// <summary>
     /// Loads the shooter bubble.
@@ -1046,9 +1046,9 @@ public partial class BubbleManager : MonoBehaviour
 
 
             GameObject Createbull = GameObject.Find("Createbull");
-            GameObject foottarget = Createbull.transform.Find("bullbeginPosition").gameObject;
-            bullpath _bull = foottarget.GetComponent<bullpath>();
-            _bull.itweenMove(_shooter.gameObject, 1);
+            GameObject beginPosition = Createbull.transform.Find("bullbeginPosition").gameObject;
+            bullpath path = beginPosition.GetComponent<bullpath>();
+            path.itweenMove(_shooter.gameObject, 1);
 
             // The old preview bubble is destroyed only after its type has been copied into the
             // shooter, and a fresh None preview takes its place.
