@@ -15,7 +15,7 @@ public partial class BubbleManager : MonoBehaviour
         int line_y = 0;
         int colNum = 0;
         bool isboom = false;
-        Index _indexs = new Index(0, 0);
+        Index boomIndex = new Index(0, 0);
 
         // Even rows hold 11 columns and odd rows 10. colNum is the width of the rows beside the start
         // row; a cell in a row of the start row's parity is checked against that row's width.
@@ -55,7 +55,7 @@ public partial class BubbleManager : MonoBehaviour
                     if ((_ball.type == Bubble.Type.Color34 || _ball.type == Bubble.Type.Color35) && !_ball.isRanged)
                     {
                         isboom = true;
-                        _indexs = new Index(line_x, line_y);
+                        boomIndex = new Index(line_x, line_y);
                     }
                     else
                     {
@@ -79,7 +79,7 @@ public partial class BubbleManager : MonoBehaviour
                     if ((_ball.type == Bubble.Type.Color34 || _ball.type == Bubble.Type.Color35) && !_ball.isRanged)
                     {
                         isboom = true;
-                        _indexs = new Index(line_x, line_y);
+                        boomIndex = new Index(line_x, line_y);
                     }
                     else
                     {
@@ -102,7 +102,7 @@ public partial class BubbleManager : MonoBehaviour
                     if ((_ball.type == Bubble.Type.Color34 || _ball.type == Bubble.Type.Color35) && !_ball.isRanged)
                     {
                         isboom = true;
-                        _indexs = new Index(line_x, line_y);
+                        boomIndex = new Index(line_x, line_y);
                     }
                     else
                     {
@@ -125,7 +125,7 @@ public partial class BubbleManager : MonoBehaviour
                     if ((_ball.type == Bubble.Type.Color34 || _ball.type == Bubble.Type.Color35) && !_ball.isRanged)
                     {
                         isboom = true;
-                        _indexs = new Index(line_x, line_y);
+                        boomIndex = new Index(line_x, line_y);
                     }
                     else
                     {
@@ -151,7 +151,7 @@ public partial class BubbleManager : MonoBehaviour
                     if ((_ball.type == Bubble.Type.Color34 || _ball.type == Bubble.Type.Color35) && !_ball.isRanged)
                     {
                         isboom = true;
-                        _indexs = new Index(line_x, line_y);
+                        boomIndex = new Index(line_x, line_y);
                     }
                     else
                     {
@@ -174,7 +174,7 @@ public partial class BubbleManager : MonoBehaviour
                     if ((_ball.type == Bubble.Type.Color34 || _ball.type == Bubble.Type.Color35) && !_ball.isRanged)
                     {
                         isboom = true;
-                        _indexs = new Index(line_x, line_y);
+                        boomIndex = new Index(line_x, line_y);
                     }
                     else
                     {
@@ -197,7 +197,7 @@ public partial class BubbleManager : MonoBehaviour
                     if ((_ball.type == Bubble.Type.Color34 || _ball.type == Bubble.Type.Color35) && !_ball.isRanged)
                     {
                         isboom = true;
-                        _indexs = new Index(line_x, line_y);
+                        boomIndex = new Index(line_x, line_y);
                     }
                     else
                     {
@@ -220,7 +220,7 @@ public partial class BubbleManager : MonoBehaviour
                     if ((_ball.type == Bubble.Type.Color34 || _ball.type == Bubble.Type.Color35) && !_ball.isRanged)
                     {
                         isboom = true;
-                        _indexs = new Index(line_x, line_y);
+                        boomIndex = new Index(line_x, line_y);
                     }
                     else
                     {
@@ -238,7 +238,7 @@ public partial class BubbleManager : MonoBehaviour
         // line.
         if (isboom)
         {
-            CheckEffectByIndex(_indexs);
+            CheckEffectByIndex(boomIndex);
         }
         _shooter = null;
     }
@@ -248,7 +248,7 @@ public partial class BubbleManager : MonoBehaviour
     {
 
         bool isboom = false;
-        Index _indexs = new Index(0, 0);
+        Index boomIndex = new Index(0, 0);
 
         Bubble ball_myself = _grid.Get(startIndex);
         GameObject Prefab = Instantiate(RightToLeftPrefab, ball_myself.gameObject.transform.position, Quaternion.identity) as GameObject;
@@ -285,7 +285,7 @@ public partial class BubbleManager : MonoBehaviour
                 if ((_ball.type == Bubble.Type.Color34 || _ball.type == Bubble.Type.Color35) && !_ball.isRanged)
                 {
                     isboom = true;
-                    _indexs = new Index(startIndex.row, index_x);
+                    boomIndex = new Index(startIndex.row, index_x);
                 }
                 else
                 {
@@ -313,7 +313,7 @@ public partial class BubbleManager : MonoBehaviour
                 if ((_ball.type == Bubble.Type.Color34 || _ball.type == Bubble.Type.Color35) && !_ball.isRanged)
                 {
                     isboom = true;
-                    _indexs = new Index(startIndex.row, index_x);
+                    boomIndex = new Index(startIndex.row, index_x);
                 }
                 else
                 {
@@ -329,7 +329,7 @@ public partial class BubbleManager : MonoBehaviour
 
         if (isboom)
         {
-            CheckEffectByIndex(_indexs);
+            CheckEffectByIndex(boomIndex);
         }
         _shooter = null;
     }
