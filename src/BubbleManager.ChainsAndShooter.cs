@@ -32,9 +32,9 @@ public partial class BubbleManager : MonoBehaviour
         Bubble ball_myself = _grid.Get(startIndex);
         // The effect prefab is thrown up and right to follow the diagonal and is destroyed when
         // its 0.2 second tween ends.
-        GameObject Prefab = Instantiate(LeftToRightPrefab2, ball_myself.gameObject.transform.position, Quaternion.identity) as GameObject;
-        iTween.MoveTo(Prefab, iTween.Hash("x", Prefab.transform.position.x + 80f, "y", Prefab.transform.position.y + 160f, "time", 0.2f));
-        Destroy(Prefab, 0.2f);
+        GameObject effect = Instantiate(LeftToRightPrefab2, ball_myself.gameObject.transform.position, Quaternion.identity) as GameObject;
+        iTween.MoveTo(effect, iTween.Hash("x", effect.transform.position.x + 80f, "y", effect.transform.position.y + 160f, "time", 0.2f));
+        Destroy(effect, 0.2f);
 
         _shooter = null;
         // The four cells climb up and to the right. Because alternate rows are offset, the column
@@ -251,13 +251,13 @@ public partial class BubbleManager : MonoBehaviour
         Index boomIndex = new Index(0, 0);
 
         Bubble ball_myself = _grid.Get(startIndex);
-        GameObject Prefab = Instantiate(RightToLeftPrefab, ball_myself.gameObject.transform.position, Quaternion.identity) as GameObject;
-        iTween.MoveTo(Prefab, iTween.Hash("x", Prefab.transform.position.x - 120f, "time", 0.2f));
-        Destroy(Prefab, 0.2f);
+        GameObject leftEffect = Instantiate(RightToLeftPrefab, ball_myself.gameObject.transform.position, Quaternion.identity) as GameObject;
+        iTween.MoveTo(leftEffect, iTween.Hash("x", leftEffect.transform.position.x - 120f, "time", 0.2f));
+        Destroy(leftEffect, 0.2f);
 
-        GameObject Prefab_2 = Instantiate(LeftToRightPrefab, ball_myself.gameObject.transform.position, Quaternion.identity) as GameObject;
-        iTween.MoveTo(Prefab_2, iTween.Hash("x", Prefab_2.transform.position.x + 120f, "time", 0.2f));
-        Destroy(Prefab_2, 0.2f);
+        GameObject rightEffect = Instantiate(LeftToRightPrefab, ball_myself.gameObject.transform.position, Quaternion.identity) as GameObject;
+        iTween.MoveTo(rightEffect, iTween.Hash("x", rightEffect.transform.position.x + 120f, "time", 0.2f));
+        Destroy(rightEffect, 0.2f);
 
 
 
