@@ -729,8 +729,7 @@ public partial class BubbleManager : MonoBehaviour
         {
             return null;
         }
-        Bubble _thebubble = _shooter;
-        Bubble.Type type = _thebubble.type;
+        Bubble.Type type = _shooter.type;
         List<Index> chain = new List<Index>();
         ClearVisitedList();
         List<Index> pendingIndices = new List<Index>();
