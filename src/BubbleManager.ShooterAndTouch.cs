@@ -391,16 +391,16 @@ public partial class BubbleManager : MonoBehaviour
 		}
 
 		float _max_y = 0f;
-		int block = 0;		
+		int limitRow = 0;		
 		if(Commondata.current_game_type == GameType.RoundedFlags) {
 			_max_y = 24*G.radius;
 		}else{
 			// Uses the row twelve above the lowest filled row, never below row 0. _max_y becomes
 			// the y of the first occupied cell in that row, or stays 0 if the row is empty.
-			block = _grid.MaxRow - 12  < 0 ? 0: _grid.MaxRow - 12 ;
+			limitRow = _grid.MaxRow - 12  < 0 ? 0: _grid.MaxRow - 12 ;
 			for(int i = 0 ; i < G.cols ; i++){
-					if(_grid.Get(block,i) != null){
-						_max_y = _grid.Get(block,i).gameObject.transform.position.y;
+					if(_grid.Get(limitRow,i) != null){
+						_max_y = _grid.Get(limitRow,i).gameObject.transform.position.y;
 						break;
 					}
 				}
