@@ -319,10 +319,10 @@ public partial class BubbleManager : MonoBehaviour
 			}
 		}
 
-		Bubble Cball = balleffect.GetComponent<Bubble>();
-		Cball.type = type;
+		Bubble newBubble = balleffect.GetComponent<Bubble>();
+		newBubble.type = type;
 		
-		return Cball;
+		return newBubble;
 	}
 
 
