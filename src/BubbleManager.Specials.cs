@@ -43,7 +43,7 @@ public partial class BubbleManager : MonoBehaviour
             {
                 // In game type 4, Color53 bubbles are immune to ring blasts. In every other mode
                 // they are cleared like any other bubble.
-                if (Commondata.current_game_type != 4 || (Commondata.current_game_type == 4 && b.type != Bubble.Type.Color53))
+                if (Commondata.current_game_type != GameType.RoundedFlags || (Commondata.current_game_type == GameType.RoundedFlags && b.type != Bubble.Type.Color53))
                 {
                     result.Add(new Index(startIndex.row, startIndex.col - 1));
                 }
@@ -55,7 +55,7 @@ public partial class BubbleManager : MonoBehaviour
 
             if (b != null)
             {
-                if (Commondata.current_game_type != 4 || (Commondata.current_game_type == 4 && b.type != Bubble.Type.Color53))
+                if (Commondata.current_game_type != GameType.RoundedFlags || (Commondata.current_game_type == GameType.RoundedFlags && b.type != Bubble.Type.Color53))
                 {
                     result.Add(new Index(startIndex.row, startIndex.col + 1));
                 }
@@ -71,7 +71,7 @@ public partial class BubbleManager : MonoBehaviour
 
                 if (b != null)
                 {
-                    if (Commondata.current_game_type != 4 || (Commondata.current_game_type == 4 && b.type != Bubble.Type.Color53))
+                    if (Commondata.current_game_type != GameType.RoundedFlags || (Commondata.current_game_type == GameType.RoundedFlags && b.type != Bubble.Type.Color53))
                     {
                         result.Add(new Index(startIndex.row + 1, startIndex.col - 1));
                     }
@@ -85,7 +85,7 @@ public partial class BubbleManager : MonoBehaviour
                 Bubble b = _grid.Get(new Index(startIndex.row + 1, startIndex.col + 1));
                 if (b != null)
                 {
-                    if (Commondata.current_game_type != 4 || (Commondata.current_game_type == 4 && b.type != Bubble.Type.Color53))
+                    if (Commondata.current_game_type != GameType.RoundedFlags || (Commondata.current_game_type == GameType.RoundedFlags && b.type != Bubble.Type.Color53))
                     {
                         result.Add(new Index(startIndex.row + 1, startIndex.col + 1));
                     }
@@ -97,7 +97,7 @@ public partial class BubbleManager : MonoBehaviour
         Bubble b2 = _grid.Get(new Index(startIndex.row + 1, startIndex.col));
         if (b2 != null)//正下方
         {
-            if (Commondata.current_game_type != 4 || (Commondata.current_game_type == 4 && b2.type != Bubble.Type.Color53))
+            if (Commondata.current_game_type != GameType.RoundedFlags || (Commondata.current_game_type == GameType.RoundedFlags && b2.type != Bubble.Type.Color53))
             {
                 result.Add(new Index(startIndex.row + 1, startIndex.col));
             }
@@ -111,7 +111,7 @@ public partial class BubbleManager : MonoBehaviour
                 Bubble b = _grid.Get(new Index(startIndex.row - 1, startIndex.col - 1));
                 if (b != null)
                 {
-                    if (Commondata.current_game_type != 4 || (Commondata.current_game_type == 4 && b.type != Bubble.Type.Color53))
+                    if (Commondata.current_game_type != GameType.RoundedFlags || (Commondata.current_game_type == GameType.RoundedFlags && b.type != Bubble.Type.Color53))
                     {
                         result.Add(new Index(startIndex.row - 1, startIndex.col - 1));
                     }
@@ -125,7 +125,7 @@ public partial class BubbleManager : MonoBehaviour
                 Bubble b = _grid.Get(new Index(startIndex.row - 1, startIndex.col + 1));
                 if (b != null)
                 {
-                    if (Commondata.current_game_type != 4 || (Commondata.current_game_type == 4 && b.type != Bubble.Type.Color53))
+                    if (Commondata.current_game_type != GameType.RoundedFlags || (Commondata.current_game_type == GameType.RoundedFlags && b.type != Bubble.Type.Color53))
                     {
                         result.Add(new Index(startIndex.row - 1, startIndex.col + 1));
                     }
@@ -137,7 +137,7 @@ public partial class BubbleManager : MonoBehaviour
             Bubble b = _grid.Get(new Index(startIndex.row - 1, startIndex.col));
             if (b != null)
             {
-                if (Commondata.current_game_type != 4 || (Commondata.current_game_type == 4 && b.type != Bubble.Type.Color53))
+                if (Commondata.current_game_type != GameType.RoundedFlags || (Commondata.current_game_type == GameType.RoundedFlags && b.type != Bubble.Type.Color53))
                 {
                     result.Add(new Index(startIndex.row - 1, startIndex.col));
                 }
@@ -184,7 +184,7 @@ public partial class BubbleManager : MonoBehaviour
                     // distance uneven between odd and even rows.
                     if (IsDoubleRangeCloseEnough(b.gameObject.transform.position, shooter.gameObject.transform.position))
                     {
-                        if (Commondata.current_game_type != 4 || (Commondata.current_game_type == 4 && b.type != Bubble.Type.Color53))
+                        if (Commondata.current_game_type != GameType.RoundedFlags || (Commondata.current_game_type == GameType.RoundedFlags && b.type != Bubble.Type.Color53))
                         {
                             resultList.Add(new Index(r, c));
                         }
