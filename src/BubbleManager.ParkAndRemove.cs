@@ -187,7 +187,7 @@ public partial class BubbleManager : MonoBehaviour {
         if (reward_is_special_ball)
         {
             reward_is_special_ball = false;
-            StartCoroutine(playSpcialBallAnimation(1.9f));
+            StartCoroutine(playSpecialBallAnimation(1.9f));
         }
         else
         {
@@ -199,7 +199,7 @@ public partial class BubbleManager : MonoBehaviour {
 
 
    //播放奖励特殊棋子得动画
-    IEnumerator playSpcialBallAnimation(float dt)//奖励特殊棋子动画
+    IEnumerator playSpecialBallAnimation(float dt)//奖励特殊棋子动画
     {
         Singleton<AudioManager>.Instance.PlaySound(reward_sound);
         yield return new WaitForSeconds(dt);
@@ -295,7 +295,7 @@ public partial class BubbleManager : MonoBehaviour {
     }
     public void RemoveBubbles(List<Index> bubbles, RemoveType type)
     {
-        updataWinNumber(bubbles);
+        updateWinNumber(bubbles);
 
         for (int i = 0; i < bubbles.Count; ++i)
         {
@@ -709,7 +709,7 @@ public partial class BubbleManager : MonoBehaviour {
             }
         }
     }
-    void updataWinNumber(List<Index> bubbles)
+    void updateWinNumber(List<Index> bubbles)
     {
         
         if (Commondata.current_game_type == GameType.CollectChesses)//收集
