@@ -95,11 +95,11 @@ public partial class BubbleManager : MonoBehaviour {
         { 
             RoundedLevel.Instance.Rotate(Camera.main.WorldToScreenPoint(shoot_point.transform.localPosition),  indexPos, _boundRect, _grid);
         }
-        GameObject obj = (GameObject)UnityEngine.Object.Instantiate(baiquan);
-        obj.transform.parent = _shooter.gameObject.transform;
-        obj.transform.position = _shooter.gameObject.transform.position;
-        obj.SetActive(true);
-        ParticleSystem par = obj.GetComponent<ParticleSystem>();
+        GameObject baiquanEffect = (GameObject)UnityEngine.Object.Instantiate(baiquan);
+        baiquanEffect.transform.parent = _shooter.gameObject.transform;
+        baiquanEffect.transform.position = _shooter.gameObject.transform.position;
+        baiquanEffect.SetActive(true);
+        ParticleSystem par = baiquanEffect.GetComponent<ParticleSystem>();
         par.gameObject.AddComponent<CFX_AutoDestructShuriken>();
 
 
@@ -139,17 +139,17 @@ public partial class BubbleManager : MonoBehaviour {
     { 
         ball_is_move = false;
         yield return new WaitForSeconds(wait_time);
-        float distance = 0;
+        float move_time = 0;
         if (is_first_loader)
         {
-            distance = 2.5f;
+            move_time = 2.5f;
             if (Commondata.current_game_addType == GameType.AddUnEqualStep2)
                 show_rows = show_rows + 10;
         }
         else
         {
             show_rows = 8;
-            distance = 0.2f * Mathf.Abs(last_row_count - current_max_rows);
+            move_time = 0.2f * Mathf.Abs(last_row_count - current_max_rows);
         }
         if (current_max_rows < show_rows)
         {
@@ -161,8 +161,8 @@ public partial class BubbleManager : MonoBehaviour {
         }
 
 
-        iTween.MoveTo(ball_parent, iTween.Hash("y", _boundRect.top, "time", distance, "easetype", "easeOutQuad"));
-        StartCoroutine(checkMove(distance + 0.1f));
+        iTween.MoveTo(ball_parent, iTween.Hash("y", _boundRect.top, "time", move_time, "easetype", "easeOutQuad"));
+        StartCoroutine(checkMove(move_time + 0.1f));
 
         last_row_count = current_max_rows;   
     }
@@ -213,8 +213,8 @@ public partial class BubbleManager : MonoBehaviour {
                 break;
        }
 
-       SpriteRenderer reward_order= reward_ball.gameObject.GetComponent<SpriteRenderer>();
-       reward_order.sortingOrder = 2;
+       SpriteRenderer reward_renderer= reward_ball.gameObject.GetComponent<SpriteRenderer>();
+       reward_renderer.sortingOrder = 2;
         Hashtable hash = new Hashtable();
        Vector3[] path = new Vector3[4];
        path[0] = reward_ball.gameObject.transform.position;
@@ -255,8 +255,8 @@ public partial class BubbleManager : MonoBehaviour {
         {
             for (int i = 0; i < top_nume.Count;i++ )
             {
-                Bubble dd= _grid.Get(new Index(0,i));
-                if (dd != null)
+                Bubble topBubble= _grid.Get(new Index(0,i));
+                if (topBubble != null)
                 {
                     top_nume[i].SetActive(false);
                 }
@@ -485,13 +485,13 @@ public partial class BubbleManager : MonoBehaviour {
             path_savedog[0].z = -2;
             path_savedog[1] = SavaAnimationEndPos.position;
             path_savedog[1].z = -2;
-            Hashtable a = new Hashtable();
-            a.Add("path", path_savedog);
-            a.Add("time",dt);
-            a.Add("orienttopath", false);
-            a.Add("easetype", "easeInOutSine");
+            Hashtable hash = new Hashtable();
+            hash.Add("path", path_savedog);
+            hash.Add("time",dt);
+            hash.Add("orienttopath", false);
+            hash.Add("easetype", "easeInOutSine");
 
-            iTween.MoveTo(saveAni, a);
+            iTween.MoveTo(saveAni, hash);
 
             iTween.ScaleTo(saveAni, iTween.Hash("scale", new Vector3(1.5f, 1.5f, 1.5f),
                "easetype", "easeInOutSine", "time", 1.2f));
@@ -714,17 +714,17 @@ public partial class BubbleManager : MonoBehaviour {
         
         if (Commondata.current_game_type == GameType.CollectChesses)//收集
         {
-            int s = 0;
+            int emptyTopCount = 0;
             for (int i = 0; i < 11; i++)
             {
-                Bubble dd = _grid.Get(new Index(0, i));
+                Bubble topBubble = _grid.Get(new Index(0, i));
                 // A top cell in the list being removed counts as empty already.
-                if (dd == null || bubbles.Exists(b => b.row == 0 && b.col == i))
+                if (topBubble == null || bubbles.Exists(b => b.row == 0 && b.col == i))
                 {
-                    s++;
+                    emptyTopCount++;
                 }
             }
-                Target_current_number = s;
+                Target_current_number = emptyTopCount;
                 setTargetCurNum(0);//收集排顶部花移除后减数
         }
         if (Commondata.current_game_type == GameType.SaveMonster)
@@ -759,9 +759,9 @@ public partial class BubbleManager : MonoBehaviour {
     }
 
 	//更新显示收集信息
-	public  void setTargetCurNum(int num)
+	public  void setTargetCurNum(int amount)
 	{
-		Target_current_number += num;
+		Target_current_number += amount;
 
 		n_change.ChangeNumLabel();
 	}
