@@ -95,7 +95,7 @@ public partial class BubbleManager : MonoBehaviour {
         { 
             RoundedLevel.Instance.Rotate(Camera.main.WorldToScreenPoint(shoot_point.transform.localPosition),  indexPos, _boundRect, _grid);
         }
-        GameObject baiquanEffect = (GameObject)UnityEngine.Object.Instantiate(baiquan);
+        GameObject baiquanEffect = UnityEngine.Object.Instantiate(baiquan);
         baiquanEffect.transform.parent = _shooter.gameObject.transform;
         baiquanEffect.transform.position = _shooter.gameObject.transform.position;
         baiquanEffect.SetActive(true);
@@ -438,7 +438,7 @@ public partial class BubbleManager : MonoBehaviour {
 	IEnumerator showAfterRemove(Vector3 position,float time)
 	{
 		yield return new WaitForSeconds(time);
-		GameObject saveAni_dog = (GameObject)UnityEngine.Object.Instantiate(SavaAnimation_dogbone2);
+		GameObject saveAni_dog = UnityEngine.Object.Instantiate(SavaAnimation_dogbone2);
 		saveAni_dog.SetActive(true);
 		saveAni_dog.transform.position = position;
 		iTween.MoveTo(saveAni_dog, iTween.Hash("x", SavaAnimationEndPos.position.x, "y", SavaAnimationEndPos.position.y,
@@ -468,17 +468,17 @@ public partial class BubbleManager : MonoBehaviour {
             if (type == 1)
             {
                 dt=1.8f;
-                saveAni = (GameObject)UnityEngine.Object.Instantiate(SavaAnimation);
+                saveAni = UnityEngine.Object.Instantiate(SavaAnimation);
             }
             else if (type == 3)
             {
                 dt=1.9f;
-                saveAni = (GameObject)UnityEngine.Object.Instantiate(SaveThreePrefab);
+                saveAni = UnityEngine.Object.Instantiate(SaveThreePrefab);
             }
             else if(type == 7)
             {
                 dt=2f;
-                saveAni = (GameObject)UnityEngine.Object.Instantiate(SaveSevenPrefab);
+                saveAni = UnityEngine.Object.Instantiate(SaveSevenPrefab);
             }
             
             path_savedog[0] = b.transform.position;
