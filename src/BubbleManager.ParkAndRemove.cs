@@ -715,7 +715,7 @@ public partial class BubbleManager : MonoBehaviour {
         if (Commondata.current_game_type == GameType.CollectChesses)//收集
         {
             int emptyTopCount = 0;
-            for (int i = 0; i < 11; i++)
+            for (int i = 0; i < G.cols; i++)
             {
                 Bubble topBubble = _grid.Get(new Index(0, i));
                 // A top cell in the list being removed counts as empty already.
