@@ -94,10 +94,10 @@ public partial class BubbleManager : MonoBehaviour
         }
         // The cell directly below has no row bound check here, unlike the cells above. An empty or
         // outside cell is skipped only because Get returns null for it.
-        Bubble b2 = _grid.Get(new Index(startIndex.row + 1, startIndex.col));
-        if (b2 != null)//正下方
+        Bubble bubbleBelow = _grid.Get(new Index(startIndex.row + 1, startIndex.col));
+        if (bubbleBelow != null)//正下方
         {
-            if (Commondata.current_game_type != GameType.RoundedFlags || (Commondata.current_game_type == GameType.RoundedFlags && b2.type != Bubble.Type.Color53))
+            if (Commondata.current_game_type != GameType.RoundedFlags || (Commondata.current_game_type == GameType.RoundedFlags && bubbleBelow.type != Bubble.Type.Color53))
             {
                 result.Add(new Index(startIndex.row + 1, startIndex.col));
             }
@@ -521,22 +521,22 @@ public partial class BubbleManager : MonoBehaviour
     /// </summary>
     private void GetWithball(Index startIndex)
     {
-        List<Index> list = GetRange(startIndex);
-        for (int i = 0; i < list.Count; i++)
+        List<Index> neighbours = GetRange(startIndex);
+        for (int i = 0; i < neighbours.Count; i++)
         {
             // Get is called again for each test. RemoveBubbles in an earlier pass can empty a
             // cell, so the null test comes first.
-            if (_grid.Get(list[i]) == null || _grid.Get(list[i]).type == Bubble.Type.Color55 || _grid.Get(list[i]).type == Bubble.Type.Color56 || _grid.Get(list[i]).type == Bubble.Type.Color57)
+            if (_grid.Get(neighbours[i]) == null || _grid.Get(neighbours[i]).type == Bubble.Type.Color55 || _grid.Get(neighbours[i]).type == Bubble.Type.Color56 || _grid.Get(neighbours[i]).type == Bubble.Type.Color57)
             {
                 continue;
             }
-            else if (_grid.Get(list[i]) == null || ((_grid.Get(list[i]).type >= Bubble.Type.Color61) && (_grid.Get(list[i]).type <= Bubble.Type.Color68)))
+            else if (_grid.Get(neighbours[i]) == null || ((_grid.Get(neighbours[i]).type >= Bubble.Type.Color61) && (_grid.Get(neighbours[i]).type <= Bubble.Type.Color68)))
             {
-                StartCoroutine(CheckMoveCloud(list[i]));
+                StartCoroutine(CheckMoveCloud(neighbours[i]));
             }
             else
             {
-                List<Index> chainList = GetWithChain(list[i]);
+                List<Index> chainList = GetWithChain(neighbours[i]);
                 if (chainList != null)
                 {
                     CheckEffectByMoveBall(chainList);
@@ -546,9 +546,9 @@ public partial class BubbleManager : MonoBehaviour
         }
         // Removing the start bubble in its own list keeps it separate from any chain removal
         // above.
-        List<Index> newList = new List<Index>();
-        newList.Add(startIndex);
-        RemoveBubbles(newList, RemoveType.OtherRemoval);
+        List<Index> startList = new List<Index>();
+        startList.Add(startIndex);
+        RemoveBubbles(startList, RemoveType.OtherRemoval);
     }
 
     //彩虹
@@ -581,13 +581,13 @@ public partial class BubbleManager : MonoBehaviour
     //摧毁周围泡泡
     private void RangeBoom(Index startIndex)
     {
-        List<Index> list = GetRange(startIndex);
+        List<Index> targets = GetRange(startIndex);
 
-        CheckEffectByMoveBall(list);
+        CheckEffectByMoveBall(targets);
 
-        list.Add(startIndex);
+        targets.Add(startIndex);
                 
-        RemoveBubbles(list, RemoveType.OtherRemoval);
+        RemoveBubbles(targets, RemoveType.OtherRemoval);
 
         _shooter = null;
     }
@@ -595,11 +595,11 @@ public partial class BubbleManager : MonoBehaviour
     //摧毁横排
     private void HorizontalBoom(Index startIndex)
     {
-        List<Index> list = Gethorizontal(startIndex);
+        List<Index> rowBubbles = Gethorizontal(startIndex);
 
-        CheckEffectByMoveBall(list);
+        CheckEffectByMoveBall(rowBubbles);
 
-        RemoveBubbles(list, RemoveType.OtherRemoval);
+        RemoveBubbles(rowBubbles, RemoveType.OtherRemoval);
         _shooter = null;
     }
 
