@@ -508,14 +508,14 @@ public partial class BubbleManager : MonoBehaviour {
         if (b1 != null && b1.type == Bubble.Type.Color58 && !b1.isRanged)
         {
             b1.isRanged = true;
-            List<Index> list = GetRangeOfMiddleFriend(indexOfb, false);
-            for (int i = 0; i < list.Count; ++i)
+            List<Index> partners = GetRangeOfMiddleFriend(indexOfb, false);
+            for (int i = 0; i < partners.Count; ++i)
             {
-                Bubble bx = _grid.Get(list[i]);
+                Bubble bx = _grid.Get(partners[i]);
                 if (bx != null && bx.type == Bubble.Type.Color58)
                 {
                     Destroy(bx.gameObject);
-                    _grid.Remove(list[i]);
+                    _grid.Remove(partners[i]);
                 }
                 else if (bx != null && bx.type == Bubble.Type.Color55)
                 {
@@ -523,7 +523,7 @@ public partial class BubbleManager : MonoBehaviour {
                     SaveAnimalFriend(bx, false, 3);
                     setTargetCurNum(1);
                     Destroy(bx.gameObject);
-                    _grid.Remove(list[i]);
+                    _grid.Remove(partners[i]);
                 }
             }
             Destroy(b1.gameObject);
@@ -532,14 +532,14 @@ public partial class BubbleManager : MonoBehaviour {
         else if (b1 != null && b1.type == Bubble.Type.Color55 && !b1.isRanged)
         {
             b1.isRanged = true;
-            List<Index> list = GetRangeOfMiddleFriend(indexOfb, true);
-            for (int i = 0; i < list.Count; ++i)
+            List<Index> partners = GetRangeOfMiddleFriend(indexOfb, true);
+            for (int i = 0; i < partners.Count; ++i)
             {
-                Bubble bx = _grid.Get(list[i]);
+                Bubble bx = _grid.Get(partners[i]);
                 if (bx != null && bx.type == Bubble.Type.Color58)
                 {
                     Destroy(bx.gameObject);
-                    _grid.Remove(list[i]);
+                    _grid.Remove(partners[i]);
                 }
             }
             Singleton<AudioManager>.Instance.PlaySound(savedog);
@@ -557,10 +557,10 @@ public partial class BubbleManager : MonoBehaviour {
         if (b1 != null && b1.type == Bubble.Type.Color57 && !b1.isRanged)
         {
             b1.isRanged = true;
-            List<Index> list = GetRange(indexOfb);
-            for (int i = 0; i < list.Count; ++i)
+            List<Index> neighbours = GetRange(indexOfb);
+            for (int i = 0; i < neighbours.Count; ++i)
             {
-                Bubble bx = _grid.Get(list[i]);
+                Bubble bx = _grid.Get(neighbours[i]);
                 if (bx != null && bx.type == Bubble.Type.Color56 && !bx.isRanged)
                 {
                     bx.isRanged = true;
@@ -568,36 +568,36 @@ public partial class BubbleManager : MonoBehaviour {
                     SaveAnimalFriend(b1, false, 7);
                     setTargetCurNum(1);
                     Destroy(bx.gameObject);
-                    _grid.Remove(list[i]);
-                    indexOfb = list[i];
-                    list.Clear();
-                    list = GetRange(indexOfb);
+                    _grid.Remove(neighbours[i]);
+                    indexOfb = neighbours[i];
+                    neighbours.Clear();
+                    neighbours = GetRange(indexOfb);
                     break;
                 }
             }
-            for (int i = 0; i < list.Count; ++i)
+            for (int i = 0; i < neighbours.Count; ++i)
             {
-                Bubble bx = _grid.Get(list[i]);
+                Bubble bx = _grid.Get(neighbours[i]);
                 if (bx != null && bx.type == Bubble.Type.Color57 && !bx.isRanged)
                 {
                     bx.isRanged = true;
                     Destroy(bx.gameObject);
-                    _grid.Remove(list[i]);
+                    _grid.Remove(neighbours[i]);
                 }
             }
         }
         else if (b1 != null && b1.type == Bubble.Type.Color56 && !b1.isRanged)
         {
             b1.isRanged = true;
-            List<Index> list = GetRange(indexOfb);
-            for (int i = 0; i < list.Count; ++i)
+            List<Index> neighbours = GetRange(indexOfb);
+            for (int i = 0; i < neighbours.Count; ++i)
             {
-                Bubble bx = _grid.Get(list[i]);
+                Bubble bx = _grid.Get(neighbours[i]);
                 if (bx != null && bx.type == Bubble.Type.Color57 && !bx.isRanged)
                 {
                     bx.isRanged = true;
                     Destroy(bx.gameObject);
-                    _grid.Remove(list[i]);
+                    _grid.Remove(neighbours[i]);
                 }
             }
             setTargetCurNum(1);
