@@ -716,7 +716,7 @@ public partial class BubbleManager : MonoBehaviour
     //从右到左冰爆炸
     private void ColdEruptionLeft(Index startIndex)
     {
-        bool isBubble = false;
+        bool foundBoom = false;
         Index boomIndex = new Index(0, 0);
         Bubble shooter = _grid.Get(startIndex);
         // The effect slides 120 units left over 0.2 s and is destroyed at the same moment, so the
@@ -746,7 +746,7 @@ public partial class BubbleManager : MonoBehaviour
                     {
                         if (!b1.isRanged)
                         {
-                            isBubble = true;
+                            foundBoom = true;
                             boomIndex = new Index(startIndex.row, i);
                             continue;
                         }
@@ -760,7 +760,7 @@ public partial class BubbleManager : MonoBehaviour
             }
         }
 
-        if (isBubble)
+        if (foundBoom)
         {
             CheckEffectByIndex(boomIndex);
         }
@@ -769,7 +769,7 @@ public partial class BubbleManager : MonoBehaviour
     //从左到右冰爆炸
     private void ColdEruptionRight(Index startIndex)
     {
-        bool isBubble = false;
+        bool foundBoom = false;
         Index boomIndex = new Index(0, 0);
         int len = 0;
         Bubble shooter = _grid.Get(startIndex);
@@ -801,7 +801,7 @@ public partial class BubbleManager : MonoBehaviour
                     {
                         if (!b1.isRanged)
                         {
-                            isBubble = true;
+                            foundBoom = true;
                             boomIndex = new Index(startIndex.row, i);
                             continue;
                         }
@@ -814,7 +814,7 @@ public partial class BubbleManager : MonoBehaviour
                 CreateNewColdBubble(startIndex.row, i);
             }
         }
-        if (isBubble)
+        if (foundBoom)
         {
             CheckEffectByIndex(boomIndex);
         }
@@ -826,7 +826,7 @@ public partial class BubbleManager : MonoBehaviour
         int row = 0;
         int col = 0;
         int colNum = 0;
-        bool isBubble = false;
+        bool foundBoom = false;
         Index boomIndex = new Index(0, 0);
         // Even rows hold 11 columns and odd rows 10. colNum is the width of the rows beside the
         // start row; the start cell of an even row is checked against its own width. Rows above
@@ -858,7 +858,7 @@ public partial class BubbleManager : MonoBehaviour
                 {
                     if ((b1.type == Bubble.Type.Color34 || b1.type == Bubble.Type.Color35) && !b1.isRanged)
                     {
-                        isBubble = true;
+                        foundBoom = true;
                         boomIndex = new Index(row, col);
                     }
                     else
@@ -881,7 +881,7 @@ public partial class BubbleManager : MonoBehaviour
                 {
                     if ((b1.type == Bubble.Type.Color34 || b1.type == Bubble.Type.Color35) && !b1.isRanged)
                     {
-                        isBubble = true;
+                        foundBoom = true;
                         boomIndex = new Index(row, col);
                     }
                     else
@@ -904,7 +904,7 @@ public partial class BubbleManager : MonoBehaviour
                 {
                     if ((b1.type == Bubble.Type.Color34 || b1.type == Bubble.Type.Color35) && !b1.isRanged)
                     {
-                        isBubble = true;
+                        foundBoom = true;
                         boomIndex = new Index(row, col);
                     }
                     else
@@ -927,7 +927,7 @@ public partial class BubbleManager : MonoBehaviour
                 {
                     if ((b1.type == Bubble.Type.Color34 || b1.type == Bubble.Type.Color35) && !b1.isRanged)
                     {
-                        isBubble = true;
+                        foundBoom = true;
                         boomIndex = new Index(row, col);
                     }
                     else
@@ -952,7 +952,7 @@ public partial class BubbleManager : MonoBehaviour
                 {
                     if ((b1.type == Bubble.Type.Color34 || b1.type == Bubble.Type.Color35) && !b1.isRanged)
                     {
-                        isBubble = true;
+                        foundBoom = true;
                         boomIndex = new Index(row, col);
                     }
                     else
@@ -975,7 +975,7 @@ public partial class BubbleManager : MonoBehaviour
                 {
                     if ((b1.type == Bubble.Type.Color34 || b1.type == Bubble.Type.Color35) && !b1.isRanged)
                     {
-                        isBubble = true;
+                        foundBoom = true;
                         boomIndex = new Index(row, col);
                     }
                     else
@@ -998,7 +998,7 @@ public partial class BubbleManager : MonoBehaviour
                 {
                     if ((b1.type == Bubble.Type.Color34 || b1.type == Bubble.Type.Color35) && !b1.isRanged)
                     {
-                        isBubble = true;
+                        foundBoom = true;
                         boomIndex = new Index(row, col);
                     }
                     else
@@ -1021,7 +1021,7 @@ public partial class BubbleManager : MonoBehaviour
                 {
                     if ((b1.type == Bubble.Type.Color34 || b1.type == Bubble.Type.Color35) && !b1.isRanged)
                     {
-                        isBubble = true;
+                        foundBoom = true;
                         boomIndex = new Index(row, col);
                     }
                     else
@@ -1037,7 +1037,7 @@ public partial class BubbleManager : MonoBehaviour
         }
         // The recorded Color34 or Color35 is triggered after all cells are frozen. Its effect then
         // sees the final state of the board.
-        if (isBubble)
+        if (foundBoom)
         {
             CheckEffectByIndex(boomIndex);
         }
