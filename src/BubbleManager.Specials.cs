@@ -166,16 +166,16 @@ public partial class BubbleManager : MonoBehaviour
             }
             // Even rows hold 11 cells and odd rows hold 10. This sets the scan width independently
             // of G.cols.
-            int tcol = 0;
+            int rowWidth = 0;
             if (r % 2 == 0)
             {
-                tcol = 11;
+                rowWidth = 11;
             }
             else
             {
-                tcol = 10;
+                rowWidth = 10;
             }
-            for (int c = 0; c < tcol; c++)
+            for (int c = 0; c < rowWidth; c++)
             {
                 Bubble b = _grid.Get(new Index(r, c));
                 if (b != null)
