@@ -397,16 +397,16 @@ public partial class BubbleManager : MonoBehaviour {
                     Destroy(bubble.gameObject);
                 }
 
-                FallEffect fl = bubble.gameObject.AddComponent<FallEffect>();
-                fl.initialAngle = 0;
+                FallEffect fallEffect = bubble.gameObject.AddComponent<FallEffect>();
+                fallEffect.initialAngle = 0;
                 if (i == 0)
-                    fl.initialAngle = 15;
+                    fallEffect.initialAngle = 15;
 
                 else if (i == bubbles.Count - 1)
-                    fl.initialAngle = 165;
+                    fallEffect.initialAngle = 165;
                 else
-                    fl.initialAngle = UnityEngine.Random.Range(15f, 175f);
-                fl.initialVelocity = UnityEngine.Random.Range(100f, 500f);
+                    fallEffect.initialAngle = UnityEngine.Random.Range(15f, 175f);
+                fallEffect.initialVelocity = UnityEngine.Random.Range(100f, 500f);
             }
             else if (type == RemoveType.Simple)
             {
