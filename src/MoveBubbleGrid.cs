@@ -217,7 +217,7 @@ public class MoveBubbleGrid : MonoBehaviour
                 {
                     Bubble.Type t = bubble.type;
                     // Only types 0 to 8 count; higher type values are skipped.
-                    if (!uniqueTypes.Contains(t) && (int)(bubble.type) <= 8)
+                    if (!uniqueTypes.Contains(t) && bubble.type <= Bubble.Type.Color8)
                     {
                         uniqueTypes.Add(t);
 
@@ -235,7 +235,7 @@ public class MoveBubbleGrid : MonoBehaviour
         int beginrow = 0;
         int endrow = 0;
         // Game type 4 scans every row; others scan 8 rows from the lowest filled row.
-        if (Commondata.current_game_type == 4)
+        if (Commondata.current_game_type == GameType.RoundedFlags)
         {
             beginrow = _rows - 1;
             endrow = 0;
@@ -252,7 +252,7 @@ public class MoveBubbleGrid : MonoBehaviour
             for (int col = 0; col < _cols; col++)
             {
                 Bubble bubble = boxGrid[row, col];
-                if (bubble != null && (int)(bubble.type) <= 8)
+                if (bubble != null && bubble.type <= Bubble.Type.Color8)
                 {
                     uniqueBubble.Add(bubble);
                 }
@@ -277,7 +277,7 @@ public class MoveBubbleGrid : MonoBehaviour
                 if (bubble != null)
                 {
                     Bubble.Type t = bubble.type;
-                    if (!uniqueTypes.Contains(t) && (int)(bubble.type) <= 8)
+                    if (!uniqueTypes.Contains(t) && bubble.type <= Bubble.Type.Color8)
                     {
                         uniqueTypes.Add(t);
                     }
