@@ -85,22 +85,22 @@ public class MoveBubbleGrid : MonoBehaviour
     public void BullShake(Index index, LBRect rect)
     {
         float width = 8;
-        // Row begin itself is skipped because the loop stops at k > begin; with index.row 2 only
+        // Row begin itself is skipped because the loop stops at row > begin; with index.row 2 only
         // rows 2 and 1 move.
         int begin = index.row - 4 < 0 ? 0 : index.row - 4;
-        for (int k = index.row; k > begin; k--)
+        for (int row = index.row; row > begin; row--)
         {
             float height = 8f;
             float time = 0.4f;
             // Sideways push shrinks by one per row: 7, 6, 5, 4.
             width--;
-            for (int v = 0; v < _cols; v++)
+            for (int col = 0; col < _cols; col++)
             {
-                Bubble itembubble = boxGrid[k, v];
+                Bubble itembubble = boxGrid[row, col];
                 if (itembubble != null)
                 {
 
-                    if (Mathf.Abs((index.col) - (v)) < 3)
+                    if (Mathf.Abs((index.col) - (col)) < 3)
                     {
 
                         // Lift and time shrink for each bubble hit in the row, so later bubbles
@@ -115,12 +115,12 @@ public class MoveBubbleGrid : MonoBehaviour
                         iTween.ScaleTo(itembubble.transform.gameObject, iTween.Hash("scale", SetPoint, "delay", 0.2, "easetype", iTween.EaseType.easeInOutSine, "time", 0.2f, "oncomplete", "completeAnimation"));
                         // Bubbles left of or at the hit column move left, those to the right move
                         // right.
-                        if ((index.col) - (v) < 3 && (index.col) - (v) >= 0)
+                        if ((index.col) - (col) < 3 && (index.col) - (col) >= 0)
                         {
                             iTween.MoveTo(itembubble.transform.gameObject, iTween.Hash("x", itembubble.transform.localPosition.x - width, "y", itembubble.transform.localPosition.y + height, "time", time, "easetype", "easeOutQuad", "islocal", true));
 
                         }
-                        if ((index.col) - (v) > -3 && (index.col) - (v) < 0)
+                        if ((index.col) - (col) > -3 && (index.col) - (col) < 0)
                         {
                             iTween.MoveTo(itembubble.transform.gameObject, iTween.Hash("x", itembubble.transform.localPosition.x + width, "y", itembubble.transform.localPosition.y + height, "time", time, "easetype", "easeOutQuad", "islocal", true));
 
@@ -144,17 +144,17 @@ public class MoveBubbleGrid : MonoBehaviour
     {
         float width = 8;
         int begin = index.row - 4 < 0 ? 0 : index.row - 4;
-        for (int k = index.row; k > begin; k--)
+        for (int row = index.row; row > begin; row--)
         {
             float height = 15f;
             float time = 0.4f;
             width--;
-            for (int v = 0; v < _cols; v++)
+            for (int col = 0; col < _cols; col++)
             {
-                Bubble itembubble = boxGrid[k, v];
+                Bubble itembubble = boxGrid[row, col];
                 if (itembubble != null)
                 {
-                    if (Mathf.Abs((index.col) - (v)) < 3)
+                    if (Mathf.Abs((index.col) - (col)) < 3)
                     {
                         height -= 2;
                         time -= 0.05f;
@@ -167,12 +167,12 @@ public class MoveBubbleGrid : MonoBehaviour
                         }
 
 
-                        if ((index.col) - (v) < 3 && (index.col) - (v) >= 0)
+                        if ((index.col) - (col) < 3 && (index.col) - (col) >= 0)
                         {
                             iTween.MoveTo(itembubble.transform.gameObject, iTween.Hash("x", itembubble.transform.localPosition.x - width, "y", itembubble.transform.localPosition.y + height, "time", time, "easetype", "easeOutQuad", "islocal", true));
 
                         }
-                        if ((index.col) - (v) > -3 && (index.col) - (v) < 0)
+                        if ((index.col) - (col) > -3 && (index.col) - (col) < 0)
                         {
                             iTween.MoveTo(itembubble.transform.gameObject, iTween.Hash("x", itembubble.transform.localPosition.x + width, "y", itembubble.transform.localPosition.y + height, "time", time, "easetype", "easeOutQuad", "islocal", true));
 
