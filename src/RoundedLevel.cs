@@ -45,7 +45,7 @@ public class RoundedLevel : MonoBehaviour
 
 	void Update ()
 	{
-		if (Commondata.current_game_type != 4) {
+		if (Commondata.current_game_type != GameType.RoundedFlags) {
 			return;
 		}
 		if (transform.rotation != newRot) {
