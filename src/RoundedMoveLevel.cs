@@ -41,11 +41,11 @@ public class RoundedMoveLevel :MonoBehaviour {
         //格子不为空的情况产生消除效果
         if (boxGrid != null)
         {
-            for (int k = 0; k < G.moverows; k++)
+            for (int row = 0; row < G.moverows; row++)
             {
-                for (int v = 0; v < G.movecols; v++)
+                for (int col = 0; col < G.movecols; col++)
                 {
-                    Bubble relevantBubble = boxGrid.Get(k, v);
+                    Bubble relevantBubble = boxGrid.Get(row, col);
                     if (relevantBubble != null)  //气泡不为空
                     {
                         //出界后的处理
@@ -54,7 +54,7 @@ public class RoundedMoveLevel :MonoBehaviour {
                             || relevantBubble.transform.position.y > _boundRect.top
                             || relevantBubble.transform.position.y < -_boundRect.top)
                         {
-                            boxGrid.Remove(new Index(k, v));
+                            boxGrid.Remove(new Index(row, col));
                             bubble_manager.createEffect(G.effect_boom2, relevantBubble.transform.position);
                             Destroy(relevantBubble.gameObject);
                             //出界都有可能产生掉球
@@ -65,14 +65,14 @@ public class RoundedMoveLevel :MonoBehaviour {
 
                     // Destroy takes effect at the end of the frame; a bubble already popped out of
                     // bounds has left the grid and is not checked again.
-                    if (boxGrid.Get(k, v) != null)
+                    if (boxGrid.Get(row, col) != null)
                     {
                         //碰撞上哪些球
                         bool isColliding = CreateMesh.Instance.IsCollidingOthers(relevantBubble.transform.position, 0.82f);
                         if (isColliding)
                         {
                             bubble_manager.createEffect(G.effect_boom2, relevantBubble.transform.position);
-                            boxGrid.Remove(new Index(k, v));
+                            boxGrid.Remove(new Index(row, col));
                             Destroy(relevantBubble.gameObject);
                             //气泡撞击后可能产生掉球
                             List<Index> unlinkeds = CreateMesh.Instance.GetUnlinkedRotate();
