@@ -127,35 +127,35 @@ public class Dogpath : MonoBehaviour {
 				// Exactly one goal panel is shown. A target outside 1 to 5 leaves the panels as
 				// they were.
 				switch (levelTarget) {
-				case 1:
+				case GameType.Ordinary:
 					LevelTargetType1.SetActive (true);
 					LevelTargetType2.SetActive (false);
 					LevelTargetType3.SetActive (false);
 					LevelTargetType4.SetActive (false);
 					LevelTargetType5.SetActive (false);
 					break;
-				case 2:
+				case GameType.CollectChesses:
 					LevelTargetType1.SetActive (false);
 					LevelTargetType2.SetActive (true);
 					LevelTargetType3.SetActive (false);
 					LevelTargetType4.SetActive (false);
 					LevelTargetType5.SetActive (false);
 					break;
-				case 3:
+				case GameType.SaveMonster:
 					LevelTargetType1.SetActive (false);
 					LevelTargetType2.SetActive (false);
 					LevelTargetType3.SetActive (true);
 					LevelTargetType4.SetActive (false);
 					LevelTargetType5.SetActive (false);
 					break;
-				case 4:
+				case GameType.RoundedFlags:
 					LevelTargetType1.SetActive (false);
 					LevelTargetType2.SetActive (false);
 					LevelTargetType3.SetActive (false);
 					LevelTargetType4.SetActive (true);
 					LevelTargetType5.SetActive (false);
 					break;
-				case 5:
+				case GameType.BottonChance:
 					LevelTargetType1.SetActive (false);
 					LevelTargetType2.SetActive (false);
 					LevelTargetType3.SetActive (false);
@@ -202,35 +202,35 @@ public class Dogpath : MonoBehaviour {
 				//加载关卡目标显示
 				levelTarget = Singleton<Levels>.Instance.loadLevelTarget (levelnum);
 				switch (levelTarget) {
-				case 1:
+				case GameType.Ordinary:
 					LevelTargetType1.SetActive (true);
 					LevelTargetType2.SetActive (false);
 					LevelTargetType3.SetActive (false);
 					LevelTargetType4.SetActive (false);
 					LevelTargetType5.SetActive (false);
 					break;
-				case 2:
+				case GameType.CollectChesses:
 					LevelTargetType1.SetActive (false);
 					LevelTargetType2.SetActive (true);
 					LevelTargetType3.SetActive (false);
 					LevelTargetType4.SetActive (false);
 					LevelTargetType5.SetActive (false);
 					break;
-				case 3:
+				case GameType.SaveMonster:
 					LevelTargetType1.SetActive (false);
 					LevelTargetType2.SetActive (false);
 					LevelTargetType3.SetActive (true);
 					LevelTargetType4.SetActive (false);
 					LevelTargetType5.SetActive (false);
 					break;
-				case 4:
+				case GameType.RoundedFlags:
 					LevelTargetType1.SetActive (false);
 					LevelTargetType2.SetActive (false);
 					LevelTargetType3.SetActive (false);
 					LevelTargetType4.SetActive (true);
 					LevelTargetType5.SetActive (false);
 					break;
-				case 5:
+				case GameType.BottonChance:
 					LevelTargetType1.SetActive (false);
 					LevelTargetType2.SetActive (false);
 					LevelTargetType3.SetActive (false);
