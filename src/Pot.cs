@@ -90,11 +90,11 @@ public class Pot : MonoBehaviour {
 			// The ball must have a child named "naodai", or this throws.
 			col.gameObject.transform.Find("naodai").GetComponent<Collider2D>().enabled=false;
 			
-			GameObject s54_temp = Instantiate(ball_54_move) as GameObject;
-			s54_temp.transform.position = col.gameObject.transform.position;
+			GameObject ball = Instantiate(ball_54_move) as GameObject;
+			ball.transform.position = col.gameObject.transform.position;
 			Destroy(col.gameObject);
 			
-			onMoveToPoint(s54_temp);
+			onMoveToPoint(ball);
 		}
 		
 	}
@@ -108,11 +108,11 @@ public class Pot : MonoBehaviour {
       col.gameObject.GetComponent<Collider2D>().enabled=false;
       col.gameObject.transform.Find("naodai").GetComponent<Collider2D>().enabled=false;
       
-      GameObject s54_temp = Instantiate(ball_53_move) as GameObject;
-      s54_temp.transform.position = col.gameObject.transform.position;
+      GameObject ball = Instantiate(ball_53_move) as GameObject;
+      ball.transform.position = col.gameObject.transform.position;
       Destroy(col.gameObject);
       
-      onMoveToPoint(s54_temp);
+      onMoveToPoint(ball);
       
     }
     
