@@ -90,7 +90,7 @@ public class Pot : MonoBehaviour {
 			// The ball must have a child named "naodai", or this throws.
 			col.gameObject.transform.Find("naodai").GetComponent<Collider2D>().enabled=false;
 			
-			GameObject ball = Instantiate(ball_54_move) as GameObject;
+			GameObject ball = Instantiate(ball_54_move);
 			ball.transform.position = col.gameObject.transform.position;
 			Destroy(col.gameObject);
 			
@@ -108,7 +108,7 @@ public class Pot : MonoBehaviour {
       col.gameObject.GetComponent<Collider2D>().enabled=false;
       col.gameObject.transform.Find("naodai").GetComponent<Collider2D>().enabled=false;
       
-      GameObject ball = Instantiate(ball_53_move) as GameObject;
+      GameObject ball = Instantiate(ball_53_move);
       ball.transform.position = col.gameObject.transform.position;
       Destroy(col.gameObject);
       

@@ -76,7 +76,7 @@ public class TrigerPen : MonoBehaviour {
 
 			// Ball54 is swapped for ball_54_move and Ball53 for ball_53_move, which then flies to
 			// the target.
-			var ball = Object.Instantiate(ball_54_move) as GameObject;
+			var ball = Object.Instantiate(ball_54_move);
 			ball.transform.position = col.gameObject.transform.position;
 			Object.Destroy(col.gameObject);
 			onMoveToPoint(ball);
@@ -94,7 +94,7 @@ public class TrigerPen : MonoBehaviour {
 			col.gameObject.GetComponent<Collider2D>().enabled = false;
 			col.gameObject.transform.Find("naodai").GetComponent<Collider2D>().enabled = false;
 
-			var ball = Object.Instantiate(ball_53_move) as GameObject;
+			var ball = Object.Instantiate(ball_53_move);
 			ball.transform.position = col.gameObject.transform.position;
 			Object.Destroy(col.gameObject);
 			onMoveToPoint(ball);
