@@ -66,7 +66,7 @@ public class TrigerPen : MonoBehaviour {
 		yield return new WaitForSeconds(0.2f);
 		// The ball may be destroyed during the wait. Unity's bool conversion is false for a
 		// destroyed object, so the swap is skipped.
-		if ((bool)col)
+		if (col)
 		{
 			// Physics is switched off, including the "naodai" child collider, so the ball cannot
 			// collide again before it is replaced.
@@ -88,7 +88,7 @@ public class TrigerPen : MonoBehaviour {
 	IEnumerator jumpTOTargetTwo(GameObject col)
 	{
 		yield return new WaitForSeconds(0.2f);
-		if ((bool)col)
+		if (col)
 		{
 			col.gameObject.GetComponent<Rigidbody2D>().isKinematic = true;
 			col.gameObject.GetComponent<Collider2D>().enabled = false;
