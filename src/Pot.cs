@@ -118,9 +118,9 @@ public class Pot : MonoBehaviour {
     
   }
   
-  void onMoveToPoint(GameObject obj)
+  void onMoveToPoint(GameObject ball)
   {
-    GameObject temp_light = (GameObject)Instantiate(monsterPoint,obj.transform.position,monsterPoint.transform.rotation);
+    GameObject temp_light = (GameObject)Instantiate(monsterPoint,ball.transform.position,monsterPoint.transform.rotation);
     temp_light.SetActive(true);
     Destroy(temp_light,1);
     Hashtable hs = new Hashtable();
@@ -128,21 +128,21 @@ public class Pot : MonoBehaviour {
     hs.Add("y",position.position.y);
     hs.Add("time",1f);
     hs.Add("delay",0.3f);
-    // iTween calls onEnd by name on this object with obj, so renaming onEnd breaks it silently.
+    // iTween calls onEnd by name on this object with ball, so renaming onEnd breaks it silently.
     hs.Add("oncomplete", "onEnd");
-    hs.Add("oncompleteparams",obj);
+    hs.Add("oncompleteparams",ball);
     hs.Add("oncompletetarget",this.gameObject);
     hs.Add("easetype",iTween.EaseType.linear);
-    iTween.MoveTo(obj,hs);
+    iTween.MoveTo(ball,hs);
       
     // Same delay and time as the move, so growth ends on arrival at 1.3 s.
-    iTween.ScaleTo(obj,iTween.Hash("scale",new Vector3(25f,25f,40f),"delay",0.3f,"easetype","easeInOutSine","time",1f));
+    iTween.ScaleTo(ball,iTween.Hash("scale",new Vector3(25f,25f,40f),"delay",0.3f,"easetype","easeInOutSine","time",1f));
   }
   
-  void onEnd(GameObject obj)
+  void onEnd(GameObject ball)
   {
     Singleton<AudioManager>.Instance.PlaySound(moveToPoint);
-    Destroy(obj);
+    Destroy(ball);
   }
 	
 }

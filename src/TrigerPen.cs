@@ -101,10 +101,10 @@ public class TrigerPen : MonoBehaviour {
 		}
 	}
 
-    private void onMoveToPoint(GameObject obj)
+    private void onMoveToPoint(GameObject ball)
 	{
 
-        GameObject monsterPointTip = Object.Instantiate(monsterPoint, obj.transform.position, monsterPoint.transform.rotation) as GameObject;
+        GameObject monsterPointTip = Object.Instantiate(monsterPoint, ball.transform.position, monsterPoint.transform.rotation) as GameObject;
         monsterPointTip.SetActive(true);
 		Object.Destroy(monsterPointTip,1.0f);
 		
@@ -116,22 +116,22 @@ public class TrigerPen : MonoBehaviour {
         // onEnd runs on this object with the moving ball.
         args.Add("delay", 0.3f);
         args.Add("oncomplete", "onEnd");
-        args.Add("oncompleteparams", obj);
+        args.Add("oncompleteparams", ball);
         args.Add("oncompletetarget", gameObject);
         args.Add("easetype",iTween.EaseType.linear);
 
-        iTween.MoveTo(obj, args);
+        iTween.MoveTo(ball, args);
 		
-		iTween.ScaleTo(obj, iTween.Hash("scale", new Vector3(25f, 25f, 40f), "delay",0.3f,"easetype", "easeInOutSine","time",1f));
+		iTween.ScaleTo(ball, iTween.Hash("scale", new Vector3(25f, 25f, 40f), "delay",0.3f,"easetype", "easeInOutSine","time",1f));
 	}
 
     /// <summary>
     /// Plays the arrival sound and destroys the moving copy, so none stays behind.
     /// </summary>
-    void onEnd(GameObject obj)
+    void onEnd(GameObject ball)
     {
         Singleton<AudioManager>.Instance.PlaySound(moveToPoint);
-        Object.Destroy(obj);
+        Object.Destroy(ball);
     }
 	
 	void OnTriggerEnter2D(Collider2D col)
