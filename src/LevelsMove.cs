@@ -72,23 +72,23 @@ public class LevelsMove : Singleton<LevelsMove>
                         level.data[i, j] = "-";
                     }
                 }
-                bool isRecordEnd = true;
-                int _rows = 0;
+                bool readingRecord = true;
+                int row = 0;
                 // Rows are read until an empty line ends the layout; a text that ends before it is
                 // logged as corrupted. A row longer than G.movecols, or more than G.moverows rows,
                 // throws IndexOutOfRange.
-                while (isRecordEnd) //记录一个关卡的数据
+                while (readingRecord) //记录一个关卡的数据
                 {
                     string str = reader.ReadLine();
                     if (str == null)
                     {
                         D.log("[Levels] The data format is corrupted!");
-                        isRecordEnd = false;
+                        readingRecord = false;
                         continue;
                     }
                     if (str.Trim().Length == 0)
                     {
-                        isRecordEnd = false;
+                        readingRecord = false;
                         continue;
                     }
                     // Runs of up to seven spaces collapse to one, longest first, so Split(' ')
@@ -102,9 +102,9 @@ public class LevelsMove : Singleton<LevelsMove>
                     string[] words = str.Split(' ');//记录一个关卡的每一行的Bubble
                     for (int j = 0; j < words.Length; j++)
                     {
-                        level.data[_rows, j] = words[j].ToString();
+                        level.data[row, j] = words[j].ToString();
                     }
-                    _rows++;
+                    row++;
                 }
                 if (!isEnd)
                 {
