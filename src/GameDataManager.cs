@@ -143,9 +143,9 @@ public class GameDataManager : Singleton<GameDataManager>
 	/// </summary>
 	public void setNumCleanBull(int count, int price)
 	{
-		int num = getNumCleanBull() + count;
-		PlayerPrefs.SetInt(G.bull_clean_num, num);
-		Commondata.current_cleanbull_num = num;
+		int cleanBulls = getNumCleanBull() + count;
+		PlayerPrefs.SetInt(G.bull_clean_num, cleanBulls);
+		Commondata.current_cleanbull_num = cleanBulls;
 		AddCoinNumber(price);
 	}
 
@@ -160,9 +160,9 @@ public class GameDataManager : Singleton<GameDataManager>
 	/// </summary>
 	public void setNumClourBull(int count, int price)
 	{
-		int num = getNumClourBull() + count;
-		PlayerPrefs.SetInt(G.bull_clour_num, num);
-		Commondata.current_clourbull_num = num;
+		int clourBulls = getNumClourBull() + count;
+		PlayerPrefs.SetInt(G.bull_clour_num, clourBulls);
+		Commondata.current_clourbull_num = clourBulls;
 		AddCoinNumber(price);
 	}
 
