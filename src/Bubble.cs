@@ -121,7 +121,7 @@ public class Bubble : MonoBehaviour
 	{
 		yield return new WaitForSeconds (delay);
 		Singleton<AudioManager>.Instance.PlaySound (clip);
-		if ((int)type <= 8) {
+		if (type <= Type.Color8) {
 			Manager ().AddBullBoomEffect (type, transform.position);
 		}
 		Destroy (gameObject);
