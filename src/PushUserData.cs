@@ -70,7 +70,7 @@ public class PushUserData : Singleton<PushUserData>  {
     private void setPercentNumber(int CurrentNumber, float TargetNumber, string NativeID)
     {
         // Scales to percent, e.g. 30 of 120 gives 25.
-        percent = CurrentNumber * 100 / (float)TargetNumber;
+        percent = CurrentNumber * 100 / TargetNumber;
         if (percent < 100)
         {
             GameCenterManager.SubmitAchievementNoCache(percent, NativeID);
