@@ -52,13 +52,13 @@ public class PushUserData : Singleton<PushUserData>  {
             return;
         }
 		
-        int resnum = getStarNumber();
+        int totalStars = getStarNumber();
 
         // Entries 6 to 11 get the total stars.
         for (int i = 6; i <= 11; i++)
         {
             GPAchievement ac = SA_Singleton<GooglePlayManager>.Instance.GetAchievement(googleAchievementId[i]);
-            SA_Singleton<GooglePlayManager>.Instance.SetStepsImmediate(ac.Id, resnum);
+            SA_Singleton<GooglePlayManager>.Instance.SetStepsImmediate(ac.Id, totalStars);
             if (ac.CurrentSteps == ac.TotalSteps)
             {
                 SA_Singleton<GooglePlayManager>.Instance.UnlockAchievementById(ac.Id);
@@ -92,34 +92,34 @@ public class PushUserData : Singleton<PushUserData>  {
     /// </summary>
     public void PushLevelStarMessage()
     {
-        int res = 0;
-        res = GameDataManager.Instance.getLevelStar(15);
-        if (res == 3)
+        int stars = 0;
+        stars = GameDataManager.Instance.getLevelStar(15);
+        if (stars == 3)
         {
             PushLevelStar2(15);
         }
-        res = GameDataManager.Instance.getLevelStar(22);
-        if (res == 3)
+        stars = GameDataManager.Instance.getLevelStar(22);
+        if (stars == 3)
         {
             PushLevelStar2(22);
         }
-        res = GameDataManager.Instance.getLevelStar(36);
-        if (res == 3)
+        stars = GameDataManager.Instance.getLevelStar(36);
+        if (stars == 3)
         {
             PushLevelStar2(36);
         }
-        res = GameDataManager.Instance.getLevelStar(90);
-        if (res == 3)
+        stars = GameDataManager.Instance.getLevelStar(90);
+        if (stars == 3)
         {
             PushLevelStar2(90);
         }
-        res = GameDataManager.Instance.getLevelStar(109);
-        if (res == 3)
+        stars = GameDataManager.Instance.getLevelStar(109);
+        if (stars == 3)
         {
             PushLevelStar2(109);
         }
-        res = GameDataManager.Instance.getLevelStar(160);
-        if (res == 3)
+        stars = GameDataManager.Instance.getLevelStar(160);
+        if (stars == 3)
         {
             PushLevelStar2(160);
         }
@@ -137,14 +137,14 @@ public class PushUserData : Singleton<PushUserData>  {
         {
             levelnumber = G.GameMaxLevel;
         }
-        int resnum = 0;
+        int totalStars = 0;
         for (int i = 1; i <= levelnumber; i++)
         {
             int star = GameDataManager.Instance.getLevelStar(i);
-            resnum += star;
+            totalStars += star;
         }
 
-        return resnum;
+        return totalStars;
     }
 
     void PushLevelStar2(int LevelNumber)
@@ -235,11 +235,11 @@ public class PushUserData : Singleton<PushUserData>  {
     public void Leaderboards()
     {
         // The second leaderboard gets stars summed over levels 1 to level_number.
-        int TotalNum = 0;
+        int totalStars = 0;
         for (int i = 1; i <= Commondata.level_number; i++)
         {
             int star = GameDataManager.Instance.getLevelStar(i);
-            TotalNum += star;
+            totalStars += star;
         }
 
         if (GooglePlayConnection.State != GPConnectionState.STATE_CONNECTED)
@@ -248,7 +248,7 @@ public class PushUserData : Singleton<PushUserData>  {
         }
 
         SA_Singleton<GooglePlayManager>.Instance.SubmitScoreById(googleLoaderBoardId[0], Commondata.level_number);
-        SA_Singleton<GooglePlayManager>.Instance.SubmitScoreById(googleLoaderBoardId[1], TotalNum);
+        SA_Singleton<GooglePlayManager>.Instance.SubmitScoreById(googleLoaderBoardId[1], totalStars);
     }
 
 }
