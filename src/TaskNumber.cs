@@ -6,14 +6,14 @@ using UnityEngine;
 /// </summary>
 public class TaskNumber : MonoBehaviour {
 	public UILabel LabelEdit;
-	private int TaskNumberLabel;
+	private int readyTasks;
 	private int AllLevel;
 
 	void Start () {
 	}
 	public void SetTaskNumber () {
 		// The setTask methods only add to the count, so it must be reset before every recount.
-		TaskNumberLabel = 0;
+		readyTasks = 0;
 		// The levels passed, as OnEnable and TaskItem take them.
 		AllLevel = Singleton<GameDataManager>.Instance.getLevelNumber();
 		selectTask();
@@ -27,7 +27,7 @@ public class TaskNumber : MonoBehaviour {
 		if(AllLevel > G.GameMaxLevel){
 			AllLevel = G.GameMaxLevel;
 		}
-		TaskNumberLabel = 0;
+		readyTasks = 0;
 		selectTask();
 		setLabelEdit();
 	}
@@ -49,7 +49,7 @@ public class TaskNumber : MonoBehaviour {
 		// The face task counts only while logged in to Facebook, the same as TaskItem.setTask1.
 		if(0 == state){
 			if(FB.IsLoggedIn){
-				TaskNumberLabel +=1;
+				readyTasks +=1;
 			}
 		}
 	}
@@ -70,7 +70,7 @@ public class TaskNumber : MonoBehaviour {
 		if(curLevel >= allLevel || state == 4){
 			if(state == 4){
 			}else{
-				TaskNumberLabel +=1;
+				readyTasks +=1;
 			}
 		}
 	}
@@ -91,7 +91,7 @@ public class TaskNumber : MonoBehaviour {
 		if(curLevel >= allLevel || state == 4){
 			if(state == 4){
 			}else{
-				TaskNumberLabel +=1;
+				readyTasks +=1;
 			}
 		}
 	}
@@ -114,7 +114,7 @@ public class TaskNumber : MonoBehaviour {
 		if(curLevel >= allLevel || state == 5){
 			if(state == 5){
 			}else{
-				TaskNumberLabel +=1;
+				readyTasks +=1;
 			}
 		}
 	}
@@ -125,7 +125,7 @@ public class TaskNumber : MonoBehaviour {
 		if(number >= 20 || state == 1 ){
 			if(state == 1){
 			}else{
-				TaskNumberLabel +=1;
+				readyTasks +=1;
 			}
 		}
 	}
@@ -136,7 +136,7 @@ public class TaskNumber : MonoBehaviour {
 		if(number >= 20  || state == 1){
 			if(state == 1){
 			}else{
-				TaskNumberLabel +=1;
+				readyTasks +=1;
 			}
 		}
 	}
@@ -153,7 +153,7 @@ public class TaskNumber : MonoBehaviour {
 		if(curLevel >= allLevel || state == 2){
 			if(state == 2){
 			}else{
-				TaskNumberLabel +=1;
+				readyTasks +=1;
 			}
 		}
 	}
@@ -170,7 +170,7 @@ public class TaskNumber : MonoBehaviour {
 		if(curLevel >= allLevel || state == 2){
 			if(state == 2){
 			}else{
-				TaskNumberLabel +=1;
+				readyTasks +=1;
 			}
 		}
 	}
@@ -181,7 +181,7 @@ public class TaskNumber : MonoBehaviour {
 		if(number >= 500  || state == 1){
 			if(state == 1){
 			}else{
-				TaskNumberLabel +=1;
+				readyTasks +=1;
 			}
 		}
 	}
@@ -203,11 +203,11 @@ public class TaskNumber : MonoBehaviour {
 
 	private void setLabelEdit(){
 		// A zero count hides the badge instead of showing 0.
-		if(TaskNumberLabel == 0){
+		if(readyTasks == 0){
 			LabelEdit.gameObject.SetActive(false);
 		}else{
 			LabelEdit.gameObject.SetActive(true);
-			LabelEdit.text = TaskNumberLabel.ToString();
+			LabelEdit.text = readyTasks.ToString();
 		}
 	}
 	
