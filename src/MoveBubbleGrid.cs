@@ -11,7 +11,7 @@ public class MoveBubbleGrid : MonoBehaviour
     protected Bubble[,] boxGrid;
     protected int _rows;
     protected int _cols;
-    private Vector3 SetPoint;
+    private Vector3 targetScale;
     public GameObject test;
     public Bubble Get(Index index)
     {
@@ -107,12 +107,12 @@ public class MoveBubbleGrid : MonoBehaviour
                         // move less and faster.
                         height--;
                         time -= 0.05f;
-                        SetPoint.Set(1, 1, 1);
+                        targetScale.Set(1, 1, 1);
                         // Scale first resets to 1, then after 0.2 s grows to 1.08, so bubbles end
                         // slightly enlarged.
-                        iTween.ScaleTo(itembubble.transform.gameObject, iTween.Hash("scale", SetPoint, "easetype", iTween.EaseType.easeInOutSine, "time", 0.2f, "oncomplete", "completeAnimation"));
-                        SetPoint.Set(1.08f, 1.08f, 1f);
-                        iTween.ScaleTo(itembubble.transform.gameObject, iTween.Hash("scale", SetPoint, "delay", 0.2, "easetype", iTween.EaseType.easeInOutSine, "time", 0.2f, "oncomplete", "completeAnimation"));
+                        iTween.ScaleTo(itembubble.transform.gameObject, iTween.Hash("scale", targetScale, "easetype", iTween.EaseType.easeInOutSine, "time", 0.2f, "oncomplete", "completeAnimation"));
+                        targetScale.Set(1.08f, 1.08f, 1f);
+                        iTween.ScaleTo(itembubble.transform.gameObject, iTween.Hash("scale", targetScale, "delay", 0.2, "easetype", iTween.EaseType.easeInOutSine, "time", 0.2f, "oncomplete", "completeAnimation"));
                         // Bubbles left of or at the hit column move left, those to the right move
                         // right.
                         if ((index.col) - (col) < 3 && (index.col) - (col) >= 0)
@@ -160,10 +160,10 @@ public class MoveBubbleGrid : MonoBehaviour
                         time -= 0.05f;
                         if (itembubble.type != Bubble.Type.Color53)
                         {
-                            SetPoint.Set(1, 1, 1);
-                            iTween.ScaleTo(itembubble.transform.gameObject, iTween.Hash("scale", SetPoint, "easetype", iTween.EaseType.easeInOutSine, "time", 0.2f, "oncomplete", "completeAnimation"));
-                            SetPoint.Set(1.08f, 1.08f, 1f);
-                            iTween.ScaleTo(itembubble.transform.gameObject, iTween.Hash("scale", SetPoint, "delay", 0.2, "easetype", iTween.EaseType.easeInOutSine, "time", 0.2f, "oncomplete", "completeAnimation"));
+                            targetScale.Set(1, 1, 1);
+                            iTween.ScaleTo(itembubble.transform.gameObject, iTween.Hash("scale", targetScale, "easetype", iTween.EaseType.easeInOutSine, "time", 0.2f, "oncomplete", "completeAnimation"));
+                            targetScale.Set(1.08f, 1.08f, 1f);
+                            iTween.ScaleTo(itembubble.transform.gameObject, iTween.Hash("scale", targetScale, "delay", 0.2, "easetype", iTween.EaseType.easeInOutSine, "time", 0.2f, "oncomplete", "completeAnimation"));
                         }
 
 
