@@ -28,14 +28,14 @@ public class PushUserData : Singleton<PushUserData>  {
         // the total.
         for (int i = 1; i <= 5;i++ )
         {
-            GPAchievement ac = SA_Singleton<GooglePlayManager>.Instance.GetAchievement(googleAchievementId[i]);
-            SA_Singleton<GooglePlayManager>.Instance.SetStepsImmediate(ac.Id, number);
+            GPAchievement achievement = SA_Singleton<GooglePlayManager>.Instance.GetAchievement(googleAchievementId[i]);
+            SA_Singleton<GooglePlayManager>.Instance.SetStepsImmediate(achievement.Id, number);
             
             // CurrentSteps is read from the achievement just fetched, so a step set in this call
             // may not be counted yet.
-            if (ac.CurrentSteps == ac.TotalSteps)
+            if (achievement.CurrentSteps == achievement.TotalSteps)
             {
-                SA_Singleton<GooglePlayManager>.Instance.UnlockAchievementById(ac.Id);
+                SA_Singleton<GooglePlayManager>.Instance.UnlockAchievementById(achievement.Id);
             }
         }
 
@@ -57,11 +57,11 @@ public class PushUserData : Singleton<PushUserData>  {
         // Entries 6 to 11 get the total stars.
         for (int i = 6; i <= 11; i++)
         {
-            GPAchievement ac = SA_Singleton<GooglePlayManager>.Instance.GetAchievement(googleAchievementId[i]);
-            SA_Singleton<GooglePlayManager>.Instance.SetStepsImmediate(ac.Id, totalStars);
-            if (ac.CurrentSteps == ac.TotalSteps)
+            GPAchievement achievement = SA_Singleton<GooglePlayManager>.Instance.GetAchievement(googleAchievementId[i]);
+            SA_Singleton<GooglePlayManager>.Instance.SetStepsImmediate(achievement.Id, totalStars);
+            if (achievement.CurrentSteps == achievement.TotalSteps)
             {
-                SA_Singleton<GooglePlayManager>.Instance.UnlockAchievementById(ac.Id);
+                SA_Singleton<GooglePlayManager>.Instance.UnlockAchievementById(achievement.Id);
             }
             
         }
