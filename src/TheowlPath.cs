@@ -13,13 +13,13 @@ public class TheowlPath : MonoBehaviour {
 
     //猫头鹰的飞行动画
     public Sprite[] ani_fly = null;
-    private int _now_fly_ain = 0;
+    private int _now_fly_frame = 0;
 
     //猫头鹰的闲置动画（2种）
     public Sprite[] ani_idle1 = null;
-    private int _now_idle_ain_1 = 0;
+    private int _now_idle_frame_1 = 0;
     public Sprite[] ani_idle2 = null;
-    private int _now_idle_ain_2 = 0;
+    private int _now_idle_frame_2 = 0;
 
     //图片动画间隔时间  
     public float Ani_Play_Speed = 0f;
@@ -68,7 +68,7 @@ public class TheowlPath : MonoBehaviour {
         fly = true;
         idle1 = false;
         idle2 = false;
-        _now_fly_ain = 0;
+        _now_fly_frame = 0;
     }
 
     void ANI_IDLE1()
@@ -76,7 +76,7 @@ public class TheowlPath : MonoBehaviour {
         fly = false;
         idle1 = true;
         idle2 = false;
-        _now_idle_ain_1 = 0;
+        _now_idle_frame_1 = 0;
     }
 
     void ANI_IDLE2()
@@ -84,51 +84,51 @@ public class TheowlPath : MonoBehaviour {
         fly = false;
         idle1 = false;
         idle2 = true;
-        _now_idle_ain_2 = 0;
+        _now_idle_frame_2 = 0;
     }
 
     void Ani_Fly()
     {
         //播放猫头鹰动画  
-        _now_fly_ain++;
-        if (_now_fly_ain >= ani_fly.Length)
+        _now_fly_frame++;
+        if (_now_fly_frame >= ani_fly.Length)
         {
-            _now_fly_ain = 0;
+            _now_fly_frame = 0;
         }
 
         SpriteRenderer renderer = gameObject.GetComponent<SpriteRenderer>();
-        renderer.sprite = ani_fly[_now_fly_ain];
+        renderer.sprite = ani_fly[_now_fly_frame];
     }
 
     void Ani_Idle1()
     {
         //播放猫头鹰静止1动画  
-        _now_idle_ain_1++;
+        _now_idle_frame_1++;
         // When an idle clip ends, complete() may start a different clip; the counter is then
         // zeroed and frame 0 of this clip is shown for that one tick.
-        if (_now_idle_ain_1 >= ani_idle1.Length)
+        if (_now_idle_frame_1 >= ani_idle1.Length)
         {
             complete();
-            _now_idle_ain_1 = 0;
+            _now_idle_frame_1 = 0;
             
         }
 
         SpriteRenderer renderer = gameObject.GetComponent<SpriteRenderer>();
-        renderer.sprite = ani_idle1[_now_idle_ain_1];
+        renderer.sprite = ani_idle1[_now_idle_frame_1];
     }
 
     void Ani_Idle2()
     {
         //播放猫头鹰静止2动画  
-        _now_idle_ain_2++;
-        if (_now_idle_ain_2 >= ani_idle2.Length)
+        _now_idle_frame_2++;
+        if (_now_idle_frame_2 >= ani_idle2.Length)
         {
             complete();
-            _now_idle_ain_2 = 0;
+            _now_idle_frame_2 = 0;
         }
 
         SpriteRenderer renderer = gameObject.GetComponent<SpriteRenderer>();
-        renderer.sprite = ani_idle2[_now_idle_ain_2];
+        renderer.sprite = ani_idle2[_now_idle_frame_2];
     }
 	void OnDrawGizmos() {
 	}
