@@ -123,17 +123,17 @@ public class Pot : MonoBehaviour {
     GameObject temp_light = (GameObject)Instantiate(monsterPoint,ball.transform.position,monsterPoint.transform.rotation);
     temp_light.SetActive(true);
     Destroy(temp_light,1);
-    Hashtable hs = new Hashtable();
-    hs.Add("x",position.position.x);
-    hs.Add("y",position.position.y);
-    hs.Add("time",1f);
-    hs.Add("delay",0.3f);
+    Hashtable args = new Hashtable();
+    args.Add("x",position.position.x);
+    args.Add("y",position.position.y);
+    args.Add("time",1f);
+    args.Add("delay",0.3f);
     // iTween calls onEnd by name on this object with ball, so renaming onEnd breaks it silently.
-    hs.Add("oncomplete", "onEnd");
-    hs.Add("oncompleteparams",ball);
-    hs.Add("oncompletetarget",this.gameObject);
-    hs.Add("easetype",iTween.EaseType.linear);
-    iTween.MoveTo(ball,hs);
+    args.Add("oncomplete", "onEnd");
+    args.Add("oncompleteparams",ball);
+    args.Add("oncompletetarget",this.gameObject);
+    args.Add("easetype",iTween.EaseType.linear);
+    iTween.MoveTo(ball,args);
       
     // Same delay and time as the move, so growth ends on arrival at 1.3 s.
     iTween.ScaleTo(ball,iTween.Hash("scale",new Vector3(25f,25f,40f),"delay",0.3f,"easetype","easeInOutSine","time",1f));
