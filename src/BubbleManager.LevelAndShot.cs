@@ -5,7 +5,7 @@ using System;
 
 public partial class BubbleManager : MonoBehaviour {
 	private void hide() {
-		for (int i = 0; i < linepoint_numner; i++) {
+		for (int i = 0; i < linepoint_number; i++) {
 			if (current_line_point > 0) {
 				// Dots past the last computed guide point are hidden by scaling them to zero
 				// rather than by deactivating them.
@@ -85,7 +85,7 @@ public partial class BubbleManager : MonoBehaviour {
 					iTween.MoveTo (linearray_end [i].gameObject, iTop2);
 					// Only one wall animation runs at a time; all other indices are stopped and
 					// hidden.
-					for (int j = 0; j < linepoint_numner; j++) {
+					for (int j = 0; j < linepoint_number; j++) {
 						if (j != i) {
 							linearray_middle [j].gameObject.SetActive (false);
 							linearray_end [j].gameObject.SetActive (false);
@@ -471,9 +471,9 @@ public partial class BubbleManager : MonoBehaviour {
 				SetPoint.Set (finger.x, finger.y, 0f);
 				Begin_point = SetPoint;
 			}
-		} else if (Input.touchCount == 0 && isCancleTouch) {
-			ClearLingArrayPoint ();
-			isCancleTouch = false;
+		} else if (Input.touchCount == 0 && isCancelTouch) {
+			ClearLineArrayPoint ();
+			isCancelTouch = false;
 		}
 		if (!_fired && ball_is_move && Input.touchCount > 0) {
 			// The finger hint panel swallows touches until isCanTouch is set.
@@ -501,15 +501,15 @@ public partial class BubbleManager : MonoBehaviour {
 				}
 				if (touch.phase == TouchPhase.Ended) {
 					HandleTouchEnded (finger);
-					ClearLingArrayPoint ();
+					ClearLineArrayPoint ();
 				}
 				if (touch.phase == TouchPhase.Canceled) {
 					HandleTouchCanceled (finger);
-					ClearLingArrayPoint ();
+					ClearLineArrayPoint ();
 				}
 			} else {
 				// Moving below the shooter clears the guide line.
-				ClearLingArrayPoint ();
+				ClearLineArrayPoint ();
 			}
 		}
 	}

@@ -506,8 +506,8 @@ public partial class BubbleManager : MonoBehaviour
 	}
 
 	public void HandleTouchBegan(Finger f){
-		isCancleTouch = true;
-			for(int i = 0 ; i < linepoint_numner ; i++){
+		isCancelTouch = true;
+			for(int i = 0 ; i < linepoint_number ; i++){
 				linearray[i].SetActive(true);
 			}
 		HandleTouchMoved(f);
@@ -555,9 +555,9 @@ public partial class BubbleManager : MonoBehaviour
  
 				int step = 0;
 		// Simulates the same stepping as a real shot. Only every second step is kept as a dot, and
-		// no more than linepoint_numner dots are kept.
+		// no more than linepoint_number dots are kept.
 		while(getLineofsightPoint(G.bubbleSpeed,collisionEpsilon,current_x,current_y,_dx,_dy)) {
-				if(current_line_point < linepoint_numner && step % 2 == 0 ){
+				if(current_line_point < linepoint_number && step % 2 == 0 ){
 					linearray_position[current_line_point] = new Vector3(current_x,current_y,LineQiu.transform.position.z);
 					current_line_point++;
 			}

@@ -400,7 +400,7 @@ public partial class BubbleManager : MonoBehaviour
 	public bool isFingerTouch;
 	public bool isCanTouch;
 	private bool isLineTouch;
-	private bool isCancleTouch;
+	private bool isCancelTouch;
 
 
 	/// <summary>
@@ -692,7 +692,7 @@ public partial class BubbleManager : MonoBehaviour
 	/// <summary>
 	/// 方向的点的个数
 	/// </summary>
-	private int linepoint_numner = 20;
+	private int linepoint_number = 20;
 	
 	/// <summary>
 	/// The linearray_end.
@@ -1077,9 +1077,9 @@ public partial class BubbleManager : MonoBehaviour
 		if (linearray.Count > 0) {
 			return;
 		}
-		// Each of the linepoint_numner slots gets three pooled copies: the straight dot, a middle
+		// Each of the linepoint_number slots gets three pooled copies: the straight dot, a middle
 		// dot and an end dot used for the bounce trail. All three lists share the same index.
-		for (var i = 0; i < linepoint_numner; i++) {
+		for (var i = 0; i < linepoint_number; i++) {
 
 			GameObject lineBubble1 =Instantiate(LineQiu);
 			lineBubble1.transform.parent = lineMesh.transform;
@@ -1113,7 +1113,7 @@ public partial class BubbleManager : MonoBehaviour
 	/// </summary>
 	private void lineOfBull ()
 	{
-		for (int i = 0; i < linepoint_numner; i++) {
+		for (int i = 0; i < linepoint_number; i++) {
 			// Dots start 40 units apart. Each one tweens to the loop's top, n * 40, taking 0.3 s for
 			// every 40 units, so all dots move at the speed of the loop in complete(). For example,
 			// with 20 dots, dot 0 travels 800 units in 6 s.
@@ -1121,9 +1121,9 @@ public partial class BubbleManager : MonoBehaviour
 			
 			Hashtable hash = new Hashtable ();
 			
-			hash.Add ("y", linepoint_numner * 40);
+			hash.Add ("y", linepoint_number * 40);
 			
-			hash.Add ("time", (linepoint_numner - i) * 0.3f);
+			hash.Add ("time", (linepoint_number - i) * 0.3f);
 			
 			hash.Add ("easetype", iTween.EaseType.linear);
 			// When a dot finishes its first climb, complete() restarts it from the bottom of the
@@ -1150,9 +1150,9 @@ public partial class BubbleManager : MonoBehaviour
 		
 		Hashtable hash = new Hashtable ();
 		
-		hash.Add ("y", linepoint_numner * 40);
+		hash.Add ("y", linepoint_number * 40);
 		
-		hash.Add ("time", linepoint_numner * 0.3f);
+		hash.Add ("time", linepoint_number * 0.3f);
 		
 		hash.Add ("easetype", iTween.EaseType.linear);
 		
@@ -1166,11 +1166,11 @@ public partial class BubbleManager : MonoBehaviour
 	/// <summary>
 	/// 清楚所有的中间点和方向点
 	/// </summary>
-	private void ClearLingArrayPoint ()
+	private void ClearLineArrayPoint ()
 	{
 		// Puts the guide back to its idle state. All dots are hidden, and the flags are set to
 		// true so a new bounce only starts after a dot has first been seen inside the walls.
-		for (int i = 0; i < linepoint_numner; i++) {
+		for (int i = 0; i < linepoint_number; i++) {
 			SetPoint.Set (0f, 0f, 0f);
 			linearray [i].transform.localScale = SetPoint;
 			linearray [i].SetActive (false);
@@ -1237,7 +1237,7 @@ public partial class BubbleManager : MonoBehaviour
 			
 			
 		}
-		for (int i = 0; i < linepoint_numner; i++) {
+		for (int i = 0; i < linepoint_number; i++) {
 
 			qiuqiusprite scripqiu = linearray [i].GetComponent<qiuqiusprite> ();
 
@@ -1348,7 +1348,7 @@ public partial class BubbleManager : MonoBehaviour
 
 					// Only one bounce animation runs at a time. Any other dot's middle and end
 					// copies are stopped and hidden.
-					for (int j = 0; j < linepoint_numner; j++) {
+					for (int j = 0; j < linepoint_number; j++) {
 						if (j != i) {
 							linearray_middle [j].gameObject.SetActive (false);
 							linearray_end [j].gameObject.SetActive (false);
