@@ -91,14 +91,14 @@ public static class Commands
 		if (labels.Count > 0) sb.AppendLine("labels: " + string.Join("; ", labels));
 		BubbleManager bm = Host.Objects.Where(On).Select(g => g.GetComponent<BubbleManager>()).FirstOrDefault(x => x != null);
 		sb.AppendLine("score " + Commondata.current_Fraction + (bm == null ? ""
-			: Commondata.current_game_type == 1 ? "  time left " + Math.Max(0, Commondata.current_target_quliity - Commondata.current_game_time) : "  shots " + Commondata.current_bull_number)
+			: Commondata.current_game_type == GameType.Ordinary ? "  time left " + Math.Max(0, Commondata.current_target_quantity - Commondata.current_game_time) : "  shots " + Commondata.current_bull_number)
 			+ "  hearts " + Commondata.current_heart_num + "  coins " + Commondata.current_coin_number);
 		if (bm != null) {
 			var next = (Bubble)typeof(BubbleManager).GetField("_next", All).GetValue(bm);
 			sb.AppendLine("game type " + Commondata.current_game_type + "  target " + bm.Target_current_number + "/" + bm.Target_quantity
 				+ "  shooter " + Type(bm._shooter) + "  next " + Type(next) + (bm.iswinorlose ? "  over" : ""));
 			BubbleGrid grid = bm.GetComponent<BubbleGrid>();
-			string title = "grid" + (Commondata.current_game_type == 4 ? " (rotating board, turned " + Angle("-Meshes") + ")" : "");
+			string title = "grid" + (Commondata.current_game_type == GameType.RoundedFlags ? " (rotating board, turned " + Angle("-Meshes") + ")" : "");
 			Grid(sb, title, G.rows, G.cols, (r, c) => grid.Get(r, c));
 			CreateMesh cm = Host.Objects.Where(On).Select(g => g.GetComponent<CreateMesh>()).FirstOrDefault(x => x != null);
 			if (Commondata.current_game_addType > 0 && cm != null && cm.boxGrid != null)

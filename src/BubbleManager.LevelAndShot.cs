@@ -282,7 +282,7 @@ public partial class BubbleManager : MonoBehaviour {
 		if (Commondata.current_game_type == GameType.RoundedFlags) {
 			_Meshes.transform.position = Misc.IndexToPosition (_boundRect, new Index (4, 5), -1f);
 		}
-		Target_quantity = Commondata.current_target_quliity;
+		Target_quantity = Commondata.current_target_quantity;
 		_grid.Reset ();
 		// Mode 4 clears old mesh squares before the loop adds new ones, so squares stays in step
 		// with GetSquare's indexing.

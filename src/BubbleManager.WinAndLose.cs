@@ -445,7 +445,7 @@ public partial class BubbleManager : MonoBehaviour
         // Buying more time restarts the timer at 0 with a 20-second limit.
         Target_current_number = 0;//重置当前时间到0
         Target_quantity = 20;
-        Commondata.current_target_quliity = 20;
+        Commondata.current_target_quantity = 20;
         Commondata.time_model_show = true;
     }
 
@@ -571,7 +571,7 @@ public partial class BubbleManager : MonoBehaviour
         planwin.SetActive(true);
         LabelRewardNum.GetComponent<UILabel>().text = Commondata.current_level_add_coin.ToString();
         Labelscore.GetComponent<UILabel>().text = Commondata.current_Fraction.ToString();
-        Commondata.UI_win_isvisble = true;
+        Commondata.UI_win_isvisible = true;
         planbg.SetActive(true);
         //显示插页广告
         if (IsInterstisialsAdReady && !Commondata.isAdsShowed)
@@ -770,12 +770,12 @@ public partial class BubbleManager : MonoBehaviour
         {
             // In time mode, the leftover seconds become bonus shots, clamped at 0, and the clock
             // is set to full so it cannot be counted again.
-            shotCount = Commondata.current_target_quliity - Commondata.current_game_time;//应该随机球体出现的个数
+            shotCount = Commondata.current_target_quantity - Commondata.current_game_time;//应该随机球体出现的个数
             if (shotCount <= 0)
             {
                 shotCount = 0;
             }
-            Commondata.current_game_time = Commondata.current_target_quliity;
+            Commondata.current_game_time = Commondata.current_target_quantity;
         }
         else
         {

@@ -33,7 +33,7 @@ public class Commondata
 	public static int  current_game_addType=0;
 	public static int current_game_time;
 	public static int current_heart_num;
-	public static int current_target_quliity = 1;
+	public static int current_target_quantity = 1;
 	public static int  current_level_add_coin=0;
 	public static int  current_coin_number=0;
 	public static int current_clourbull_num = 3;
@@ -41,13 +41,13 @@ public class Commondata
 	public static bool top_target_show=false;
 	public static bool LevelLoaded=false;
 	public static bool LevelLoaded_starManager=true;
-	public static bool UI_win_isvisble;
-	public static bool UI_play_isvisble;
+	public static bool UI_win_isvisible;
+	public static bool UI_play_isvisible;
 	public static bool dogcan_move;
 
 	public static bool isNext;
 	public static bool isAdsShowed;
-	public static string apdroidAppUrl = "market://details?id=com.example.game";
+	public static string androidAppUrl = "market://details?id=com.example.game";
 	public static string IosAppUrl = "https://itunes.apple.com/us/app/example-game/id1000000000?l=zh&ls=1&mt=8";
 	public static string googleShareUrl = "https://play.google.com/store/apps/details?id=com.example.game";
 

@@ -31,7 +31,7 @@ public class Levels : Singleton<Levels>
 			if (reader == null) { return; }
 			int[] header = ReadHeader(reader.ReadLine());
 			Commondata.current_game_type = header[0];
-			Commondata.current_target_quliity = header[1];
+			Commondata.current_target_quantity = header[1];
 			Commondata.current_bull_number = header[2];
 			Commondata.current_game_addType = header[3];
 			// The rotating board (type 4) is 12 rows, as CreateMesh makes the turning moving board;
@@ -62,7 +62,7 @@ public class Levels : Singleton<Levels>
 			_levels.Add(level);
 		}
 		D.log("[Levels] level {0}: type {1}, target {2}, shots {3}, add {4}.", number,
-			Commondata.current_game_type, Commondata.current_target_quliity, Commondata.current_bull_number, Commondata.current_game_addType);
+			Commondata.current_game_type, Commondata.current_target_quantity, Commondata.current_bull_number, Commondata.current_game_addType);
 	}
 
 	/// <summary>

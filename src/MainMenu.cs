@@ -360,7 +360,7 @@ public class MainMenu : MonoBehaviour
     {
         // Opens the store page. Storing rate = 1 stops the Start prompt from returning, even if
         // the player never actually rates.
-        Application.OpenURL(Commondata.apdroidAppUrl);
+        Application.OpenURL(Commondata.androidAppUrl);
         if (Commondata.rate_is_loading)
         {
             Commondata.rate_is_loading = false;

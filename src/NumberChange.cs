@@ -32,7 +32,7 @@ public class NumberChange : MonoBehaviour
 			case GameType.Ordinary:
 				// Game type 1 shows target minus elapsed, clamped at 0. Every other type shows the
 				// shots left.
-				number = Commondata.current_target_quliity - Commondata.current_game_time;
+				number = Commondata.current_target_quantity - Commondata.current_game_time;
 				if (number <= 0) {
 					number = 0;
 				}

@@ -171,7 +171,7 @@ public class Dogpath : MonoBehaviour {
 					planbg.SetActive (true);
 					planplay.SetActive (true);
 					Singleton<AudioManager> .Instance.PlaySound (dialog_show);
-					Commondata.UI_play_isvisble = true;
+					Commondata.UI_play_isvisible = true;
 				}
 
 			}
@@ -242,7 +242,7 @@ public class Dogpath : MonoBehaviour {
 				planbg.SetActive (true);
 				planplay.SetActive (true);
 
-				Commondata.UI_play_isvisble = true;
+				Commondata.UI_play_isvisible = true;
 			}
 		}
 	}

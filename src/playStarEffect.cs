@@ -15,13 +15,13 @@ public class playStarEffect : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-        if(Commondata.UI_play_isvisble){
+        if(Commondata.UI_play_isvisible){
             winStarNum = Singleton<GameDataManager>.Instance.getLevelStar(Commondata.level_number);
 
             this.setVisbile(false);
             this.playEffect();
             // The flag is cleared after use so the stars are set again only on the next raise.
-            Commondata.UI_play_isvisble = false;
+            Commondata.UI_play_isvisible = false;
         }
           
 	}

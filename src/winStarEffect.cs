@@ -22,7 +22,7 @@ public class winStarEffect : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		if (Commondata.UI_win_isvisble)
+		if (Commondata.UI_win_isvisible)
 		{
 			// Read once here; the coroutine switches on this copy, so later changes to the shared
 			// star count don't alter a running effect.
@@ -32,7 +32,7 @@ public class winStarEffect : MonoBehaviour {
 			
 			// Reset in the same frame the coroutine starts, so the effect runs once per showing;
 			// if this line went, a coroutine would start every frame.
-			Commondata.UI_win_isvisble = false;
+			Commondata.UI_win_isvisible = false;
 		}
 	}
 

@@ -86,7 +86,7 @@ public class DataTests : GameTest
 	{
 		Levels levels = Levels.Instance;
 		levels.LoadLevelData(6);
-		Assert.Equal(new[] { 1, 150, 0, 1 }, new[] { Commondata.current_game_type, Commondata.current_target_quliity,
+		Assert.Equal(new[] { 1, 150, 0, 1 }, new[] { Commondata.current_game_type, Commondata.current_target_quantity,
 			Commondata.current_bull_number, Commondata.current_game_addType });
 		string[,] data = levels.GetLevel(0).data;
 		Assert.Equal(new[] { G.rows, G.cols }, new[] { data.GetLength(0), data.GetLength(1) });
@@ -119,9 +119,9 @@ public class DataTests : GameTest
 	public void AHeaderKeyLeftOutTakesItsDefault()
 	{
 		WithResource("leveldata1.txt", "shots=9\r\n7 8\r\n", () => {
-			Commondata.current_game_type = Commondata.current_target_quliity = Commondata.current_game_addType = 4;
+			Commondata.current_game_type = Commondata.current_target_quantity = Commondata.current_game_addType = 4;
 			Levels.Instance.LoadLevelData(1);
-			Assert.Equal(new[] { 1, 0, 9, 0 }, new[] { Commondata.current_game_type, Commondata.current_target_quliity,
+			Assert.Equal(new[] { 1, 0, 9, 0 }, new[] { Commondata.current_game_type, Commondata.current_target_quantity,
 				Commondata.current_bull_number, Commondata.current_game_addType });
 			Assert.Equal(new[] { "7", "8", "-" }, new[] { 0, 1, 2 }.Select(c => Levels.Instance.GetLevel(0).data[0, c]));
 		});

@@ -86,7 +86,7 @@ public class MenuTests : GameTest
 		Load("MainMenuScene");
 		Assert.Equal(shown, Active("RatePanel"));
 		if (!shown) return;
-		Assert.Contains("[Application] OpenURL " + Commondata.apdroidAppUrl, Said("click MainMenu.Rate_me", "click MainMenu.Close_rete_panel RatePanel"));
+		Assert.Contains("[Application] OpenURL " + Commondata.androidAppUrl, Said("click MainMenu.Rate_me", "click MainMenu.Close_rete_panel RatePanel"));
 		Assert.False(Active("RatePanel"));
 		Load("MainMenuScene");
 		Assert.False(Active("RatePanel"));

@@ -433,7 +433,7 @@ namespace MadLevelManager
 
             bgein_time = true;
             planwin.SetActive(false);
-            Commondata.UI_win_isvisble = false;
+            Commondata.UI_win_isvisible = false;
             planbg.SetActive(false);
             bullemanage.LoadNextLevel();
             Singleton<AudioManager>.Instance.PlaySound(btn_click);
