@@ -252,24 +252,24 @@ public partial class BubbleManager : MonoBehaviour
         // The flags keep the per-frame check from repeating the sound.
         if (score >= max)
         {
-            if (start_can_3)
+            if (star_can_3)
             {
                 Singleton<AudioManager>.Instance.PlaySound(mainscenegetstar);
-                start_can_3 = false;
+                star_can_3 = false;
             }
         }
         else if (score >= max * 2.0f / 3.0f)
         {
-            if (start_can_2)
+            if (star_can_2)
             {
                 Singleton<AudioManager>.Instance.PlaySound(mainscenegetstar);
-                start_can_2 = false;
+                star_can_2 = false;
             }
         }
-        else if (score >= max / 3.0f && start_can_1)
+        else if (score >= max / 3.0f && star_can_1)
         {
             Singleton<AudioManager>.Instance.PlaySound(mainscenegetstar);
-            start_can_1 = false;
+            star_can_1 = false;
         }
         switch (Commondata.current_game_type)
         {

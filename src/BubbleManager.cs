@@ -559,19 +559,19 @@ public partial class BubbleManager : MonoBehaviour
 	private bool[,] _visited;
 	
 	/// <summary>
-	/// The start_can_1.
+	/// The star_can_1.
 	/// </summary>
-	bool start_can_1;
+	bool star_can_1;
 	
 	/// <summary>
-	/// The start_can_2.
+	/// The star_can_2.
 	/// </summary>
-	bool start_can_2;
+	bool star_can_2;
 	
 	/// <summary>
-	/// The start_can_3.
+	/// The star_can_3.
 	/// </summary>
-	bool start_can_3;
+	bool star_can_3;
 	
 	/// <summary>
 	/// 胜利还是失败
@@ -1021,7 +1021,7 @@ public partial class BubbleManager : MonoBehaviour
 		Commondata.current_game_star = 0;
 		Commondata.time_model_show = true;
 		Commondata.game_is_end = false;
-		start_can_1 = start_can_2 = start_can_3 = true;
+		star_can_1 = star_can_2 = star_can_3 = true;
 		Target_current_time = 0;
 		Target_current_number = 0;
 		gamecanstar = false;
