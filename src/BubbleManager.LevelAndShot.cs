@@ -111,15 +111,15 @@ public partial class BubbleManager : MonoBehaviour {
 	private void initTopNum() {
 		// The pool of 11 objects is created once and then only hidden on later loads. A non-empty
 		// list must hold at least 11 entries.
-		if (top_nume.Count > 0) {
+		if (top_markers.Count > 0) {
 			for (int i = 0; i < 11; i++) {
-				top_nume [i].SetActive (false);
+				top_markers [i].SetActive (false);
 			}
 		} else {
 			for (int j = 0; j < 11; j++) {
 				GameObject marker = UnityEngine.Object.Instantiate (SavaAnimation_dogbone);
 				marker.transform.parent = ball_parent.transform;
-				top_nume.Add (marker);
+				top_markers.Add (marker);
 				marker.SetActive (false);
 			}
 		}

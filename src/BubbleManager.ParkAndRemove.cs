@@ -253,18 +253,18 @@ public partial class BubbleManager : MonoBehaviour {
     {
         if (Commondata.current_game_type == GameType.CollectChesses)//收集游戏的时候刷新顶部
         {
-            for (int i = 0; i < top_nume.Count;i++ )
+            for (int i = 0; i < top_markers.Count;i++ )
             {
                 Bubble topBubble= _grid.Get(new Index(0,i));
                 if (topBubble != null)
                 {
-                    top_nume[i].SetActive(false);
+                    top_markers[i].SetActive(false);
                 }
                 else 
                 {
-                    top_nume[i].SetActive(true);
+                    top_markers[i].SetActive(true);
                 }
-                 top_nume[i].transform.position=Misc.IndexToPosition(_boundRect, new Index(0,i));
+                 top_markers[i].transform.position=Misc.IndexToPosition(_boundRect, new Index(0,i));
                
             }
         }

@@ -514,11 +514,11 @@ public partial class BubbleManager : MonoBehaviour
         sprite_animation.Shoot_win();
         if (Commondata.current_game_type == GameType.CollectChesses)
         {
-            if (top_nume.Count > 0)
+            if (top_markers.Count > 0)
             {
-                for (int i = 0; i < top_nume.Count; i++)
+                for (int i = 0; i < top_markers.Count; i++)
                 {
-                    top_nume[i].SetActive(true);
+                    top_markers[i].SetActive(true);
                 }
 
             }
@@ -534,11 +534,11 @@ public partial class BubbleManager : MonoBehaviour
         showAds();
         if (Commondata.current_game_type == GameType.CollectChesses)
         {
-            if (top_nume.Count > 0)
+            if (top_markers.Count > 0)
             {
-                for (int i = 0; i < top_nume.Count; i++)
+                for (int i = 0; i < top_markers.Count; i++)
                 {
-                    StartCoroutine(TopBallAnimation(top_nume[i], i * 0.15f));
+                    StartCoroutine(TopBallAnimation(top_markers[i], i * 0.15f));
                 }
             }
         }

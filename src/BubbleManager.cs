@@ -705,9 +705,9 @@ public partial class BubbleManager : MonoBehaviour
 	private List<bool> linearray_end_bool = new List<bool> ();
 	
 	/// <summary>
-	/// The top_nume.
+	/// The top_markers.
 	/// </summary>
-	private List<GameObject> top_nume = new List<GameObject> ();
+	private List<GameObject> top_markers = new List<GameObject> ();
 	
 	private int show_rows = 8;
 	
