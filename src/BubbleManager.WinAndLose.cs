@@ -345,10 +345,10 @@ public partial class BubbleManager : MonoBehaviour
         // still in flight can still win it.
         if (Commondata.current_bull_number <= 0 && _shooter == null && _next == null)
         {
-            type_5_wait_time += Time.deltaTime;
-            if (type_5_wait_time > 1.2f)
+            lose_wait_time += Time.deltaTime;
+            if (lose_wait_time > 1.2f)
             {
-                type_5_wait_time = 0;
+                lose_wait_time = 0;
                 loseCallback();
             }
             return;
@@ -373,10 +373,10 @@ public partial class BubbleManager : MonoBehaviour
 
         if (Commondata.current_bull_number <= 0 && _shooter == null && _next == null)
         {
-            type_5_wait_time += Time.deltaTime;
-            if (type_5_wait_time > 1.2f)
+            lose_wait_time += Time.deltaTime;
+            if (lose_wait_time > 1.2f)
             {
-                type_5_wait_time = 0;
+                lose_wait_time = 0;
                 loseCallback();
             }
             return;
@@ -398,10 +398,10 @@ public partial class BubbleManager : MonoBehaviour
         }
         if (Commondata.current_bull_number <= 0 && _shooter == null && _next == null)
         {
-            type_5_wait_time += Time.deltaTime;
-            if (type_5_wait_time > 1.2f)
+            lose_wait_time += Time.deltaTime;
+            if (lose_wait_time > 1.2f)
             {
-                type_5_wait_time = 0;
+                lose_wait_time = 0;
                 loseCallback();
             }
             return;
@@ -420,10 +420,10 @@ public partial class BubbleManager : MonoBehaviour
         }
         if (Commondata.current_bull_number <= 0 && _shooter == null && _next == null)
         {
-            type_5_wait_time += Time.deltaTime;
-            if (type_5_wait_time > 2f)
+            lose_wait_time += Time.deltaTime;
+            if (lose_wait_time > 2f)
             {
-                type_5_wait_time = 0;
+                lose_wait_time = 0;
                 loseCallback();
             }
             return;

@@ -733,7 +733,7 @@ public partial class BubbleManager : MonoBehaviour
 	
 	iAdBanner iadBanner1;
 
-	private float type_5_wait_time;
+	private float lose_wait_time;
 
 	/// <summary>
 	/// The google save.
@@ -1030,7 +1030,7 @@ public partial class BubbleManager : MonoBehaviour
 		_fired = false;
 		costCoin = false;
 		levelScore.GetComponent<UILabel> ().text = "0";
-		type_5_wait_time = 0;
+		lose_wait_time = 0;
 		hingeNumber = 0;
 		Commondata.current_game_addType = 0;
 		haveBounce = false;
