@@ -13,7 +13,7 @@ namespace MadLevelManager
     /// </summary>
     public class MainLayerManager : MonoBehaviour
     {
-        private bool bgein_time = false;
+        private bool resume_pending = false;
         private float time_add = 0;
         private GameObject canvas;
 
@@ -136,12 +136,12 @@ namespace MadLevelManager
         {
             // Resume is delayed 0.3 s after a panel closes, so the tap that closed it is not taken
             // as a shot.
-            if (bgein_time)
+            if (resume_pending)
             {
                 time_add += Time.deltaTime;
                 if (time_add >= 0.3)
                 {
-                    bgein_time = false;
+                    resume_pending = false;
                     time_add = 0;
                     Commondata.game_is_pause = false;
                     // Ads shown at pause are removed only once play actually resumes.
@@ -296,7 +296,7 @@ namespace MadLevelManager
         {
             // Unpausing goes through the 0.3 s delay in Update rather than clearing the pause flag
             // here.
-            bgein_time = true;
+            resume_pending = true;
             planpause.SetActive(false);
             planbg.SetActive(false);
 
@@ -310,7 +310,7 @@ namespace MadLevelManager
 	 */
         public void gameexitcontinue()
         {
-            bgein_time = true;
+            resume_pending = true;
 
             planbg.SetActive(false);
             planpause.SetActive(false);
@@ -322,7 +322,7 @@ namespace MadLevelManager
 
         public void gamesetcontinue()
         {
-            bgein_time = true;
+            resume_pending = true;
 
             planbg.SetActive(false);
             planpause.SetActive(false);
@@ -353,7 +353,7 @@ namespace MadLevelManager
             else
             {
                 bullemanage.LoadNextLevel();
-                bgein_time = true;
+                resume_pending = true;
             }
 
         }
@@ -375,7 +375,7 @@ namespace MadLevelManager
             }
             else
             {
-                bgein_time = true;
+                resume_pending = true;
                 planpause.SetActive(false);
                 planbg.SetActive(false);
                 bullemanage.LoadNextLevel();
@@ -404,7 +404,7 @@ namespace MadLevelManager
                 bullemanage.DestroyAdsView();
 
                 bullemanage.LoadNextLevel();
-                bgein_time = true;
+                resume_pending = true;
             }
         }
 
@@ -431,7 +431,7 @@ namespace MadLevelManager
         private void gameDealyNext()
         {
 
-            bgein_time = true;
+            resume_pending = true;
             planwin.SetActive(false);
             Commondata.UI_win_isvisible = false;
             planbg.SetActive(false);
@@ -541,7 +541,7 @@ namespace MadLevelManager
             {
                 return;
             }
-            bgein_time = true;
+            resume_pending = true;
             Commondata.game_is_pause = true;//游戏暂停
             bullemanage.ExchangeBull();
             //将当前抛射的泡泡颜色切换为黑白颜色
@@ -605,7 +605,7 @@ namespace MadLevelManager
                 }
                 else
                 {
-                    bgein_time = true;
+                    resume_pending = true;
                     bullemanage.ExchangeShootBull(tag);
                 }
             }
@@ -633,7 +633,7 @@ namespace MadLevelManager
                 }
                 else
                 {
-                    bgein_time = true;
+                    resume_pending = true;
                     bullemanage.ExchangeShootBull(tag);
                 }
             }
@@ -641,7 +641,7 @@ namespace MadLevelManager
 
         public void ClosePlanBuyClean()
         {
-            bgein_time = true;
+            resume_pending = true;
             plan_clean.SetActive(false);
             planbg.SetActive(false);
             Singleton<AudioManager>.Instance.PlaySound(btn_click);
@@ -649,7 +649,7 @@ namespace MadLevelManager
 
         public void ClosePlanBuyClour()
         {
-            bgein_time = true;
+            resume_pending = true;
             plan_clour.SetActive(false);
             planbg.SetActive(false);
 
@@ -736,7 +736,7 @@ namespace MadLevelManager
         /**关闭购买补充箭矢面板*/
         public void ClosePlanBuyBubbles()
         {
-            bgein_time = true;
+            resume_pending = true;
             plan_bubble.SetActive(false);
             planbg.SetActive(false);
 
@@ -745,7 +745,7 @@ namespace MadLevelManager
         /**关闭购买延长时间面板*/
         public void ClosePlanBuyTimes()
         {
-            bgein_time = true;
+            resume_pending = true;
             plan_time.SetActive(false);
             planbg.SetActive(false);
 
