@@ -77,18 +77,18 @@ public class TaskNumber : MonoBehaviour {
 	
 	void setTask3(){
 		int state = PlayerPrefs.GetInt("TaskStar",0);
-		int curLevel = getStarNumber();
-		int allLevel = 300;
+		int curStar = getStarNumber();
+		int allStar = 300;
 		if( state == 0){
-			allLevel = 50;
+			allStar = 50;
 		}else if(state == 1){
-			allLevel = 100;
+			allStar = 100;
 		}else if(state == 2){
-			allLevel = 200;
+			allStar = 200;
 		}else if(state == 3){
-			allLevel = 300;
+			allStar = 300;
 		}
-		if(curLevel >= allLevel || state == 4){
+		if(curStar >= allStar || state == 4){
 			if(state == 4){
 			}else{
 				readyTasks +=1;
@@ -98,20 +98,20 @@ public class TaskNumber : MonoBehaviour {
 	
 	void setTask4(){
 		int state = PlayerPrefs.GetInt("TaskLevelStar",0);
-		int curLevel = 0;
-		int allLevel = 3;
+		int curStar = 0;
+		int allStar = 3;
 		if( state == 0){
-			curLevel = getLevelStarNumber(15);
+			curStar = getLevelStarNumber(15);
 		}else if(state == 1){
-			curLevel = getLevelStarNumber(22);
+			curStar = getLevelStarNumber(22);
 		}else if(state == 2){
-			curLevel = getLevelStarNumber(36);
+			curStar = getLevelStarNumber(36);
 		}else if(state == 3){
-			curLevel = getLevelStarNumber(90);
+			curStar = getLevelStarNumber(90);
 		}else if(state == 4){
-			curLevel = getLevelStarNumber(109);
+			curStar = getLevelStarNumber(109);
 		}
-		if(curLevel >= allLevel || state == 5){
+		if(curStar >= allStar || state == 5){
 			if(state == 5){
 			}else{
 				readyTasks +=1;
@@ -143,14 +143,14 @@ public class TaskNumber : MonoBehaviour {
 	
 	void setTask7(){
 		int state = PlayerPrefs.GetInt("TaskExchange",0);
-		int curLevel = Singleton<GameDataManager>.Instance.getExchangeNumber();
-		int allLevel = 600;
+		int curExchange = Singleton<GameDataManager>.Instance.getExchangeNumber();
+		int allExchange = 600;
 		if( state == 0){
-			allLevel = 100;
+			allExchange = 100;
 		}else if(state == 1){
-			allLevel = 600;
+			allExchange = 600;
 		}
-		if(curLevel >= allLevel || state == 2){
+		if(curExchange >= allExchange || state == 2){
 			if(state == 2){
 			}else{
 				readyTasks +=1;
@@ -160,14 +160,14 @@ public class TaskNumber : MonoBehaviour {
 	
 	void setTask8(){
 		int state = PlayerPrefs.GetInt("TaskShoot",0);
-		int curLevel = Singleton<GameDataManager>.Instance.getShootNumber();
-		int allLevel = 10000;
+		int curShoot = Singleton<GameDataManager>.Instance.getShootNumber();
+		int allShoot = 10000;
 		if( state == 0){
-			allLevel = 5000;
+			allShoot = 5000;
 		}else if(state == 1){
-			allLevel = 10000;
+			allShoot = 10000;
 		}
-		if(curLevel >= allLevel || state == 2){
+		if(curShoot >= allShoot || state == 2){
 			if(state == 2){
 			}else{
 				readyTasks +=1;
@@ -197,8 +197,7 @@ public class TaskNumber : MonoBehaviour {
 	}
 	
 	private int getLevelStarNumber(int level){
-		int curLevelStar = Singleton<GameDataManager>.Instance.getLevelStar(level);
-		return curLevelStar;
+		return Singleton<GameDataManager>.Instance.getLevelStar(level);
 	}
 
 	private void setLabelEdit(){
