@@ -112,11 +112,11 @@ public partial class BubbleManager : MonoBehaviour {
 		// The pool of 11 objects is created once and then only hidden on later loads. A non-empty
 		// list must hold at least 11 entries.
 		if (top_markers.Count > 0) {
-			for (int i = 0; i < 11; i++) {
+			for (int i = 0; i < G.cols; i++) {
 				top_markers [i].SetActive (false);
 			}
 		} else {
-			for (int j = 0; j < 11; j++) {
+			for (int j = 0; j < G.cols; j++) {
 				GameObject marker = UnityEngine.Object.Instantiate (SavaAnimation_dogbone);
 				marker.transform.parent = ball_parent.transform;
 				top_markers.Add (marker);
