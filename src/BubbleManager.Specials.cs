@@ -387,8 +387,8 @@ public partial class BubbleManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Compares squared distances so no square root is needed. With G.radius = 30, the limit is 120
-    /// units and the compared value is 14400.
+    /// Compares squared distances so no square root is needed. With G.radius = 21, the limit is 84
+    /// units and the compared value is 7056.
     /// </summary>
     private bool IsDoubleRangeCloseEnough(Vector3 pos1, Vector3 pos2)
     {
