@@ -363,27 +363,27 @@ public class CreateMesh : Singleton<CreateMesh>
 		}
 		Bubble shooter = this.bullmanger._shooter;
 		Bubble.Type type = shooter.type;
-		List<Index> list = new List<Index>();
+		List<Index> chain = new List<Index>();
 		this.ClearVisitedList();
-		List<Index> list2 = new List<Index>();
-		list2.Add(startIndex);
+		List<Index> pendingIndices = new List<Index>();
+		pendingIndices.Add(startIndex);
 		this._visited[startIndex.row, startIndex.col] = true;
-		while (list2.Count != 0)
+		while (pendingIndices.Count != 0)
 		{
-			Index index = list2[0];
-			list2.RemoveAt(0);
-			list.Add(index);
+			Index index = pendingIndices[0];
+			pendingIndices.RemoveAt(0);
+			chain.Add(index);
 			Index[] neighbours = Misc.GetNeighbours(index);
 			foreach (Index next in neighbours)
 			{
 				if (this.InNewChain(next, type))
 				{
-					list2.Add(next);
+					pendingIndices.Add(next);
 					this._visited[next.row, next.col] = true;
 				}
 			}
 		}
-		return list;
+		return chain;
 	}
 
 	private void ClearVisitedList()
@@ -602,70 +602,70 @@ public class CreateMesh : Singleton<CreateMesh>
 	/// </summary>
 	private List<Index> GetUnlinked()
 	{
-		List<Index> list = new List<Index>();
+		List<Index> connected = new List<Index>();
 		this.ClearVisitedList();
-		list.Add(new Index(0, 5));
+		connected.Add(new Index(0, 5));
 		this._visited[0, 5] = true;
-		while (list.Count != 0)
+		while (connected.Count != 0)
 		{
-			Index index = list[0];
-			list.RemoveAt(0);
+			Index index = connected[0];
+			connected.RemoveAt(0);
 			Index[] neighbours = Misc.GetNeighbours(index);
 			foreach (Index next in neighbours)
 			{
 				if (this.IsIndexValid(next) && !this._visited[next.row, next.col] && this.boxGrid.Get(next) != null)
 				{
-					list.Add(next);
+					connected.Add(next);
 					this._visited[next.row, next.col] = true;
 				}
 			}
 		}
-		List<Index> list2 = new List<Index>();
+		List<Index> unlinked = new List<Index>();
 		for (int j = 0; j < G.moverows; j++)
 		{
 			for (int k = 0; k < G.movecols; k++)
 			{
 				if (this.boxGrid.Get(j, k) != null && !this._visited[j, k])
 				{
-					list2.Add(new Index(j, k));
+					unlinked.Add(new Index(j, k));
 				}
 			}
 		}
-		return list2;
+		return unlinked;
 	}
 
 	public List<Index> GetUnlinkedRotate()
 	{
-		List<Index> list = new List<Index>();
+		List<Index> connected = new List<Index>();
 		this.ClearVisitedList();
-		list.Add(new Index(4, 5));
+		connected.Add(new Index(4, 5));
 		this._visited[4, 5] = true;
-		while (list.Count != 0)
+		while (connected.Count != 0)
 		{
-			Index index = list[0];
-			list.RemoveAt(0);
+			Index index = connected[0];
+			connected.RemoveAt(0);
 			Index[] neighbours = Misc.GetNeighbours(index);
 			foreach (Index next in neighbours)
 			{
 				if (this.IsIndexValid(next) && !this._visited[next.row, next.col] && this.boxGrid.Get(next) != null)
 				{
-					list.Add(next);
+					connected.Add(next);
 					this._visited[next.row, next.col] = true;
 				}
 			}
 		}
-		List<Index> list2 = new List<Index>();
+		List<Index> unlinked = new List<Index>();
 		for (int j = 0; j < G.moverows; j++)
 		{
 			for (int k = 0; k < G.movecols; k++)
 			{
 				if (this.boxGrid.Get(j, k) != null && !this._visited[j, k])
 				{
-					list2.Add(new Index(j, k));
+					unlinked.Add(new Index(j, k));
 				}
 			}
 		}
-		return list2;
+		return unlinked;
 	}
 
 	/// <summary>
@@ -924,27 +924,27 @@ public class CreateMesh : Singleton<CreateMesh>
 			return null;
 		}
 		Bubble.Type type = bubble.type;
-		List<Index> list = new List<Index>();
+		List<Index> chain = new List<Index>();
 		this.ClearVisitedList();
-		List<Index> list2 = new List<Index>();
-		list2.Add(startIndex);
+		List<Index> pendingIndices = new List<Index>();
+		pendingIndices.Add(startIndex);
 		this._visited[startIndex.row, startIndex.col] = true;
-		while (list2.Count != 0)
+		while (pendingIndices.Count != 0)
 		{
-			Index index = list2[0];
-			list2.RemoveAt(0);
-			list.Add(index);
+			Index index = pendingIndices[0];
+			pendingIndices.RemoveAt(0);
+			chain.Add(index);
 			Index[] neighbours = Misc.GetNeighbours(index);
 			foreach (Index next in neighbours)
 			{
 				if (this.InNewChain(next, type))
 				{
-					list2.Add(next);
+					pendingIndices.Add(next);
 					this._visited[next.row, next.col] = true;
 				}
 			}
 		}
-		return list;
+		return chain;
 	}
 
 	/// <summary>
